@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty class with no members or values.
+/// </summary>
+public class Defines
+{
+}
