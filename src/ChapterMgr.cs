@@ -3,7 +3,6 @@ using KV;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Tool;
 using UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;

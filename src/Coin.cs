@@ -1,6 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using Tool;
 using UI;
 
 public class Coin : MonoBehaviour {
@@ -38,13 +37,13 @@ public class Coin : MonoBehaviour {
 		// Once attracted, the coin homes in on the player at 25 units per second; stayForMove
 		// holds it still until WaitForMoveTm has passed.
 		if (IsCanCoinMove) {
-			ThisTF.position = Vector3.MoveTowards(ThisTF.position, Player.self.bodyCenterV3, 25 * Tool.Tool.deltaTime);
+			ThisTF.position = Vector3.MoveTowards(ThisTF.position, Player.self.bodyCenterV3, 25 * Tool.deltaTime);
 		} else if (stayForMove) {
 			if (tempWaitTm >= WaitForMoveTm) {
 				IsCanCoinMove = true;
 				stayForMove = false;
 			}
-			tempWaitTm += Tool.Tool.deltaTime;
+			tempWaitTm += Tool.deltaTime;
 		}
 
 		// Coins more than 10 units behind the player are disabled so they are never collected

@@ -90,7 +90,7 @@ namespace Mall
         /// <summary>
         /// A null FromObj is allowed; the shop then just closes with nothing restored.
         /// </summary>
-        public void OpenMallPanel(GameObject FromObj)
+        public void OpenMallPanel(GameObject FromObj = null)
         {
             ParentObj = FromObj;
 

@@ -28,7 +28,7 @@ namespace PetSelect
             }
         }
 
-        public void GotoFight(GameObject _listener, object _args, params object[] _params)
+        public void GotoFight(GameObject _listener, object _args = null, params object[] _params)
         {
             // Buttons are swapped by hand here because the cached selection and level have not
             // changed, so Update would not refresh them.

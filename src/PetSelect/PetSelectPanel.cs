@@ -72,7 +72,7 @@ namespace PetSelect
             }
         }
 
-        public void OpenPetSelectPanel(GameObject FromObj)
+        public void OpenPetSelectPanel(GameObject FromObj = null)
         {
             // The caller is remembered and hidden here, and Back shows it again. If the caller is
             // null, Back only closes this panel.

@@ -1,0 +1,4 @@
+/// <summary>
+/// Play mode of the running chapter (Data.curGameMode).
+/// </summary>
+public enum GameMode { Run, Fly, Attack }

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void OnTouchEventHandle(GameObject _listener, object _args, params object[] _params);

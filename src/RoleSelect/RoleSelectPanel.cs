@@ -1,0 +1,74 @@
+using System.Collections;
+using UnityEngine;
+
+namespace RoleSelect
+{
+    // 角色选择界面：开始按钮支付关卡消耗并进入最大解锁关卡
+    public class RoleSelectPanel : MonoBehaviour
+    {
+        public MovePlayer movePlayer;
+        public BagsContrl bagsCtl;
+        public int[] PlayerItemId = { 5, 6, 7, 35 };
+        public GameObject startBtn;
+        public GameObject closeBtn;
+
+        void Awake()
+        {
+            EventTriggerListener.Get(startBtn).SetEventHandle(EnumTouchEventType.OnClick, StartChapter);
+            EventTriggerListener.Get(closeBtn).SetEventHandle(EnumTouchEventType.OnClick, Back);
+        }
+
+        void OnEnable()
+        {
+            UiMgr.Self.PanelAction.Add(() =>
+            {
+                Back(gameObject, null);
+            });
+        }
+
+        void OnDisable()
+        {
+            if (UiMgr.Self.PanelAction.Count >= 1)
+            {
+                UiMgr.Self.PanelAction.RemoveAt(UiMgr.Self.PanelAction.Count - 1);
+            }
+        }
+
+        void StartChapter(GameObject _listener, object _args, params object[] _params)
+        {
+            int chapterI = Data.self.GetMaxUnlockChapterI();
+            ChapterMgr.Chapter chapter = ChapterMgr.self.mainChapters[chapterI];
+            int r = Data.self.SetUseStrength(chapter.needCoin, chapter.needPowerNum);
+            if (r == 1)
+            {
+                UiMgr.Self.tipPanel.SetTip("金币不足");
+                return;
+            }
+            if (r == 2)
+            {
+                UiMgr.Self.tipPanel.SetTip("体力不足");
+                return;
+            }
+            Data.self.SetSaveData();
+            gameObject.SetActive(false);
+            // Runs on UiMgr: a hidden panel's coroutines stop.
+            UiMgr.Self.StartCoroutine(LoadChapter(chapterI));
+        }
+
+        IEnumerator LoadChapter(int chapterI)
+        {
+            yield return ChapterMgr.self.SetLoadMainChapter(chapterI);
+            UiMgr.Self.gamePanel.gameObject.SetActive(true);
+        }
+
+        // 游戏中（死亡界面打开）只关闭，否则回到开始界面
+        void Back(GameObject _listener, object _args, params object[] _params)
+        {
+            gameObject.SetActive(false);
+            if (!UiMgr.Self.gamePanel.gameObject.activeSelf)
+            {
+                UiMgr.Self.startPanel.gameObject.SetActive(true);
+            }
+        }
+    }
+}

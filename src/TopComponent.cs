@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+// 顶部栏：体力显示
+public class TopComponent : MonoBehaviour
+{
+    public static TopComponent self;
+    public Text strengthText;
+
+    void Awake()
+    {
+        self = this;
+    }
+
+    public void updateStrengthTotal()
+    {
+        strengthText.text = ((int)Data.self.saveStrength).ToString();
+    }
+}

@@ -1,0 +1,1 @@
+public enum secondSureType { Diamond, Gold }
