@@ -1,0 +1,60 @@
+using UnityEngine;
+using static Example.Wire;
+
+namespace Example
+{
+    // Unity's part: the first scene is loaded and the game's scripts take over.
+    public static class Game
+    {
+        public const string Title = "Title";
+
+        // A fresh world with every scene registered and the title scene loaded (Awake/OnEnable run now, Start on the
+        // first frame). prefsFile: PlayerPrefs loaded from it and saved to it.
+        public static void Boot(int seed = 1, string prefsFile = null)
+        {
+            EngineHost.Reset(seed);
+            if (prefsFile != null) EngineHost.PrefsFile = prefsFile;
+            EngineHost.RegisterScene(Title, BuildTitle);
+            Scenes.Register();
+            EngineHost.LoadScene(Title);
+        }
+
+        // Everything under one root "Game", built inactive and activated once wired, so each Awake sees its fields.
+        // AldeniaManager's DontDestroyOnLoad keeps the root, so the managers, the UI and the prefabs outlive chapter loads.
+        static void BuildTitle()
+        {
+            GameObject game = new GameObject("Game");
+            game.SetActive(false);
+            Transform root = game.transform;
+            Thing("ObjectPool", root, Vector3.zero).AddComponent<Pool>();
+            Pool uiPool = Thing("UiPool", root, Vector3.zero).AddComponent<Pool>();
+            GameObject dataGo = Thing("Data", root, Vector3.zero);
+            Data data = dataGo.AddComponent<Data>();
+            data.bgAS = dataGo.AddComponent<AudioSource>();
+            data.bgAS.loop = true;
+            data.effectAS = dataGo.AddComponent<AudioSource>();
+            data.speakAS = dataGo.AddComponent<AudioSource>();
+            data.uiPool = uiPool;
+            data.build = new Data.Build();
+            data.BiontDebuffNums = new BiontDebuffNum[0];
+            data.HurtEffects = new HurtEffect[0];
+            data.PianQianWeapon = new Data.weaponPianQian[0];
+            GameObject aldenia = Thing("AldeniaManager", root, Vector3.zero);
+            aldenia.AddComponent<AldeniaManager>();
+            aldenia.AddComponent<MissionOrderCensor>();
+            GameObject sdk = Thing("Sdk", root, Vector3.zero);
+            sdk.AddComponent<SanLiuLing>();
+            sdk.AddComponent<AnZhi>();
+            GameObject managers = Thing("Managers", root, Vector3.zero);
+            managers.AddComponent<Payment>();
+            managers.AddComponent<Loger.Logment>();
+            managers.AddComponent<ReadData>();
+            GameObject prefabs = Thing("Prefabs", root, Vector3.zero);
+            prefabs.SetActive(false);
+            Scenes.Prefabs(prefabs.transform, data, out GameObject bg);
+            managers.AddComponent<ChapterMgr>().mainChapters = Scenes.Chapters(bg);
+            TitleUi.Build(root);
+            game.SetActive(true);
+        }
+    }
+}

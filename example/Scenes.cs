@@ -1,0 +1,178 @@
+using System.Collections.Generic;
+using UnityEngine;
+using static Example.Wire;
+using Task = ChapterMgr.Task;
+using TaskType = ChapterMgr.TaskType;
+
+namespace Example
+{
+    // The chapter scenes, "Clear" and "AttackEndless", the prefabs and the chapter table.
+    public static class Scenes
+    {
+        public static readonly string[] ChapterScenes = Many(5, i => "Chapter" + (i + 1));
+        static GameObject effect;
+
+        public static void Register()
+        {
+            foreach (string name in ChapterScenes) EngineHost.RegisterScene(name, Chapter);
+            EngineHost.RegisterScene("Clear", () => { });
+            EngineHost.RegisterScene("AttackEndless", Endless);
+        }
+
+        // Under the inactive root: only clones run.
+        public static void Prefabs(Transform root, Data d, out GameObject bg)
+        {
+            effect = Thing("Effect", root, Vector3.zero);
+            GameObject bullet = Thing("Bullet", root, Vector3.zero);
+            bg = Thing("BG", root, Vector3.zero);
+            d.GoldCoinObj = Coin("GoldCoin", root, Vector3.zero, global::Coin.CoinEnum.GoldCoin);
+            d.players = Many(4, i =>
+            {
+                Player p = Thing("Player" + i, root, Vector3.zero, "Player", 0.5f).AddComponent<Player>();
+                p.maxHp = 100 + 20 * i;
+                p.bodyHeight = 1;
+                p.shieldTm = p.changeBodyTm = p.magnetTm = 5;
+                p.bumpTm = 1;
+                p.magnetRadius = 6;
+                p.convertRadius = 8;
+                return p;
+            });
+            d.pets = Many(5, i =>
+            {
+                GameObject g = Thing("Pet" + i, root, Vector3.zero);
+                g.AddComponent<Animator>();
+                Pet p = g.AddComponent<Pet>();
+                p.id = i;
+                p.skill = Thing("Skill", g.transform, Vector3.zero).AddComponent<Skill>();
+                p.bodyTFs = new[] { Thing("Body", g.transform, Vector3.zero).transform };
+                p.bodyEffect = Thing("BodyEffect", g.transform, Vector3.zero).transform;
+                Hide(p.skill, p.bodyEffect);
+                p.buffs = new[] { new Buff { type = Buff.Type.MaxHp, numBase = 20, numAddWithLevel = 5 }, new Buff { type = Buff.Type.Attack, numBase = 5, numAddWithLevel = 1 } };
+                p.passiveSkill = new Pet.PassiveSkill { type = (Pet.PassiveSkill.Type)i, baseNum = 1, addNumWithLevel = 0.1f };
+                p._flyMode = new Pet.FlyMode { continueTm = 0.2f, continueNum = 2, creatPoints = new[] { Vector3.up, Vector3.down }, bulletObj = bullet };
+                p.skillEffectAC = Clip("petSkill" + i);
+                p.flyAttackCd = 2;
+                return p;
+            });
+        }
+
+        // Five chapters, one of each type and a boss one; chapter i costs 100 x (i + 1) coins and 5 strength.
+        public static ChapterMgr.Chapter[] Chapters(GameObject bg)
+        {
+            var kinds = new (ChapterMgr.ChapterType type, Task a, Task b)[]
+            {
+                (ChapterMgr.ChapterType.Normal, new Task { taskType = TaskType.Blood, leastHp = 30 }, new Task { taskType = TaskType.NoDeaths }),
+                (ChapterMgr.ChapterType.KillAssignNumEnemy, new Task { taskType = TaskType.BeAttackTimes, beAttackTimes = 3 }, new Task { taskType = TaskType.DoubleHit, doubleHitTimes = 5 }),
+                (ChapterMgr.ChapterType.KillAssignWave, new Task { taskType = TaskType.Blood, leastHp = 50 }, new Task { taskType = TaskType.LimitTime, limitTime = 90 }),
+                (ChapterMgr.ChapterType.LimitTime, new Task { taskType = TaskType.NoDeaths }, new Task { taskType = TaskType.BeAttackTimes, beAttackTimes = 5 }),
+                (ChapterMgr.ChapterType.Normal, new Task { taskType = TaskType.Blood, leastHp = 20 }, new Task { taskType = TaskType.DoubleHit, doubleHitTimes = 10 }),
+            };
+            return Many(kinds.Length, i => new ChapterMgr.Chapter
+            {
+                sceneName = ChapterScenes[i], enemyLevelI = i, isBoss = i == 4, gameBgAudioClip = Clip("chapterBg" + i),
+                needCoin = 100 * (i + 1), sweepDiamond = 5, needPowerNum = 5, BG = bg, chapterType = kinds[i].type,
+                assignNum = 1, assignWave = 2, limitTime = 60, bossLockClip = i == 4 ? Clip("bossLock") : null,
+                winGains = new[]
+                {
+                    new ChapterMgr.Chapter.WinGain { thingType = ChapterMgr.Chapter.ThingType.Coin, minNum = 50, maxNum = 100, achiveMultiple = 1 },
+                    new ChapterMgr.Chapter.WinGain { thingType = ChapterMgr.Chapter.ThingType.Diamond, minNum = 1, maxNum = 3, isFirstAchive = true, achiveMultiple = 2 },
+                },
+                missionWithHpMultiples = new[] { 0.2f, 0.5f, 0.8f }, tasks = new[] { kinds[i].a, kinds[i].b },
+            });
+        }
+
+        static GameObject Coin(string name, Transform parent, Vector3 pos, Coin.CoinEnum kind)
+        {
+            GameObject g = Thing(name, parent, pos, "Trigger", 0.5f, true);
+            g.AddComponent<TrailRenderer>();
+            Coin c = g.AddComponent<Coin>();
+            c._coinEnum = kind;
+            c.coinAC = Clip("coin");
+            c.ExplodeRadiusMin = 1;
+            c.ExplodeRadiusMax = 3;
+            c.ExplodeHighMin = 0.5f;
+            c.ExplodeHighMax = 1.5f;
+            c.WaitForMoveTm = 0.5f;
+            return g;
+        }
+
+        static GameObject Cam(List<GameObject> roots, params romArea[] rooms)
+        {
+            GameObject g = Thing("Main Camera", null, new Vector3(10, 3, 0));
+            g.tag = "MainCamera";
+            g.AddComponent<Camera>();
+            CameraMgr m = g.AddComponent<CameraMgr>();
+            m.rooms = rooms;
+            m.heigh = 3;
+            m.deepth = 10;
+            m.maxH = 20;
+            m.minH = -5;
+            m.attckDeepth = 0.8f;
+            m.winDeepth = 0.6f;
+            m.nearScale = m.wideScale = 0.5f;
+            m.skillCamera = Thing("SkillCamera", g.transform, Vector3.zero);
+            m.skillCamera.AddComponent<Camera>();
+            Hide(m.skillCamera);
+            roots.Add(g);
+            return g;
+        }
+
+        // Along z from the StartPoint (0): silver coins 3, 5, 7; props Shield 10, Bomb 14 (reaching the spikes at 12 and
+        // the enemy at 16), ChangeCoin 20, Hp 24, Magnet 28; a door 32, ChangeBody 36, FlyModeP 40, and a
+        // TriggerEffect 44 that moves the wall at 46.
+        static void Chapter()
+        {
+            List<GameObject> roots = new List<GameObject>();
+            Cam(roots);
+            roots.Add(Thing("StartPoint", null, Vector3.zero));
+            for (int i = 0; i < 3; i++) roots.Add(Coin("Coin" + i, null, new Vector3(0, 0, 3 + 2 * i), global::Coin.CoinEnum.SilverCoin));
+            float[] propZ = { 10, 14, 20, 24, 28 };
+            for (int i = 0; i < propZ.Length; i++)
+            {
+                Prop p = Thing("Prop" + (Prop.PropEnum)i, null, new Vector3(0, 0, propZ[i]), "Trigger", 0.5f, true).AddComponent<Prop>();
+                p.propEnum = (Prop.PropEnum)i;
+                p.effectRadius = 5;
+                p.effectObj = effect;
+                p.effectAC = Clip("prop" + i);
+                roots.Add(p.gameObject);
+            }
+            GameObject spikes = Thing("Spikes", null, new Vector3(0, 0, 12), "Trigger", 0.5f, true);
+            spikes.tag = "DangerProp";
+            spikes.AddComponent<SceneProp>();
+            Enemy enemy = Thing("Enemy", null, new Vector3(0, 0, 16), "Enemy", 0.5f).AddComponent<Enemy>();
+            enemy.curHp = 30;
+            DoorAtt door = Thing("Door", null, new Vector3(0, 0, 32), "Trigger", 1, true).AddComponent<DoorAtt>();
+            door.Cullet = effect;
+            door.creatTime = 0.5f;
+            door.breakAC = Clip("doorBreak");
+            GameObject change = Thing("ChangeBody", null, new Vector3(0, 0, 36), "Trigger", 0.5f, true);
+            Thing("Effect", change.transform, Vector3.zero);
+            change.AddComponent<ChangeBody>();
+            GameObject fly = Thing("FlyModeP", null, new Vector3(0, 0, 40), "Trigger", 0.5f, true);
+            fly.AddComponent<FlyModeP>();
+            GameObject wall = Thing("Wall", null, new Vector3(0, 0, 46), "Scene", 1);
+            DoMove move = wall.AddComponent<DoMove>();
+            move.offset = new Vector3(0, 3, 0);
+            move.duration = 1;
+            move.enabled = false;
+            TriggerEffect te = Thing("TriggerEffect", null, new Vector3(0, 0, 44), "Trigger", 0.5f, true).AddComponent<TriggerEffect>();
+            te.effectTarget = wall;
+            te._effectEnum = TriggerEffect.EffectEnum.Move;
+            roots.AddRange(new[] { spikes, enemy.gameObject, door.gameObject, change, fly, wall, te.gameObject });
+            foreach (GameObject g in roots) g.SetActive(true);
+        }
+
+        // The attack room: the camera frames it from its start to its end.
+        static void Endless()
+        {
+            List<GameObject> roots = new List<GameObject>();
+            GameObject start = Thing("StartPoint", null, Vector3.zero), room = Thing("Room", null, Vector3.zero);
+            romArea area = new romArea { start = Thing("RoomStart", room.transform, Vector3.zero).transform, end = Thing("RoomEnd", room.transform, new Vector3(0, 0, 30)).transform };
+            Cam(roots, area);
+            Enemy enemy = Thing("Enemy", null, new Vector3(0, 0, 15), "Enemy", 0.5f).AddComponent<Enemy>();
+            enemy.curHp = 60;
+            roots.AddRange(new[] { start, room, enemy.gameObject });
+            foreach (GameObject g in roots) g.SetActive(true);
+        }
+    }
+}
