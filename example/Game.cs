@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using static Example.Wire;
 
@@ -9,15 +10,18 @@ namespace Example
         public const string Title = "Title";
 
         // A fresh world with every scene registered and the title scene loaded (Awake/OnEnable run now, Start on the
-        // first frame). prefsFile: PlayerPrefs loaded from it and saved to it.
-        public static void Boot(int seed = 1, string prefsFile = null)
+        // first frame). prefsFile: PlayerPrefs loaded from it and saved to it. setup: sets Data's inspector values before its Awake.
+        public static void Boot(int seed = 1, string prefsFile = null, Action<Data> setup = null)
         {
             EngineHost.Reset(seed);
+            Game.setup = setup;
             if (prefsFile != null) EngineHost.PrefsFile = prefsFile;
             EngineHost.RegisterScene(Title, BuildTitle);
             Scenes.Register();
             EngineHost.LoadScene(Title);
         }
+
+        static Action<Data> setup;
 
         // Everything under one root "Game", built inactive and activated once wired, so each Awake sees its fields.
         // AldeniaManager's DontDestroyOnLoad keeps the root, so the managers, the UI and the prefabs outlive chapter loads.
@@ -36,6 +40,7 @@ namespace Example
             data.speakAS = dataGo.AddComponent<AudioSource>();
             data.uiPool = uiPool;
             data.build = new Data.Build();
+            setup?.Invoke(data);
             data.BiontDebuffNums = new BiontDebuffNum[0];
             data.HurtEffects = new HurtEffect[0];
             data.PianQianWeapon = new Data.weaponPianQian[0];
