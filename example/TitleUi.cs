@@ -104,7 +104,7 @@ namespace Example
             Label(sp.onLineBag, "离线礼包");
             Label(sp.onLineBag.getRewards, "领取200金币");
             Label(sp.onLineBag.back, "关闭");
-            sp.activity = Label(Ui("activity", sp.transform, false), "活动").AddComponent<Activity>();
+            sp.activity = Click(Label(Ui("activity", sp.transform, false), "活动"), () => AldeniaManager.self.GetActivityPage()).AddComponent<Activity>();
             sp.mail = Panel<Mail>("mail", sp.transform, false);
             Hide(sp.GongGaoPanel, sp.AboutPanel, sp.HelpPanel, sp.CdKeyPanel, sp.StartBtn, sp.SetBtn, sp.CloseBtn, sp.btn360, sp.mail.tipObj);
             Under(Click(Label(Ui("PolicyTick", sp.transform), "我已阅读并同意"), sp.OnClickPolicyChange).transform, sp.Image_Choose);
