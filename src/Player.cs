@@ -27,6 +27,7 @@ public class Player : Biont
     // Time left of each timed state; the state is on while its time is above 0.
     private float shieldT, changeBodyT, bumpT, magnetT;
     private Vector3 lastPositionV3;
+    private bool isDead;
 
     public bool isShield => shieldT > 0;
     public bool isChangeBody => changeBodyT > 0;
@@ -55,6 +56,12 @@ public class Player : Biont
         shieldT -= Tool.deltaTime;
         changeBodyT -= Tool.deltaTime;
         bumpT -= Tool.deltaTime;
+        // Hp at 0 or below: dead once, the death overlay opens; a revive brings hp back.
+        if (curHp <= 0 && !isDead)
+        {
+            isDead = true;
+            UiMgr.Self.deadTop.gameObject.SetActive(true);
+        }
         if (magnetT > 0)
         {
             magnetT -= Tool.deltaTime;
@@ -77,6 +84,10 @@ public class Player : Biont
     public void SetHp(float hpMultiple)
     {
         curHp = maxHp * hpMultiple;
+        if (curHp > 0)
+        {
+            isDead = false;
+        }
     }
 
     public void SetRecoverHp(float hpMultiple)
@@ -91,6 +102,7 @@ public class Player : Biont
     public void SetRevive()
     {
         curHp = maxHp;
+        isDead = false;
         curStateType = StateEnum.Run;
         IsDisControl = false;
     }
