@@ -4,6 +4,7 @@ using Mall;
 using PetSelect;
 using RoleSelect;
 using Start;
+using Strong;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -55,6 +56,7 @@ namespace Example
             Label(ui.timeLimit.buy, "购买");
             ui.upSuccessPanel = Panel<UpSuccessPanel>("UpSuccessPanel", c, false);
             ui.GameWinPanelTF = Ui("GameWinPanel", c, false).transform;
+            StrongScreen(c, ui);
             ui.dialogue = Panel<Dialogue>("Dialogue", c, false);
             ui.dialogue.dialogheHeadIma = Many(2, i => (RectTransform)Label(Ui(((UiMgr.SpeakerEnum)i).ToString(), ui.dialogue.AllTF, false), i == 0 ? "主角" : "机器人").transform);
             Under(ui.dialogue.AllTF, ui.dialogue.dialogueText);
@@ -195,7 +197,13 @@ namespace Example
             Label(ps.close, "返回");
             Label(ps.adObj, "看视频领10钻石");
             MidPetCtl mid = ps.midPetCtl = Panel<MidPetCtl>("midPetCtl", ps.transform);
-            mid.petAvatar = Many(5, i => Label(Ui("Pet" + i, mid.petFather, i == 0), "宠物" + (i + 1)).transform);
+            mid.petAvatar = Many(5, i =>
+            {
+                GameObject a = Label(Ui("Pet" + i, mid.petFather, i == 0), "宠物" + (i + 1));
+                a.AddComponent<Animator>();
+                Set(a.AddComponent<AnimatorAdjust>(), "IntervalTime", 3f);
+                return a.transform;
+            });
             mid.showMove = -300;
             mid.moveTm = 0.3f;
             On(mid.gameObject, EventTriggerType.BeginDrag, mid.SetBeginDrag);
@@ -221,6 +229,21 @@ namespace Example
             for (int i = 0; i < 5; i++) Ui("Selected", Ui("Img", Ui("Head" + i, heads.transform).AddComponent<Button>().transform).transform, false);
             Label(Panel<PetBagCtl>("petBagCtl", ps.transform).petBag, "宠物礼包");
             return ps;
+        }
+
+        // Nothing in src opens it: a "get stronger" button on role select and on the win panel shows it, as an inspector handler does.
+        static void StrongScreen(Transform c, UiMgr ui)
+        {
+            StrongPanel sp = Panel<StrongPanel>("StrongPanel", c, false);
+            Label(sp.roleUP_tip, "角色可升级");
+            Label(sp.weaponUP_tip, "武器可升级");
+            Label(sp.petUP_tip, "宠物可升级");
+            Label(sp.role, "角色");
+            Label(sp.weapon, "武器");
+            Label(sp.pet, "宠物");
+            Label(sp.close, "关闭");
+            foreach (Transform parent in new[] { ui.roleSelectPanel.transform, ui.GameWinPanelTF })
+                Click(Label(Ui("StrongBtn", parent), "我要变强"), () => sp.gameObject.SetActive(true));
         }
 
         static MallCenter Shop(Transform c)
