@@ -135,6 +135,8 @@ namespace Example
             rs.bagsCtl = Panel<BagsContrl>("bagsCtl", rs.transform);
             Label(rs.bagsCtl.CzTF, "超值礼包");
             Label(rs.bagsCtl.ThTF, "特惠礼包");
+            // The bundle buttons stand here too: outside the shop they hide once bought.
+            Hide(Panel<XCBtn>("XCBtn", rs.transform).Buied, Panel<XGBtn>("XGBtn", rs.transform).Buied, Panel<WGBtn>("WGBtn", rs.transform).Buied);
             Label(rs.startBtn, "出战");
             Label(rs.closeBtn, "返回");
             // OpenPetSelectPanel(GameObject) takes the screen to go back to, as an inspector handler does.

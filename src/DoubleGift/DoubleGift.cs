@@ -17,7 +17,6 @@ namespace DoubleGift
         private int time;
         void Awake()
         {
-            time = 0;
         }
 
         void OnEnable()
