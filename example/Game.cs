@@ -9,19 +9,20 @@ namespace Example
         public const string Title = "Title";
 
         // A fresh world with every scene registered and the title scene loaded (Awake/OnEnable run now, Start on the
-        // first frame). prefsFile: PlayerPrefs loaded from it and saved to it.
-        public static void Boot(int seed = 1, string prefsFile = null)
+        // first frame). prefsFile: PlayerPrefs loaded from it and saved to it. directStart: the build variant started directly
+        // in a chapter (Data.build.isDirectStart), whose first scene also holds chapter 1's objects.
+        public static void Boot(int seed = 1, string prefsFile = null, bool directStart = false)
         {
             EngineHost.Reset(seed);
             if (prefsFile != null) EngineHost.PrefsFile = prefsFile;
-            EngineHost.RegisterScene(Title, BuildTitle);
+            EngineHost.RegisterScene(Title, () => BuildTitle(directStart));
             Scenes.Register();
             EngineHost.LoadScene(Title);
         }
 
         // Everything under one root "Game", built inactive and activated once wired, so each Awake sees its fields.
         // AldeniaManager's DontDestroyOnLoad keeps the root, so the managers, the UI and the prefabs outlive chapter loads.
-        static void BuildTitle()
+        static void BuildTitle(bool directStart)
         {
             GameObject game = new GameObject("Game");
             game.SetActive(false);
@@ -35,7 +36,7 @@ namespace Example
             data.effectAS = dataGo.AddComponent<AudioSource>();
             data.speakAS = dataGo.AddComponent<AudioSource>();
             data.uiPool = uiPool;
-            data.build = new Data.Build();
+            data.build = new Data.Build { isDirectStart = directStart };
             data.BiontDebuffNums = new BiontDebuffNum[0];
             data.HurtEffects = new HurtEffect[0];
             data.PianQianWeapon = new Data.weaponPianQian[0];
@@ -55,6 +56,7 @@ namespace Example
             managers.AddComponent<ChapterMgr>().mainChapters = Scenes.Chapters(bg);
             TitleUi.Build(root);
             game.SetActive(true);
+            if (directStart) Scenes.Chapter();
         }
     }
 }

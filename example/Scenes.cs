@@ -120,7 +120,7 @@ namespace Example
         // Along z from the StartPoint (0): silver coins 3, 5, 7; props Shield 10, Bomb 14 (reaching the spikes at 12 and
         // the enemy at 16), ChangeCoin 20, Hp 24, Magnet 28; a door 32, ChangeBody 36, FlyModeP 40, and a
         // TriggerEffect 44 that moves the wall at 46.
-        static void Chapter()
+        public static void Chapter()
         {
             List<GameObject> roots = new List<GameObject>();
             Cam(roots);
