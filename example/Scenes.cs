@@ -25,6 +25,8 @@ namespace Example
             effect = Thing("Effect", root, Vector3.zero);
             GameObject bullet = Thing("Bullet", root, Vector3.zero);
             bg = Thing("BG", root, Vector3.zero);
+            Bg(bg, BgMoveWithPlayer.moveWithType.withPlayer);
+            Bg(Thing("Far", bg.transform, Vector3.zero), BgMoveWithPlayer.moveWithType.withCamera).AddComponent<BgMoveWithCamera>().bgMoveY = 0.5f;
             d.GoldCoinObj = Coin("GoldCoin", root, Vector3.zero, global::Coin.CoinEnum.GoldCoin);
             d.players = Many(4, i =>
             {
@@ -35,6 +37,10 @@ namespace Example
                 p.bumpTm = 1;
                 p.magnetRadius = 6;
                 p.convertRadius = 8;
+                WeaponEffects w = Thing("Weapon", p.transform, Vector3.zero).AddComponent<WeaponEffects>();
+                w.MaterialEffects = new[] { Thing("Glow", w.transform, Vector3.zero).transform };
+                w.ParticleEffects = new[] { Thing("Sparks", w.transform, Vector3.zero).transform };
+                Hide(w.MaterialEffects[0], w.ParticleEffects[0]);
                 return p;
             });
             d.pets = Many(5, i =>
@@ -96,15 +102,31 @@ namespace Example
             return g;
         }
 
+        // A scrolling background layer: its material's offset follows the player's or the camera's way.
+        static GameObject Bg(GameObject g, BgMoveWithPlayer.moveWithType type)
+        {
+            g.AddComponent<MeshRenderer>().sharedMaterial = new Material { name = g.name };
+            g.AddComponent<ChangeMaterialOffest>();
+            BgMoveWithPlayer b = g.AddComponent<BgMoveWithPlayer>();
+            b.moveType = type;
+            b.BgMoveZ = 0.1f;
+            b.BgMoveY = 0.05f;
+            return g;
+        }
+
+        static romArea Room(Transform parent, float start, float end) =>
+            new romArea { start = Thing("RoomStart", parent, new Vector3(0, 0, start)).transform, end = Thing("RoomEnd", parent, new Vector3(0, 0, end)).transform };
+
         static GameObject Cam(List<GameObject> roots, params romArea[] rooms)
         {
-            GameObject g = Thing("Main Camera", null, new Vector3(10, 3, 0));
+            GameObject g = Thing("Main Camera", null, new Vector3(0, 1, -10));
             g.tag = "MainCamera";
             g.AddComponent<Camera>();
             CameraMgr m = g.AddComponent<CameraMgr>();
             m.rooms = rooms;
             m.heigh = 3;
             m.deepth = 10;
+            m.wide = 2;
             m.maxH = 20;
             m.minH = -5;
             m.attckDeepth = 0.8f;
@@ -119,13 +141,16 @@ namespace Example
 
         // Along z from the StartPoint (0): silver coins 3, 5, 7; props Shield 10, Bomb 14 (reaching the spikes at 12 and
         // the enemy at 16), ChangeCoin 20, Hp 24, Magnet 28; a door 32, ChangeBody 36, FlyModeP 40, and a
-        // TriggerEffect 44 that moves the wall at 46.
+        // TriggerEffect 44 that moves the wall at 46; a silver coin 30 in the magnet's reach; an attack room 50-70; an
+        // inactive intro camera (PlayerCamera) on the StartPoint.
         static void Chapter()
         {
             List<GameObject> roots = new List<GameObject>();
-            Cam(roots);
-            roots.Add(Thing("StartPoint", null, Vector3.zero));
-            for (int i = 0; i < 3; i++) roots.Add(Coin("Coin" + i, null, new Vector3(0, 0, 3 + 2 * i), global::Coin.CoinEnum.SilverCoin));
+            GameObject room = Thing("Room", null, Vector3.zero);
+            Cam(roots, Room(room.transform, 50, 70));
+            GameObject start = Thing("StartPoint", null, Vector3.zero);
+            roots.AddRange(new[] { start, room });
+            for (int i = 0; i < 4; i++) roots.Add(Coin("Coin" + i, null, new Vector3(0, 0, i < 3 ? 3 + 2 * i : 30), global::Coin.CoinEnum.SilverCoin));
             float[] propZ = { 10, 14, 20, 24, 28 };
             for (int i = 0; i < propZ.Length; i++)
             {
@@ -141,13 +166,18 @@ namespace Example
             spikes.AddComponent<SceneProp>();
             Enemy enemy = Thing("Enemy", null, new Vector3(0, 0, 16), "Enemy", 0.5f).AddComponent<Enemy>();
             enemy.curHp = 30;
+            MaterialFlash flash = enemy.gameObject.AddComponent<MaterialFlash>();
+            flash.myRender = new[] { enemy.gameObject.AddComponent<MeshRenderer>() };
+            flash.skinRender = new SkinnedMeshRenderer[0];
+            flash.normalMat = new Material { name = "enemy" };
+            flash.flashMat = new Material { name = "flash" };
             DoorAtt door = Thing("Door", null, new Vector3(0, 0, 32), "Trigger", 1, true).AddComponent<DoorAtt>();
             door.Cullet = effect;
             door.creatTime = 0.5f;
             door.breakAC = Clip("doorBreak");
             GameObject change = Thing("ChangeBody", null, new Vector3(0, 0, 36), "Trigger", 0.5f, true);
             Thing("Effect", change.transform, Vector3.zero);
-            change.AddComponent<ChangeBody>();
+            change.AddComponent<ChangeBody>().isShowEffect = true;
             GameObject fly = Thing("FlyModeP", null, new Vector3(0, 0, 40), "Trigger", 0.5f, true);
             fly.AddComponent<FlyModeP>();
             GameObject wall = Thing("Wall", null, new Vector3(0, 0, 46), "Scene", 1);
@@ -158,6 +188,10 @@ namespace Example
             TriggerEffect te = Thing("TriggerEffect", null, new Vector3(0, 0, 44), "Trigger", 0.5f, true).AddComponent<TriggerEffect>();
             te.effectTarget = wall;
             te._effectEnum = TriggerEffect.EffectEnum.Move;
+            GameObject intro = Thing("PlayerCamera", null, Vector3.zero);
+            intro.AddComponent<Camera>();
+            intro.AddComponent<Animator>().updateMode = AnimatorUpdateMode.UnscaledTime;
+            intro.AddComponent<PlayerCamera>().FollowTargetTF = start.transform;
             roots.AddRange(new[] { spikes, enemy.gameObject, door.gameObject, change, fly, wall, te.gameObject });
             foreach (GameObject g in roots) g.SetActive(true);
         }
@@ -167,8 +201,7 @@ namespace Example
         {
             List<GameObject> roots = new List<GameObject>();
             GameObject start = Thing("StartPoint", null, Vector3.zero), room = Thing("Room", null, Vector3.zero);
-            romArea area = new romArea { start = Thing("RoomStart", room.transform, Vector3.zero).transform, end = Thing("RoomEnd", room.transform, new Vector3(0, 0, 30)).transform };
-            Cam(roots, area);
+            Cam(roots, Room(room.transform, 0, 30));
             Enemy enemy = Thing("Enemy", null, new Vector3(0, 0, 15), "Enemy", 0.5f).AddComponent<Enemy>();
             enemy.curHp = 60;
             roots.AddRange(new[] { start, room, enemy.gameObject });

@@ -178,7 +178,7 @@ public class ChapterMgr : MonoBehaviour {
 			Data.self.curPetI = Data.self.savePetI;
 		}
 		if (Data.self.curPetI >= 0) {
-			Instantiate(Data.self.pets[Data.self.curPetI].gameObject);
+			Instantiate(Data.self.pets[Data.self.curPetI].gameObject).GetComponent<Pet>().SetShowBody(true);
 		}
 		
 		TimeScale.SetTimeNormal();
