@@ -89,16 +89,19 @@ namespace Tests
         [Fact]
         public void ChangeCoinHpCapAndABombWithNothingInRange()
         {
-            StartChapter();
+            Player p = StartChapter();
             Find("PropBomb").transform.position = new Vector3(0, 0, 60);
             Put(20);
             Assert.False(Find("Enemy").activeSelf);
             Assert.Equal(1, Data.self.curKillEnemyNum);
+            p.curHp = p.maxHp - 10;
+            Put(24);
+            Assert.Equal(p.maxHp, p.curHp);
             Put(60);
             Assert.False(Find("PropBomb"));
             Assert.True(Find("Spikes").activeSelf);
             Assert.Equal(0, Shown("Effect(Clone)"));
-            Assert.Equal(new[] { "prop2", "prop1" }, Played());
+            Assert.Equal(new[] { "prop2", "prop3", "prop1" }, Played());
             Assert.Empty(EngineHost.Errors);
         }
 
