@@ -4,9 +4,9 @@ using UnityEngine;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
-    // As ACTk: implicit conversions both ways and ++/--, but no arithmetic or comparison operators.
+    // As ACTk: implicit conversions both ways and ++, but no arithmetic or comparison operators.
     [Serializable]
-    public struct ObscuredInt : IEquatable<ObscuredInt>
+    public struct ObscuredInt
     {
         static readonly System.Random keys = new System.Random();
         internal static int NewKey() => keys.Next(1, int.MaxValue);
@@ -17,34 +17,29 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator ObscuredInt(int value) => new ObscuredInt(value);
         public static implicit operator int(ObscuredInt value) => value.hiddenValue ^ value.currentCryptoKey;
         public static ObscuredInt operator ++(ObscuredInt input) => (int)input + 1;
-        public static ObscuredInt operator --(ObscuredInt input) => (int)input - 1;
-        public bool Equals(ObscuredInt other) => (int)this == (int)other;
-        public override bool Equals(object obj) => obj is ObscuredInt o && Equals(o);
+        public override bool Equals(object obj) => obj is ObscuredInt o && (int)this == (int)o;
         public override int GetHashCode() => ((int)this).GetHashCode();
         public override string ToString() => ((int)this).ToString();
-        public string ToString(string format) => ((int)this).ToString(format);
     }
 
     [Serializable]
-    public struct ObscuredBool : IEquatable<ObscuredBool>
+    public struct ObscuredBool
     {
         [SerializeField] int currentCryptoKey, hiddenValue;
         ObscuredBool(bool value) { currentCryptoKey = ObscuredInt.NewKey(); hiddenValue = (value ? 1 : 0) ^ currentCryptoKey; }
 
         public static implicit operator ObscuredBool(bool value) => new ObscuredBool(value);
         public static implicit operator bool(ObscuredBool value) => (value.hiddenValue ^ value.currentCryptoKey) != 0;
-        public bool Equals(ObscuredBool other) => (bool)this == (bool)other;
-        public override bool Equals(object obj) => obj is ObscuredBool o && Equals(o);
+        public override bool Equals(object obj) => obj is ObscuredBool o && (bool)this == (bool)o;
         public override int GetHashCode() => ((bool)this).GetHashCode();
         public override string ToString() => ((bool)this).ToString();
     }
 
     [Serializable]
-    public sealed class ObscuredString : IEquatable<ObscuredString>
+    public sealed class ObscuredString
     {
         [SerializeField] int currentCryptoKey;
-        [SerializeField] char[] hiddenValue = new char[0];
-        ObscuredString() { }
+        [SerializeField] char[] hiddenValue;
         ObscuredString(string value) { currentCryptoKey = ObscuredInt.NewKey(); hiddenValue = Mask(value.ToCharArray(), currentCryptoKey); }
 
         static char[] Mask(char[] c, int key)
@@ -56,8 +51,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static implicit operator ObscuredString(string value) => value == null ? null : new ObscuredString(value);
         public static implicit operator string(ObscuredString value) => value?.Value;
-        public bool Equals(ObscuredString other) => other is not null && Value == other.Value;
-        public override bool Equals(object obj) => obj is ObscuredString o && Equals(o);
+        public override bool Equals(object obj) => obj is ObscuredString o && Value == o.Value;
         public override int GetHashCode() => Value.GetHashCode();
         public override string ToString() => Value;
     }

@@ -15,7 +15,7 @@ namespace UnityEngine
     {
         readonly string m_Class;
         internal Type m_Type;
-        public AndroidJavaObject(string className, params object[] args) { m_Class = className; }
+        public AndroidJavaObject(string className) { m_Class = className; }
         public void Dispose() { }
 
         Type JavaType => m_Type ?? throw new AndroidJavaException("java.lang.NoSuchMethodError: " + m_Class + " is not a class");

@@ -11,13 +11,10 @@ namespace UnityEngine
 {
     public partial class Object
     {
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, default);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, false, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, false, position, rotation);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, default);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays, null, default);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, default);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, position, rotation);
 
-        static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion rot)
+        static Object Clone(Object original, Vector3? pos, Quaternion rot)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -33,9 +30,8 @@ namespace UnityEngine
                 if (kv.Key is Component c) CopyFields(c, kv.Value, c.GetType(), map, 0);
             root.name = src.name + "(Clone)";
             Transform t = root.transform;
-            if (parent is not null) t.Link(parent);
             if (pos.HasValue) { t.position = pos.Value; t.rotation = rot; }
-            else if (parent is null || worldStays) { t.position = src.transform.position; t.rotation = src.transform.rotation; }
+            else { t.position = src.transform.position; t.rotation = src.transform.rotation; }
             World.SyncTree(root);
             return map[original];
         }

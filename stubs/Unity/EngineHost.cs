@@ -23,14 +23,12 @@ namespace UnityEngine
             get => prefsFile;
             set { prefsFile = value; if (value != null) PlayerPrefs.Load(value); }
         }
-        public static IEnumerable<GameObject> Roots => World.roots.Select(t => t.gameObject).ToList();
 
         public static void Reset(int seed = 1)
         {
             foreach (Transform r in World.roots.ToArray()) World.DestroyNow(r.gameObject, false);
             World.roots.Clear();
             World.destroyQueue.Clear();
-            World.timed.Clear();
             World.scenes.Clear();
             World.sceneNames.Clear();
             World.loads.Clear();
@@ -41,7 +39,6 @@ namespace UnityEngine
             PlayerPrefs.prefs.Clear();
             prefsFile = null;
             Input.Reset();
-            Screen.Reset();
             Random.InitState(seed);
             Log.Clear();
             Errors.Clear();
@@ -96,13 +93,12 @@ namespace UnityEngine
             }
         }
 
-        public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
-        public static void Run(float seconds) => Frames((int)Math.Ceiling(seconds / FrameTime - 1e-4));
+        public static void Run(float seconds) { for (int n = (int)Math.Ceiling(seconds / FrameTime - 1e-4); n > 0; n--) Frame(); }
 
         public static void Tap(GameObject go)
         {
             Check(go);
-            PointerEventData d = new PointerEventData(null) { position = Input.mousePosition, pressPosition = Input.mousePosition, pointerPress = go };
+            PointerEventData d = new PointerEventData();
             Exec<IPointerDownHandler>(go, h => h.OnPointerDown(d));
             Exec<IPointerUpHandler>(go, h => h.OnPointerUp(d));
             Exec<IPointerClickHandler>(go, h => h.OnPointerClick(d));
@@ -113,16 +109,13 @@ namespace UnityEngine
         {
             Check(go);
             Input.mousePosition = new Vector3(500, 300, 0);
-            PointerEventData d = new PointerEventData(null) { position = Input.mousePosition, pressPosition = Input.mousePosition, pointerDrag = go };
+            PointerEventData d = new PointerEventData();
             Exec<IBeginDragHandler>(go, h => h.OnBeginDrag(d));
             Frame();
             Input.mousePosition += new Vector3(dx, 0, 0);
-            d.position = Input.mousePosition;
-            d.delta = new Vector2(dx, 0);
             Exec<IDragHandler>(go, h => h.OnDrag(d));
             Frame();
-            Exec<IEndDragHandler>(go, h => h.OnEndDrag(d));
-            Frame();
+            Frame(); // the release: nothing handles a drag's end
         }
 
         public static void Back()
@@ -169,7 +162,6 @@ namespace UnityEngine
     {
         internal static List<Transform> roots = new List<Transform>();
         internal static List<Object> destroyQueue = new List<Object>();
-        internal static List<(Object o, double at)> timed = new List<(Object, double)>();
         internal static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static List<string> sceneNames = new List<string>();
         internal static List<(string, AsyncOperation)> loads = new List<(string, AsyncOperation)>();
@@ -244,11 +236,7 @@ namespace UnityEngine
         static void Kill(Component c, bool messages)
         {
             if (c is Behaviour b && b.m_On) { b.m_On = false; if (messages) b.OnState(false); }
-            if (c is MonoBehaviour mb)
-            {
-                Coroutines.Stop(mb, null);
-                if (messages && mb.m_Awoken) Call(mb, "OnDestroy");
-            }
+            if (c is MonoBehaviour mb) Coroutines.Stop(mb);
             c.m_Dead = true;
         }
 
@@ -257,8 +245,6 @@ namespace UnityEngine
             Object[] q = destroyQueue.ToArray();
             destroyQueue.Clear();
             foreach (Object o in q) DestroyNow(o, true);
-            foreach ((Object o, double at) x in timed.ToArray())
-                if (Time.t >= x.at) { timed.Remove(x); DestroyNow(x.o, true); }
         }
 
         // A scene load: every root not kept by DontDestroyOnLoad goes, then the registered builder runs.

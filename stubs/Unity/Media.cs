@@ -8,8 +8,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float orthographicSize = 5f;
-        public bool orthographic;
         // The first enabled camera on an active object tagged "MainCamera".
         public static Camera main => World.All().Where(g => g.tag == "MainCamera" && g.activeInHierarchy)
             .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
@@ -17,14 +15,11 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public Texture() { }
         public Texture(string name) { this.name = name; }
     }
 
     public class Sprite : Object
     {
-        public Texture texture;
-        public Sprite() { }
         public Sprite(string name) { this.name = name; }
     }
 
@@ -32,9 +27,8 @@ namespace UnityEngine
     {
         public Color color = Color.white;
         public Vector2 mainTextureOffset;
-        public Texture mainTexture;
         public Material() { }
-        public Material(Material source) { name = source.name; color = source.color; mainTextureOffset = source.mainTextureOffset; mainTexture = source.mainTexture; }
+        public Material(Material source) { name = source.name; color = source.color; mainTextureOffset = source.mainTextureOffset; }
     }
 
     public class Renderer : Component
@@ -56,34 +50,28 @@ namespace UnityEngine
     }
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
-    public class TrailRenderer : Renderer
-    {
-        public float time = 5f;
-        public void Clear() { }
-    }
+    public class TrailRenderer : Renderer { }
 
     public class AudioClip : Object
     {
-        public float length;
         public AudioClip(string name) { this.name = name; }
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f;
-        public bool loop, mute;
+        public float volume = 1f;
+        public bool loop;
         [NonSerialized] public List<AudioClip> played = new List<AudioClip>();
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = clip != null;
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
         public void PlayOneShot(AudioClip clip) => played.Add(clip);
         public void PlayOneShot(AudioClip clip, float volumeScale) => played.Add(clip);
         internal override void OnState(bool on) { if (!on) isPlaying = false; }
     }
 
-    public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
+    public enum AnimatorUpdateMode { Normal = 0, UnscaledTime = 2 }
 
     public struct AnimatorStateInfo
     {
@@ -94,18 +82,9 @@ namespace UnityEngine
     {
         public AnimatorUpdateMode updateMode;
         [NonSerialized] public List<string> triggers = new List<string>();
-        readonly Dictionary<string, object> values = new Dictionary<string, object>();
         double t0, u0;
-        internal override void OnState(bool on) { if (on) Play(""); }
-        public void Play(string stateName) { t0 = Time.t; u0 = Time.ut; }
+        internal override void OnState(bool on) { if (on) { t0 = Time.t; u0 = Time.ut; } }
         public void SetTrigger(string name) => triggers.Add(name);
-        public void ResetTrigger(string name) => triggers.Remove(name);
-        public void SetBool(string name, bool value) => values[name] = value;
-        public bool GetBool(string name) => values.TryGetValue(name, out object v) && v is bool b && b;
-        public void SetFloat(string name, float value) => values[name] = value;
-        public float GetFloat(string name) => values.TryGetValue(name, out object v) && v is float f ? f : 0f;
-        public void SetInteger(string name, int value) => values[name] = value;
-        public int GetInteger(string name) => values.TryGetValue(name, out object v) && v is int i ? i : 0;
         // The state's time grows by 1 a second of the update mode's clock since the animator was enabled.
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
             new AnimatorStateInfo { normalizedTime = (float)(updateMode == AnimatorUpdateMode.UnscaledTime ? Time.ut - u0 : Time.t - t0) };

@@ -12,7 +12,7 @@ namespace UnityEngine
         internal override void Sync()
         {
             if (m_Dead) return;
-            if (!gameObject.activeInHierarchy) Coroutines.Stop(this, null);
+            if (!gameObject.activeInHierarchy) Coroutines.Stop(this);
             else if (!m_Awoken) { m_Awoken = true; World.Call(this, "Awake"); }
             base.Sync();
         }
@@ -27,9 +27,6 @@ namespace UnityEngine
             }
             return Coroutines.Start(this, routine);
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, routine);
-        public void StopAllCoroutines() => Coroutines.Stop(this, null);
         public static void print(object message) => Debug.Log(message);
     }
 
@@ -51,33 +48,6 @@ namespace UnityEngine
         internal Coroutine() { }
     }
 
-    // Unity runs these as nested coroutines: MoveNext() answers keepWaiting each frame.
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float end;
-        public WaitForSecondsRealtime(float time) { end = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting => Time.realtimeSinceStartup < end;
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> f;
-        public WaitUntil(Func<bool> predicate) { f = predicate; }
-        public override bool keepWaiting => !f();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> f;
-        public WaitWhile(Func<bool> predicate) { f = predicate; }
-        public override bool keepWaiting => f();
-    }
-
     internal static class Coroutines
     {
         internal static List<Coroutine> all = new List<Coroutine>();
@@ -90,9 +60,9 @@ namespace UnityEngine
             return c;
         }
 
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
+        internal static void Stop(MonoBehaviour owner)
         {
-            foreach (Coroutine c in all) if (c.owner == owner && (routine == null || c.routine == routine)) c.done = true;
+            foreach (Coroutine c in all) if (c.owner == owner) c.done = true;
         }
 
         // Runs the routine to its next yield and records what it waits for.

@@ -10,7 +10,6 @@ namespace UnityEngine
         internal bool m_Dead;
         string m_Name = "";
         public virtual string name { get => m_Name; set => m_Name = value; }
-        public int GetInstanceID() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         public override string ToString() => m_Dead ? "null" : name + " (" + GetType().FullName + ")";
 
         // A destroyed object compares equal to null, as in Unity.
@@ -18,19 +17,16 @@ namespace UnityEngine
         public static bool operator ==(Object x, Object y) { bool nx = !x, ny = !y; return nx || ny ? nx && ny : ReferenceEquals(x, y); }
         public static bool operator !=(Object x, Object y) => !(x == y);
         public override bool Equals(object other) => other is Object o ? this == o : other == null && !this;
-        public override int GetHashCode() => GetInstanceID();
+        public override int GetHashCode() => base.GetHashCode();
 
         public static void Destroy(Object obj) { if (obj) World.destroyQueue.Add(obj); }
-        public static void Destroy(Object obj, float t) { if (obj) World.timed.Add((obj, Time.t + t)); }
-        public static void DestroyImmediate(Object obj) => World.DestroyNow(obj, true);
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject g = target as GameObject ?? (target as Component)?.gameObject;
             if (g) g.transform.root.gameObject.m_Keep = true;
         }
-        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object =>
-            World.All().Where(g => g.activeInHierarchy).SelectMany(g => g.m_Comps.Cast<Object>().Prepend(g)).OfType<T>().ToArray();
+            World.All().Where(g => g.activeInHierarchy).SelectMany(g => g.m_Comps).OfType<T>().ToArray();
     }
 
     public sealed class GameObject : Object
@@ -65,66 +61,26 @@ namespace UnityEngine
             m_Active = value;
             World.SyncTree(this);
         }
-        public bool CompareTag(string tag) => this.tag == tag;
 
-        public static GameObject Find(string name)
-        {
-            if (name.Contains('/'))
-            {
-                string[] p = name.TrimStart('/').Split('/', 2);
-                foreach (Transform r in World.roots.ToArray())
-                    if (r.name == p[0] && r.Find(p[1]) is Transform f && f.gameObject.activeInHierarchy) return f.gameObject;
-                return null;
-            }
-            return World.All().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-        }
-        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => World.All().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
+        public static GameObject Find(string name) => World.All().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
         public T GetComponent<T>()
         {
             foreach (Component c in m_Comps) if (c is T t) return t;
             return default;
         }
-        public Component GetComponent(Type type) => m_Comps.FirstOrDefault(type.IsInstanceOfType);
-        public T[] GetComponents<T>() => m_Comps.OfType<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             World.Tree(this).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.m_Comps.OfType<T>()).ToArray();
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t is not null; t = t.m_Parent)
-                if (t.gameObject.GetComponent<T>() is T c) return c;
-            return default;
-        }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type componentType)
         {
-            if (componentType == typeof(RectTransform)) return transform is RectTransform rt ? rt : ToRect();
-            foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             Component c = (Component)Activator.CreateInstance(componentType, true);
             c.m_GameObject = this;
             m_Comps.Add(c);
             if (c is Behaviour b) b.Sync();
             return c;
-        }
-        RectTransform ToRect()
-        {
-            Transform old = transform;
-            RectTransform rt = new RectTransform
-            {
-                m_GameObject = this, m_Parent = old.m_Parent, m_Children = old.m_Children,
-                m_LocalPosition = old.m_LocalPosition, m_LocalRotation = old.m_LocalRotation, m_LocalScale = old.m_LocalScale
-            };
-            foreach (Transform ch in rt.m_Children) ch.m_Parent = rt;
-            List<Transform> sib = old.Siblings;
-            sib[sib.IndexOf(old)] = rt;
-            m_Comps[0] = rt;
-            old.m_Dead = true;
-            return rt;
         }
 
         public void SendMessage(string methodName) => SendMessage(methodName, null, false);
@@ -141,16 +97,10 @@ namespace UnityEngine
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject.transform;
         public override string name { get => m_GameObject.name; set => m_GameObject.name = value; }
-        public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
-        public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
+        public bool CompareTag(string tag) => m_GameObject.tag == tag;
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
-        public void SendMessage(string methodName) => m_GameObject.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => m_GameObject.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component

@@ -9,42 +9,35 @@ namespace UnityEngine
     {
         public float radius = 0.5f;
         public bool isTrigger;
-        public bool enabled = true;
-        internal bool Live => this && enabled && gameObject.activeInHierarchy;
+        internal bool Live => this && gameObject.activeInHierarchy;
     }
     public class SphereCollider : Collider { }
-    public class BoxCollider : Collider { }
 
     public class Rigidbody : Component
     {
         public bool useGravity = true;
-        public bool isKinematic;
-        public Vector3 velocity;
     }
 
     public struct LayerMask
     {
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "Player", "Enemy", "Scene", "Trigger" };
         int m_Mask;
-        public int value { get => m_Mask; set => m_Mask = value; }
         public static implicit operator int(LayerMask mask) => mask.m_Mask;
         public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
         public static int NameToLayer(string layerName) => layerName == null ? -1 : Array.IndexOf(names, layerName);
-        public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] ?? "" : "";
-        public static int GetMask(params string[] layerNames) => layerNames.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | 1 << l);
     }
 
     public static class Physics
     {
         internal static List<(Collider a, Collider b)> pairs = new List<(Collider, Collider)>();
 
-        static List<Collider> Live() => World.All().Where(g => g.activeInHierarchy).SelectMany(g => g.m_Comps.OfType<Collider>()).Where(c => c.enabled).ToList();
+        static List<Collider> Live() => World.All().Where(g => g.activeInHierarchy).SelectMany(g => g.m_Comps.OfType<Collider>()).ToList();
         static bool Meet(Collider a, Vector3 p, float r) => Vector3.Distance(a.transform.position, p) <= a.radius + r;
 
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1) =>
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) =>
             Live().Where(c => (layerMask & 1 << c.gameObject.layer) != 0 && Meet(c, position, radius)).ToArray();
 
-        // Trigger messages: Enter when an overlap starts, Stay on each later frame, Exit when it ends.
+        // Trigger messages: Enter when an overlap starts, Stay on each later frame.
         internal static void Step()
         {
             List<Collider> cs = Live();
@@ -54,8 +47,7 @@ namespace UnityEngine
                     if ((cs[i].isTrigger || cs[j].isTrigger) && Meet(cs[i], cs[j].transform.position, cs[j].radius)) now.Add((cs[i], cs[j]));
             HashSet<(Collider, Collider)> before = new HashSet<(Collider, Collider)>(pairs);
             pairs = now;
-            foreach ((Collider a, Collider b) p in now) Send(p, before.Remove(p) ? "OnTriggerStay" : "OnTriggerEnter");
-            foreach ((Collider a, Collider b) p in before) if (p.a.Live && p.b.Live) Send(p, "OnTriggerExit");
+            foreach ((Collider a, Collider b) p in now) Send(p, before.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
         }
 
         static void Send((Collider a, Collider b) p, string message)

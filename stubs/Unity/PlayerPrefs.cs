@@ -12,13 +12,9 @@ namespace UnityEngine
         internal static Dictionary<string, object> prefs = new Dictionary<string, object>();
 
         public static int GetInt(string key, int defaultValue = 0) => prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) => prefs[key] = value;
-        public static void SetFloat(string key, float value) => prefs[key] = value;
         public static void SetString(string key, string value) => prefs[key] = value;
-        public static bool HasKey(string key) => prefs.ContainsKey(key);
-        public static void DeleteKey(string key) => prefs.Remove(key);
         public static void DeleteAll() => prefs.Clear();
 
         // One line a key: type letter, key and value, tab-separated and backslash-escaped.
@@ -26,7 +22,7 @@ namespace UnityEngine
         {
             if (EngineHost.PrefsFile == null) return;
             File.WriteAllLines(EngineHost.PrefsFile, prefs.Select(kv =>
-                (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" + Esc(kv.Key) + "\t" + Esc(System.Convert.ToString(kv.Value, CultureInfo.InvariantCulture))));
+                (kv.Value is int ? "i" : "s") + "\t" + Esc(kv.Key) + "\t" + Esc(System.Convert.ToString(kv.Value, CultureInfo.InvariantCulture))));
         }
 
         internal static void Load(string file)
@@ -38,7 +34,7 @@ namespace UnityEngine
                 string[] p = line.Split('\t');
                 if (p.Length != 3) continue;
                 string v = Unesc(p[2]);
-                prefs[Unesc(p[1])] = p[0] == "i" ? int.Parse(v, CultureInfo.InvariantCulture) : p[0] == "f" ? float.Parse(v, CultureInfo.InvariantCulture) : v;
+                prefs[Unesc(p[1])] = p[0] == "i" ? int.Parse(v, CultureInfo.InvariantCulture) : v;
             }
         }
 

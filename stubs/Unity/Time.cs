@@ -1,4 +1,4 @@
-// Stand-in for Unity's Time and Screen (the engine is not on this machine): the host's frame loop advances it by a fixed frame time.
+// Stand-in for Unity's Time (the engine is not on this machine): the host's frame loop advances it by a fixed frame time.
 namespace UnityEngine
 {
     public static class Time
@@ -7,7 +7,6 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time => (float)t;
         public static float unscaledTime => (float)ut;
         public static float realtimeSinceStartup => (float)ut;
@@ -28,21 +27,7 @@ namespace UnityEngine
             t = ut = lt = 0;
             timeScale = 1f;
             deltaTime = unscaledDeltaTime = 0f;
-            fixedDeltaTime = 0.02f;
             frameCount = 0;
         }
-    }
-
-    public static class Screen
-    {
-        public static int width { get; private set; } = 1280;
-        public static int height { get; private set; } = 720;
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        internal static void Reset() { width = 1280; height = 720; sleepTimeout = SleepTimeout.SystemSetting; }
-    }
-
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1, SystemSetting = -2;
     }
 }
