@@ -84,10 +84,6 @@ public class Player : Biont
     public void SetHp(float hpMultiple)
     {
         curHp = maxHp * hpMultiple;
-        if (curHp > 0)
-        {
-            isDead = false;
-        }
     }
 
     public void SetRecoverHp(float hpMultiple)

@@ -45,10 +45,7 @@ public class TimeLimit : MonoBehaviour
         {
             // 同MissionOrderCensor的计费点18-20
             Data.self._savePlayers[id - 18].saveWeapons[3].isHave = true;
-            if (Data.self._savePlayers[id - 18].saveWeapons[3].isTempUse)
-            {
-                Data.self._savePlayers[id - 18].saveWeapons[3].isTempUse = false;
-            }
+            Data.self._savePlayers[id - 18].saveWeapons[3].isTempUse = false;
             Data.self.SetSaveData();
             ChargeLog log = new ChargeLog(id, 0);
             Logment.self.setCharge(log);

@@ -2,28 +2,23 @@ using UnityEngine;
 
 namespace GamePanel
 {
-    // 游戏内界面：摇杆、攻击按钮与暂停按钮
+    // 游戏内界面：摇杆与暂停按钮
     public class GamePanel : MonoBehaviour
     {
         public GameObject stopBtn;
         public Transform joystickKnob;
-        public bool isRunAttack, isAttack;
         private float startZ;
 
         public GameMode TemGameMode => Data.self.curGameMode;
 
         void OnEnable()
         {
-            startZ = Player.self != null ? Player.self.transform.position.z : 0;
+            startZ = Player.self.transform.position.z;
         }
 
         // 玩家离本界面上次打开时所在位置的距离（z）
         public float GetPlayerRunDistance()
         {
-            if (Player.self == null)
-            {
-                return 0;
-            }
             return Mathf.Abs(Player.self.transform.position.z - startZ);
         }
 
@@ -32,14 +27,13 @@ namespace GamePanel
             joystickKnob.localPosition = Vector3.zero;
         }
 
+        // 攻击按钮没有按住的状态要松开（主角不由界面操控）
         public void SetRunAttackMove()
         {
-            isRunAttack = false;
         }
 
         public void SetAttackMove()
         {
-            isAttack = false;
         }
 
         public void SetStopBtn(bool isShow)
