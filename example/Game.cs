@@ -16,18 +16,15 @@ namespace Example
         public static void Boot(int seed = 1, string prefsFile = null, Action<Data> setup = null, bool directStart = false)
         {
             EngineHost.Reset(seed);
-            Game.setup = setup;
             if (prefsFile != null) EngineHost.PrefsFile = prefsFile;
-            EngineHost.RegisterScene(Title, () => BuildTitle(directStart));
+            EngineHost.RegisterScene(Title, () => BuildTitle(setup, directStart));
             Scenes.Register();
             EngineHost.LoadScene(Title);
         }
 
-        static Action<Data> setup;
-
         // Everything under one root "Game", built inactive and activated once wired, so each Awake sees its fields.
         // AldeniaManager's DontDestroyOnLoad keeps the root, so the managers, the UI and the prefabs outlive chapter loads.
-        static void BuildTitle(bool directStart)
+        static void BuildTitle(Action<Data> setup, bool directStart)
         {
             GameObject game = new GameObject("Game");
             game.SetActive(false);

@@ -114,16 +114,16 @@ namespace Example
             return g;
         }
 
-        static romArea Room(Transform parent, float start, float end) =>
-            new romArea { start = Thing("RoomStart", parent, new Vector3(0, 0, start)).transform, end = Thing("RoomEnd", parent, new Vector3(0, 0, end)).transform };
-
-        static GameObject Cam(List<GameObject> roots, params romArea[] rooms)
+        // What both scenes hold: the camera framing one attack room (roomStart-roomEnd), the room, the StartPoint and an
+        // enemy; the roots to activate once the scene is wired.
+        static List<GameObject> Stage(float roomStart, float roomEnd, float enemyZ, int enemyHp, out GameObject start, out Enemy enemy)
         {
+            GameObject room = Thing("Room", null, Vector3.zero);
             GameObject g = Thing("Main Camera", null, new Vector3(0, 1, -10));
             g.tag = "MainCamera";
             g.AddComponent<Camera>();
             CameraMgr m = g.AddComponent<CameraMgr>();
-            m.rooms = rooms;
+            m.rooms = new[] { new romArea { start = Thing("RoomStart", room.transform, new Vector3(0, 0, roomStart)).transform, end = Thing("RoomEnd", room.transform, new Vector3(0, 0, roomEnd)).transform } };
             m.heigh = 3;
             m.deepth = 10;
             m.wide = 2;
@@ -135,8 +135,10 @@ namespace Example
             m.skillCamera = Thing("SkillCamera", g.transform, Vector3.zero);
             m.skillCamera.AddComponent<Camera>();
             Hide(m.skillCamera);
-            roots.Add(g);
-            return g;
+            start = Thing("StartPoint", null, Vector3.zero);
+            enemy = Thing("Enemy", null, new Vector3(0, 0, enemyZ), "Enemy", 0.5f).AddComponent<Enemy>();
+            enemy.curHp = enemyHp;
+            return new List<GameObject> { g, start, room, enemy.gameObject };
         }
 
         // Along z from the StartPoint (0): silver coins 3, 5, 7; props Shield 10, Bomb 14 (reaching the spikes at 12 and
@@ -145,11 +147,7 @@ namespace Example
         // inactive intro camera (PlayerCamera) on the StartPoint.
         public static void Chapter()
         {
-            List<GameObject> roots = new List<GameObject>();
-            GameObject room = Thing("Room", null, Vector3.zero);
-            Cam(roots, Room(room.transform, 50, 70));
-            GameObject start = Thing("StartPoint", null, Vector3.zero);
-            roots.AddRange(new[] { start, room });
+            List<GameObject> roots = Stage(50, 70, 16, 30, out GameObject start, out Enemy enemy);
             for (int i = 0; i < 4; i++) roots.Add(Coin("Coin" + i, null, new Vector3(0, 0, i < 3 ? 3 + 2 * i : 30), global::Coin.CoinEnum.SilverCoin));
             float[] propZ = { 10, 14, 20, 24, 28 };
             for (int i = 0; i < propZ.Length; i++)
@@ -164,8 +162,6 @@ namespace Example
             GameObject spikes = Thing("Spikes", null, new Vector3(0, 0, 12), "Trigger", 0.5f, true);
             spikes.tag = "DangerProp";
             spikes.AddComponent<SceneProp>();
-            Enemy enemy = Thing("Enemy", null, new Vector3(0, 0, 16), "Enemy", 0.5f).AddComponent<Enemy>();
-            enemy.curHp = 30;
             MaterialFlash flash = enemy.gameObject.AddComponent<MaterialFlash>();
             flash.myRender = new[] { enemy.gameObject.AddComponent<MeshRenderer>() };
             flash.skinRender = new SkinnedMeshRenderer[0];
@@ -192,20 +188,14 @@ namespace Example
             intro.AddComponent<Camera>();
             intro.AddComponent<Animator>().updateMode = AnimatorUpdateMode.UnscaledTime;
             intro.AddComponent<PlayerCamera>().FollowTargetTF = start.transform;
-            roots.AddRange(new[] { spikes, enemy.gameObject, door.gameObject, change, fly, wall, te.gameObject });
+            roots.AddRange(new[] { spikes, door.gameObject, change, fly, wall, te.gameObject });
             foreach (GameObject g in roots) g.SetActive(true);
         }
 
         // The attack room: the camera frames it from its start to its end.
         static void Endless()
         {
-            List<GameObject> roots = new List<GameObject>();
-            GameObject start = Thing("StartPoint", null, Vector3.zero), room = Thing("Room", null, Vector3.zero);
-            Cam(roots, Room(room.transform, 0, 30));
-            Enemy enemy = Thing("Enemy", null, new Vector3(0, 0, 15), "Enemy", 0.5f).AddComponent<Enemy>();
-            enemy.curHp = 60;
-            roots.AddRange(new[] { start, room, enemy.gameObject });
-            foreach (GameObject g in roots) g.SetActive(true);
+            foreach (GameObject g in Stage(0, 30, 15, 60, out _, out _)) g.SetActive(true);
         }
     }
 }

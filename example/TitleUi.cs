@@ -138,7 +138,7 @@ namespace Example
             Label(rs.bagsCtl.CzTF, "超值礼包");
             Label(rs.bagsCtl.ThTF, "特惠礼包");
             // The bundle buttons stand here too: outside the shop they hide once bought.
-            Hide(Panel<XCBtn>("XCBtn", rs.transform).Buied, Panel<XGBtn>("XGBtn", rs.transform).Buied, Panel<WGBtn>("WGBtn", rs.transform).Buied);
+            BundleBtns(rs.transform);
             Label(rs.startBtn, "出战");
             Label(rs.closeBtn, "返回");
             // OpenPetSelectPanel(GameObject) takes the screen to go back to, as an inspector handler does.
@@ -258,7 +258,7 @@ namespace Example
             Set(mall.commonGoods, "SdkIds", new[] { 1, 2, 6, 3, 4, 5 });
             string[] goods = { "5000金币", "30000金币", "变强道具×10", "20钻石", "110钻石", "240钻石" };
             for (int i = 0; i < goods.Length; i++) Label(Ui("Goods" + i, mall.commonGoods.transform).AddComponent<Button>(), goods[i]);
-            Hide(Panel<XCBtn>("XCBtn", mall.noamlTF).Buied, Panel<XGBtn>("XGBtn", mall.noamlTF).Buied, Panel<WGBtn>("WGBtn", mall.noamlTF).Buied);
+            BundleBtns(mall.noamlTF);
             BigCharge big = Panel<BigCharge>("BigCharge", mall.bigChangeTF);
             big.sdkId = 29;
             big.price = 30;
@@ -338,6 +338,10 @@ namespace Example
             };
             return ach;
         }
+
+        // The three bundle buttons, their "bought" marks hidden.
+        static void BundleBtns(Transform parent) =>
+            Hide(Panel<XCBtn>("XCBtn", parent).Buied, Panel<XGBtn>("XGBtn", parent).Buied, Panel<WGBtn>("WGBtn", parent).Buied);
 
         // A bundle panel with its title, close and buy buttons; sdkId 0 keeps the panel's own.
         static T Bundle<T>(Transform c, string title, int sdkId) where T : Component

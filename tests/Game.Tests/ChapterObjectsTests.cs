@@ -11,9 +11,7 @@ namespace Tests
         protected static Player StartChapter(int petI = -1, System.Action onSpawn = null)
         {
             Data.self.savePetI = petI;
-            Run(2.6f);
-            Tap(UiMgr.Self.startPanel.StartBtn.GetChild(0));
-            Tap(UiMgr.Self.roleSelectPanel.startBtn);
+            ToChapter();
             while (Player.self == null) EngineHost.Frame();
             onSpawn?.Invoke();
             Run(8);

@@ -8,16 +8,12 @@ namespace Tests
 {
     public class ChapterTests : GameTest
     {
-        static UiMgr Ui => UiMgr.Self;
-
         // As a user, the chapters before passed: the title's start, the role screen's start pays and loads it (~3.4 s);
         // past the entrance (1.5 s), a double tap skips the start dialogue.
         static void Play(int chapterI, bool skip = true)
         {
             Data.self.savePassChapterI = chapterI - 1;
-            Run(2.6f);
-            Tap(Ui.startPanel.StartBtn.GetChild(0));
-            Tap(Ui.roleSelectPanel.startBtn);
+            ToChapter();
             Run(3.6f);
             if (!skip) return;
             Run(1.6f);
@@ -26,7 +22,6 @@ namespace Tests
         }
 
         static T Hud<T>() where T : Component => Ui.gamePanel.GetComponentInChildren<T>(true);
-        static bool Shown(Component c) => c.gameObject.activeInHierarchy;
         static string Texts(TaskShow t) => string.Join("|", System.Array.ConvertAll(t.taskTexts, x => x.text)) + "|" + System.Array.FindAll(t.threeStars, x => x.sprite == t.sprites[1]).Length;
 
         [Fact]
@@ -56,9 +51,7 @@ namespace Tests
         {
             Data d = Data.self;
             d.saveStrength = 4;
-            Run(2.6f);
-            Tap(Ui.startPanel.StartBtn.GetChild(0));
-            Tap(Ui.roleSelectPanel.startBtn);
+            ToChapter();
             Assert.Equal("体力不足", Ui.tipPanel.tipText.text);
             Tap(Ui.tipPanel.sure);
             d.saveCoin = 99;

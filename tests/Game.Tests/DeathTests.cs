@@ -13,8 +13,6 @@ namespace Tests
         static DeadTop Top => UiMgr.Self.deadTop;
         static DeadPanel Panel => Top.deadPanel;
         static DeadGift Gift => Top.deadGift;
-        static bool Shown(Component c) => c.gameObject.activeInHierarchy;
-        static bool Shown(GameObject g) => g.activeInHierarchy;
 
         // Title -> start -> role select start (role chosen by the game's own ShowRole) -> the load and start dialogue.
         static void Play(bool packages = false, int role = 0)

@@ -34,9 +34,7 @@ namespace Tests
         [Fact]
         public void BackKeyWithNoPanelOpenDoesNothing()
         {
-            Run(2.6f);
-            Tap(UiMgr.Self.startPanel.StartBtn.GetChild(0));
-            Tap(UiMgr.Self.roleSelectPanel.startBtn);
+            ToChapter();
             Run(5);
             Assert.Empty(UiMgr.Self.PanelAction);
             EngineHost.Back();

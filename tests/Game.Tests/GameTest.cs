@@ -19,6 +19,34 @@ namespace Tests
             Example.Game.Boot();
         }
 
+        // A restart with one device setting changed.
+        protected static void BootWith(string setting, string value)
+        {
+            Environment.SetEnvironmentVariable(setting, value);
+            Example.Game.Boot();
+            Run(0.1f);
+        }
+
+        protected static UiMgr Ui => UiMgr.Self;
+        protected static Data D => Data.self;
+        protected static GameObject At(string canvasPath) => EngineHost.Find("Game/Canvas/" + canvasPath);
+        protected static bool Shown(Component c) => c.gameObject.activeInHierarchy;
+        protected static bool Shown(GameObject g) => g.activeInHierarchy;
+
+        // As a user: the title's buttons show after 2.5 s; its start opens role select.
+        protected static void ToRole()
+        {
+            Run(2.6f);
+            Tap(Ui.startPanel.StartBtn.GetChild(0));
+        }
+
+        // Then role select's start: the chapter after the passed ones is paid and its load begins (done ~3.4 s later).
+        protected static void ToChapter()
+        {
+            ToRole();
+            Tap(Ui.roleSelectPanel.startBtn);
+        }
+
         protected static void Tap(Component c) => EngineHost.Tap(c.gameObject);
         protected static void Tap(GameObject g) => EngineHost.Tap(g);
         protected static void Run(float seconds) => EngineHost.Run(seconds);

@@ -12,17 +12,14 @@ namespace Tests
     {
         static PetSelectPanel Ps => UiMgr.Self.petSelectPanel;
         static PetCtlBtn Btn => Ps.GetComponentInChildren<PetCtlBtn>();
-        static Data D => Data.self;
 
-        static GameObject At(string path) => EngineHost.Find("Game/Canvas/" + path);
         static int P(string key) => PlayerPrefs.GetInt(key);
         static void Pets(params int[] levels) { for (int i = 0; i < levels.Length; i++) D.savePetLevels[i] = levels[i]; }
 
         // Title, start, role select's pet button.
         static void OpenPets()
         {
-            Run(2.6f);
-            Tap(UiMgr.Self.startPanel.StartBtn.GetChild(0));
+            ToRole();
             OpenAgain();
         }
 

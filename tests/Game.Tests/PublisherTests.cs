@@ -20,12 +20,6 @@ namespace Tests
             .Select(l => string.Join(",", l.Select(o => $"{o.one}_{o.two}_{o.three}_{o.four}"))));
         static string Answer(string flags, string gifts) => "{\"param\":{" + string.Concat(Keys.Select((k, i) => $"\"{k}\":\"{flags[i]}\","))
             + $"\"DoubleGiftBox\":\"\",\"DeadGiftBox\":\"\",\"ShowGiftsbox\":\"{gifts}\"}}}}";
-        static void BootWithSample()
-        {
-            Environment.SetEnvironmentVariable("GAME_PACKAGE_LIST", PackageList);
-            Example.Game.Boot();
-            Run(0.1f);
-        }
 
         // No list: the SDK answers empty and the defaults stay. The sample: every flag and the three lists.
         [Fact]
@@ -33,7 +27,7 @@ namespace Tests
         {
             Run(0.1f);
             Assert.Equal("0100000010||", Flags() + Lists());
-            BootWithSample();
+            BootWith("GAME_PACKAGE_LIST", PackageList);
             Assert.Equal("01100001100_5_0_-1,2_6_0_-1,1_4_0_-1,3_3_0_-1|2_3_50_2|50_10_3_-1", Flags() + Lists());
             Assert.Empty(EngineHost.Errors);
         }
@@ -43,7 +37,7 @@ namespace Tests
         [Fact]
         public void PackageListRulesAndMalformedEntry()
         {
-            BootWithSample();
+            BootWith("GAME_PACKAGE_LIST", PackageList);
             Sdk.getPacksListBack(Answer("1001111001", "1_2_3,9,4_5_6_7"));
             Assert.Equal("10011110011_2_3_-1,4_5_6_7|2_3_50_2|50_10_3_-1", Flags() + Lists());
             Assert.Throws<FormatException>(() => Sdk.getPacksListBack(Answer("1111111111", "1_x_3")));

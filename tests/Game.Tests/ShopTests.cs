@@ -12,22 +12,15 @@ namespace Tests
     // Every charge is unpaid unless the test marks it paid.
     public class ShopTests : GameTest
     {
-        static GameObject F(string path) => EngineHost.Find("Game/Canvas/" + path);
-        static UiMgr Ui => UiMgr.Self;
-        static Data D => Data.self;
         static bool On(Component c) => c.gameObject.activeSelf;
         static int[] Saved(params string[] keys) => keys.Select(PlayerPrefs.GetInt).ToArray();
-
-        static void ToRole() { Run(2.6f); Tap(F("StartPanel/StartBtn/Button")); }
 
         // The sample package list with the test's own gift orders.
         static void Boot(string doubleGift, string deadGift, string gifts = "0_5_0,2_6_0,1_4_0,3_3_0")
         {
             string f = Path.Combine(Path.GetTempPath(), "shop-" + doubleGift + deadGift + gifts + ".json");
             File.WriteAllText(f, File.ReadAllText(PackageList).Replace("2_3_50_2", doubleGift).Replace("50_10_3", deadGift).Replace("0_5_0,2_6_0,1_4_0,3_3_0", gifts));
-            Environment.SetEnvironmentVariable("GAME_PACKAGE_LIST", f);
-            Example.Game.Boot();
-            Run(0.1f);
+            BootWith("GAME_PACKAGE_LIST", f);
         }
 
         // As the missing Player's death would: a max-level role's death screen (a paid revive).
@@ -45,7 +38,7 @@ namespace Tests
         {
             ToRole();
             MallCenter m = Ui.mallCenter;
-            Tap(F("RoleSelectPanel/CoinDiamond/Diamond/ImaBtn"));
+            Tap(At("RoleSelectPanel/CoinDiamond/Diamond/ImaBtn"));
             Assert.True(On(m) && On(m.noamlTF));
             Assert.False(On(m.bigChangeTF) || On(m.leftTF) || On(m.rightTF));
             Assert.Equal(0, Time.timeScale);
@@ -100,7 +93,7 @@ namespace Tests
         public void GoodsChargeAndGrantOnlyWhenPaid()
         {
             ToRole();
-            Tap(F("RoleSelectPanel/CoinDiamond/Coin/ImaBtn"));
+            Tap(At("RoleSelectPanel/CoinDiamond/Coin/ImaBtn"));
             Transform goods = Ui.mallCenter.commonGoods.transform;
             Tap(goods.GetChild(0));
             Tap(goods.GetChild(2));
@@ -129,7 +122,7 @@ namespace Tests
         public void BundlesFromTheShopButtonsAreBoughtOnce()
         {
             ToRole();
-            Tap(F("RoleSelectPanel/CoinDiamond/Coin/ImaBtn"));
+            Tap(At("RoleSelectPanel/CoinDiamond/Coin/ImaBtn"));
             XCBtn btn = Ui.mallCenter.GetComponentInChildren<XCBtn>();
             Tap(btn);
             Tap(Ui.xcPanel.buy);
@@ -152,8 +145,8 @@ namespace Tests
             Assert.All(new[] { (0, 2), (1, 1), (1, 2), (2, 1), (2, 2) }, w => Assert.Equal(3, (int)D._savePlayers[w.Item1].saveWeapons[w.Item2].weaponLevel));
             Assert.Equal(new[] { 7, 7, 23 }, PaymentJoy.Charges);
             Tap(Ui.mallCenter.close);
-            Assert.False(F("RoleSelectPanel/XCBtn").activeSelf || F("RoleSelectPanel/WGBtn").activeSelf);
-            Assert.True(F("RoleSelectPanel/XGBtn").activeSelf);
+            Assert.False(At("RoleSelectPanel/XCBtn").activeSelf || At("RoleSelectPanel/WGBtn").activeSelf);
+            Assert.True(At("RoleSelectPanel/XGBtn").activeSelf);
             Assert.Empty(EngineHost.Errors);
         }
 
@@ -161,11 +154,10 @@ namespace Tests
         [Fact]
         public void BundleBoughtInAChapterBringsItsPet()
         {
-            ToRole();
-            Tap(Ui.roleSelectPanel.startBtn);
+            ToChapter();
             Run(5);
             Assert.Empty(UnityEngine.Object.FindObjectsOfType<Pet>());
-            Tap(F("GamePanel/CoinDiamond/Coin/ImaBtn"));
+            Tap(At("GamePanel/CoinDiamond/Coin/ImaBtn"));
             PaymentJoy.MarkPaid(8);
             Tap(Ui.mallCenter.GetComponentInChildren<XGBtn>());
             Tap(Ui.xgPanel.buy);
@@ -186,13 +178,13 @@ namespace Tests
             Assert.True(On(Ui.xcPanel));
             Tap(Ui.xcPanel.close);
             Assert.False(On(Ui.xcPanel) || On(Ui.xgPanel) || On(Ui.wgPanel));
-            Tap(F("StartPanel/StartBtn/Button"));
-            Tap(F("RoleSelectPanel/CoinDiamond/Coin/ImaBtn"));
+            Tap(At("StartPanel/StartBtn/Button"));
+            Tap(At("RoleSelectPanel/CoinDiamond/Coin/ImaBtn"));
             Assert.True(On(Ui.xgPanel));
             EngineHost.Back();
             Assert.True(!On(Ui.xgPanel) && On(Ui.mallCenter));
             EngineHost.Back();
-            Tap(F("RoleSelectPanel/PetBtn"));
+            Tap(At("RoleSelectPanel/PetBtn"));
             Assert.True(On(Ui.wgPanel));
             Tap(Ui.wgPanel.close);
             Die();
@@ -269,13 +261,13 @@ namespace Tests
             Transform th = Ui.roleSelectPanel.bagsCtl.ThTF, cz = Ui.roleSelectPanel.bagsCtl.CzTF;
             Assert.True(On(th) && On(cz));
             D.saveBuyThLib = true;
-            Tap(F("RoleSelectPanel/PetBtn"));
-            GameObject petBag = F("PetSelectPanel/petBagCtl/petBag");
+            Tap(At("RoleSelectPanel/PetBtn"));
+            GameObject petBag = At("PetSelectPanel/petBagCtl/petBag");
             Assert.False(petBag.activeSelf);
             EngineHost.Back();
             Assert.True(!On(th) && On(cz));
             D.savePassChapterI = 2;
-            Tap(F("RoleSelectPanel/PetBtn"));
+            Tap(At("RoleSelectPanel/PetBtn"));
             Assert.True(petBag.activeSelf);
             Bags bags = Ui.deadTop.deadPanel.GetComponentInChildren<Bags>(true);
             D.savePassChapterI = 1;
@@ -308,7 +300,7 @@ namespace Tests
             ToRole();
             D.saveLastPayDayOfYear = DateTime.Now.DayOfYear % 365 + 1;
             D.saveDayPayRmbNum = D.saveAllPayRmbNum = 50;
-            Tap(F("RoleSelectPanel/CoinDiamond/Coin/ImaBtn"));
+            Tap(At("RoleSelectPanel/CoinDiamond/Coin/ImaBtn"));
             PaymentJoy.MarkPaid(2);
             Transform pack = Ui.mallCenter.commonGoods.transform.GetChild(1);
             Tap(pack);

@@ -7,17 +7,15 @@ namespace Tests
 {
     public class StrongTests : GameTest
     {
-        static StrongPanel Sp => EngineHost.Find("Game/Canvas/StrongPanel").GetComponent<StrongPanel>();
-        static Data D => Data.self;
+        static StrongPanel Sp => At("StrongPanel").GetComponent<StrongPanel>();
 
         static void OpenStrong()
         {
-            Run(2.6f);
-            Tap(UiMgr.Self.startPanel.StartBtn.GetChild(0));
+            ToRole();
             ShowStrong();
         }
 
-        static void ShowStrong() => Tap(EngineHost.Find("Game/Canvas/RoleSelectPanel/StrongBtn"));
+        static void ShowStrong() => Tap(At("RoleSelectPanel/StrongBtn"));
 
         static bool[] Hints() => new[] { Sp.roleUP_tip.gameObject.activeSelf, Sp.weaponUP_tip.gameObject.activeSelf, Sp.petUP_tip.gameObject.activeSelf };
 
@@ -88,13 +86,11 @@ namespace Tests
         [Fact]
         public void FromTheWinPanelClearIsLoadedFirst()
         {
-            Run(2.6f);
-            Tap(UiMgr.Self.startPanel.StartBtn.GetChild(0));
-            Tap(UiMgr.Self.roleSelectPanel.startBtn);
+            ToChapter();
             Run(5);
             Assert.Equal("Chapter1", SceneManager.GetActiveScene().name);
             UiMgr.Self.GameWinPanelTF.gameObject.SetActive(true);
-            Tap(EngineHost.Find("Game/Canvas/GameWinPanel/StrongBtn"));
+            Tap(At("GameWinPanel/StrongBtn"));
             Tap(Sp.pet);
             Assert.True(UiMgr.Self.loadPanel.gameObject.activeSelf && !UiMgr.Self.petSelectPanel.gameObject.activeSelf);
             Run(4);

@@ -9,13 +9,24 @@ namespace Tests
     public class TitleScreenTests : GameTest
     {
         static StartPanel Title => UiMgr.Self.startPanel;
-        static GameObject Find(string path) => EngineHost.Find("Game/Canvas/" + path);
 
-        static void Boot(string env, string value)
+        // A first start without internet: the save's first-start values, the player's number, the offline gift,
+        // and the start, set and close buttons only once 2.5 s have passed.
+        [Fact]
+        public void TitleScreenComesUpAsAUserSeesIt()
         {
-            Environment.SetEnvironmentVariable(env, value);
-            Example.Game.Boot();
-            Run(0.1f);
+            StartPanel start = UiMgr.Self.startPanel;
+            Run(2.4f);
+            Assert.False(start.StartBtn.gameObject.activeSelf || start.SetBtn.gameObject.activeSelf || start.CloseBtn.gameObject.activeSelf);
+            Run(0.2f);
+            Assert.True(start.StartBtn.gameObject.activeInHierarchy && start.SetBtn.gameObject.activeInHierarchy && start.CloseBtn.gameObject.activeInHierarchy);
+            Data data = Data.self;
+            Assert.Equal(new[] { 1000, 20, 20, 1, -1 }, new int[] { data.saveCoin, data.saveDiamond, data.saveStrength, data._savePlayers[0].level, data.savePassChapterI });
+            Assert.Equal(0, data.curPlayerI);
+            Assert.True(data.saveIsMusic);
+            Assert.Equal("玩家编号：" + LAldenia.Instance.UID, start.uidText.text);
+            Assert.True(start.onLineBag.gameObject.activeInHierarchy);
+            Assert.Empty(EngineHost.Errors);
         }
 
         // isClearData wipes the save before the load; isAllChapterPass opens chapter 29 and ends the tutorials.
@@ -29,10 +40,10 @@ namespace Tests
             Data data = Data.self;
             Assert.Equal(new[] { 1000, 29, 2 }, new int[] { data.saveCoin, data.savePassChapterI, data.saveGameTeachI });
             Assert.True(data.saveIsTeachWeaponSelect && data.saveIsFirstDead && data.saveIsTeachNormalAttack && data.saveIsSkills[2]);
-            Boot("GAME_CARD", "CU");
+            BootWith("GAME_CARD", "CU");
             Assert.True(Title.GongGaoPanel.gameObject.activeSelf);
-            Boot("GAME_CARD", null);
-            Boot("GAME_CHANNEL", "2000000");
+            BootWith("GAME_CARD", null);
+            BootWith("GAME_CHANNEL", "2000000");
             Assert.True(Title.GongGaoPanel.gameObject.activeSelf);
             Assert.Empty(EngineHost.Errors);
         }
@@ -47,7 +58,7 @@ namespace Tests
             Assert.True(PaymentJoy.MobileNetOn && !Title.onLineBag.gameObject.activeSelf);
             Run(3.1f);
             Assert.Equal(1, PaymentJoy.OperatorInits);
-            Boot("GAME_CARD", null);
+            BootWith("GAME_CARD", null);
             Tap(Title.onLineBag.back);
             Assert.Equal(new[] { 1, 1000 }, new int[] { PaymentJoy.OperatorInits, Data.self.saveCoin });
             Assert.False(Title.onLineBag.gameObject.activeSelf || PaymentJoy.MobileNetOn);
@@ -59,13 +70,13 @@ namespace Tests
         public void StartNeedsTheTickedConsent()
         {
             Run(2.6f);
-            Tap(Find("StartPanel/PolicyTick"));
+            Tap(At("StartPanel/PolicyTick"));
             Assert.False(Title.AgreePrivetePolicy || Title.Image_Choose.enabled);
             Assert.StartsWith("请阅读并勾选", UiMgr.Self.panelShowTips.wordText.text);
             Run(1.6f);
             Tap(Title.StartBtn.GetChild(0));
             Assert.True(UiMgr.Self.panelShowTips.gameObject.activeSelf && !UiMgr.Self.roleSelectPanel.gameObject.activeSelf);
-            Tap(Find("StartPanel/PolicyTick"));
+            Tap(At("StartPanel/PolicyTick"));
             Assert.True(Title.Image_Choose.enabled);
             Tap(Title.StartBtn.GetChild(0));
             Assert.True(UiMgr.Self.roleSelectPanel.gameObject.activeSelf && !Title.gameObject.activeSelf);
@@ -77,15 +88,15 @@ namespace Tests
         [Fact]
         public void PolicyPanelAndLegalPages()
         {
-            GameObject policy = Find("UserPolicyPanel");
+            GameObject policy = At("UserPolicyPanel");
             policy.SetActive(true);
             Title.AgreePrivetePolicy = false;
             Title.RefreshLegalToogle();
             Tap(policy.transform.Find("Agree"));
             Assert.Equal(new[] { 1, 1 }, new[] { PlayerPrefs.GetInt("HasShowUserPolicy"), PlayerPrefs.GetInt("AgreePrivatePolicy") });
             Assert.True(Title.Image_Choose.enabled && !policy.activeSelf);
-            Tap(Find("StartPanel/UserTerms"));
-            Tap(Find("StartPanel/PrivacyTerms"));
+            Tap(At("StartPanel/UserTerms"));
+            Tap(At("StartPanel/PrivacyTerms"));
             Assert.Equal(new[] { 1, 1 }, new[] { UserAgent.UserJumpAPI.ServerPageJumps, UserAgent.UserJumpAPI.PrivacyPageJumps });
             policy.SetActive(true);
             Tap(policy.GetComponent<UserPolicyPanel>().close);
@@ -113,7 +124,7 @@ namespace Tests
         {
             foreach ((string id, bool listed, bool dianXin) in new[] { ("1234567", false, false), ("1000000", true, false), ("0002160", true, true), ("1002160", false, true) })
             {
-                Boot("GAME_CHANNEL", id);
+                BootWith("GAME_CHANNEL", id);
                 Assert.Equal(listed, AldeniaManager.self.JudgeChannel());
                 Assert.Equal(new[] { dianXin, dianXin }, new[] { UiMgr.Self.isDianXin, PlayerPrefs.GetInt("saveBuyThLib") == 1 });
                 Assert.True(UiMgr.Self.isStringentPrice);  // forced for a listed channel; else copied while still true
@@ -121,7 +132,7 @@ namespace Tests
             Environment.SetEnvironmentVariable("GAME_CHANNEL", null);
             Assert.False(AldeniaManager.self.JudgeChannel());
             Assert.True(UiMgr.Self.isDianXin);
-            Boot("GAME_CT", "1");
+            BootWith("GAME_CT", "1");
             Assert.True(Data.self.saveBuyThLib && PlayerPrefs.GetInt("saveBuyThLib") == 1);
             Assert.Empty(EngineHost.Errors);
         }
