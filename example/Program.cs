@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 namespace Example
 {
-    // dotnet run --project example -- <steps>: wait <seconds>, tap <path>, drag <path> <dx>, back, screen.
+    // dotnet run --project example -- <steps>: wait <seconds>, tap <path>, drag <path> <dx>, type <path> <text>, back, screen.
     public static class Program
     {
         static int errorsShown;
@@ -24,9 +24,10 @@ namespace Example
                     if (step == "wait") EngineHost.Run(Number(args, ++i));
                     else if (step == "tap") EngineHost.Tap(Find(args, ++i));
                     else if (step == "drag") EngineHost.Drag(Find(args, ++i), Number(args, ++i));
+                    else if (step == "type") EngineHost.Type(Find(args, ++i), ++i < args.Length ? args[i] : throw new ArgumentException("a text is missing after " + args[i - 1]));
                     else if (step == "back") EngineHost.Back();
                     else if (step == "screen") Print();
-                    else throw new ArgumentException("unknown step '" + step + "': wait <seconds>, tap <path>, drag <path> <dx>, back, screen");
+                    else throw new ArgumentException("unknown step '" + step + "': wait <seconds>, tap <path>, drag <path> <dx>, type <path> <text>, back, screen");
                 }
             }
             catch (ArgumentException e)

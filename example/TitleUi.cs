@@ -61,7 +61,7 @@ namespace Example
             ui.dialogue.dialogheHeadIma = Many(2, i => (RectTransform)Label(Ui(((UiMgr.SpeakerEnum)i).ToString(), ui.dialogue.AllTF, false), i == 0 ? "主角" : "机器人").transform);
             Under(ui.dialogue.AllTF, ui.dialogue.dialogueText);
             Click(ui.dialogue.gameObject, ui.dialogue.setHideDialogue);
-            UserPolicyPanel policy = Panel<UserPolicyPanel>("UserPolicyPanel", c, false);
+            UserPolicyPanel policy = Panel<UserPolicyPanel>("UserPolicyPanel", c);
             Click(Label(policy.close, "不同意"), policy.OnClose);
             Click(Label(Ui("Agree", policy.transform), "同意"), policy.OnClickAgree);
             Click(Label(Ui("UserTerms", policy.transform), "《用户协议》"), policy.OnClicklegalProvisions);
@@ -112,6 +112,17 @@ namespace Example
             Under(Click(Label(Ui("PolicyTick", sp.transform), "我已阅读并同意"), sp.OnClickPolicyChange).transform, sp.Image_Choose);
             Click(Label(Ui("UserTerms", sp.transform), "《用户协议》"), sp.OnClicklegalProvisions);
             Click(Label(Ui("PrivacyTerms", sp.transform), "《隐私保护指引》"), sp.OnClickPolicyDetail);
+            // The set button's panel (no script) opens About, Help and the CD key; each of them has a close button.
+            GameObject set = Ui("SetPanel", sp.transform, false);
+            Click(sp.SetBtn.gameObject, () => set.SetActive(true));
+            foreach ((Transform p, string name, string title, string text) in new[] { (sp.AboutPanel, "About", "关于", "版本 1.0，祝你游戏愉快"),
+                (sp.HelpPanel, "Help", "帮助", "收集金币升级角色，宠物会跟着主角一起战斗"), (sp.CdKeyPanel, "CdKey", "兑换码", "请输入兑换码") })
+            {
+                Click(Label(Ui(name, set.transform), title), () => p.gameObject.SetActive(true));
+                Click(Label(Ui("close", Label(p, text).transform), "关闭"), () => p.gameObject.SetActive(false));
+            }
+            Click(Label(Ui("close", set.transform), "关闭"), () => set.SetActive(false));
+            Ui("input", sp.CdKeyPanel).AddComponent<InputField>().onEndEdit.AddListener(key => AldeniaManager.self.getCdKey(key));
             return sp;
         }
 

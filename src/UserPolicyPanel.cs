@@ -6,7 +6,7 @@ public class UserPolicyPanel : MonoBehaviour
 
     private void Awake()
     {
-
+        if (PlayerPrefs.GetInt("HasShowUserPolicy") == 1) gameObject.SetActive(false);
     }
     public void OnClickPolicyDetail()
     {

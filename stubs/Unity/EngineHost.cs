@@ -118,6 +118,16 @@ namespace UnityEngine
             Frame(); // the release: nothing handles a drag's end
         }
 
+        // Typing into an input field: its text set, then the end of the edit.
+        public static void Type(GameObject go, string text)
+        {
+            Check(go);
+            UI.InputField f = go.GetComponent<UI.InputField>();
+            f.text = text;
+            try { f.onEndEdit.Invoke(text); } catch (Exception e) { Debug.LogException(e); }
+            Frame();
+        }
+
         public static void Back()
         {
             Input.down.Add(KeyCode.Escape);

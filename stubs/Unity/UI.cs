@@ -52,6 +52,14 @@ namespace UnityEngine.UI
         public Texture texture;
     }
 
+    // The host's typing sets text and ends the edit.
+    public class InputField : MonoBehaviour
+    {
+        [Serializable] public class SubmitEvent : Events.UnityEvent<string> { }
+        public string text = "";
+        public SubmitEvent onEndEdit = new SubmitEvent();
+    }
+
     // The host's tap reaches only an active and enabled button.
     public class Button : MonoBehaviour, IPointerClickHandler
     {

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Start;
 using UnityEngine;
 using Xunit;
@@ -84,12 +85,11 @@ namespace Tests
             Assert.Equal(new[] { "False", "True" }, EngineHost.Errors);
         }
 
-        // The policy panel (nothing opens it): agree stores both keys, ticks and hides; close quits. The legal pages jump.
+        // The policy panel, shown on a first start: agree stores both keys, ticks and hides; close quits. The legal pages jump.
         [Fact]
         public void PolicyPanelAndLegalPages()
         {
             GameObject policy = At("UserPolicyPanel");
-            policy.SetActive(true);
             Title.AgreePrivetePolicy = false;
             Title.RefreshLegalToogle();
             Tap(policy.transform.Find("Agree"));
@@ -101,6 +101,33 @@ namespace Tests
             policy.SetActive(true);
             Tap(policy.GetComponent<UserPolicyPanel>().close);
             Assert.True(EngineHost.QuitRequested);
+            Assert.Empty(EngineHost.Errors);
+        }
+
+        // Agreed once, the policy panel does not show on a later start.
+        [Fact]
+        public void PolicyPanelOnlyOnAFirstStart()
+        {
+            string file = Path.GetTempFileName();
+            Example.Game.Boot(prefsFile: file);
+            Assert.True(Shown(At("UserPolicyPanel")));
+            Tap(At("UserPolicyPanel/Agree"));
+            Example.Game.Boot(prefsFile: file);
+            File.Delete(file);
+            Assert.False(Shown(At("UserPolicyPanel")));
+            Assert.Empty(EngineHost.Errors);
+        }
+
+        // Set, then the CD key: a typed key is refused with a tip and the panel closes.
+        [Fact]
+        public void CdKeyTypedIsRefused()
+        {
+            Run(2.6f);
+            Tap(Title.SetBtn);
+            Tap(At("StartPanel/SetPanel/CdKey"));
+            EngineHost.Type(At("StartPanel/CdKeyPanel/input"), "ABC123");
+            Assert.Equal("兑换失败", UiMgr.Self.tipPanel.tipText.text);
+            Assert.True(Shown(UiMgr.Self.tipPanel) && !Shown(Title.CdKeyPanel));
             Assert.Empty(EngineHost.Errors);
         }
 
