@@ -30,13 +30,20 @@ namespace Example
             d.GoldCoinObj = Coin("GoldCoin", root, Vector3.zero, global::Coin.CoinEnum.GoldCoin);
             d.players = Many(4, i =>
             {
-                Player p = Thing("Player" + i, root, Vector3.zero, "Player", 0.5f).AddComponent<Player>();
+                // The trigger reaches the body centre, where pulled coins home in.
+                Player p = Thing("Player" + i, root, Vector3.zero, "Player", 1, true).AddComponent<Player>();
                 p.maxHp = 100 + 20 * i;
                 p.bodyHeight = 1;
                 p.shieldTm = p.changeBodyTm = p.magnetTm = 5;
                 p.bumpTm = 1;
                 p.magnetRadius = 6;
                 p.convertRadius = 8;
+                p.runSpeed = 5;
+                p.attackReach = 2;
+                p.attackInterval = 0.5f;
+                p.comboTm = 1.5f;
+                p.attackHurt = 10;
+                p.hurtMultiple = 0.4f;
                 WeaponEffects w = Thing("Weapon", p.transform, Vector3.zero).AddComponent<WeaponEffects>();
                 w.MaterialEffects = new[] { Thing("Glow", w.transform, Vector3.zero).transform };
                 w.ParticleEffects = new[] { Thing("Sparks", w.transform, Vector3.zero).transform };
@@ -143,8 +150,8 @@ namespace Example
 
         // Along z from the StartPoint (0): silver coins 3, 5, 7; props Shield 10, Bomb 14 (reaching the spikes at 12 and
         // the enemy at 16), ChangeCoin 20, Hp 24, Magnet 28; a door 32, ChangeBody 36, FlyModeP 40, and a
-        // TriggerEffect 44 that moves the wall at 46; a silver coin 30 in the magnet's reach; an attack room 50-70; an
-        // inactive intro camera (PlayerCamera) on the StartPoint.
+        // TriggerEffect 44 that moves the wall at 46; a silver coin 30 in the magnet's reach; an attack room 50-70 with
+        // spikes at 54 and an enemy at 64, past the bomb's reach; an inactive intro camera (PlayerCamera) on the StartPoint.
         public static void Chapter()
         {
             List<GameObject> roots = Stage(50, 70, 16, 30, out GameObject start, out Enemy enemy);
@@ -159,9 +166,15 @@ namespace Example
                 p.effectAC = Clip("prop" + i);
                 roots.Add(p.gameObject);
             }
-            GameObject spikes = Thing("Spikes", null, new Vector3(0, 0, 12), "Trigger", 0.5f, true);
-            spikes.tag = "DangerProp";
-            spikes.AddComponent<SceneProp>();
+            GameObject[] spikes = Many(2, i => Thing("Spikes" + (i > 0 ? "2" : ""), null, new Vector3(0, 0, i > 0 ? 54 : 12), "Trigger", 0.5f, true));
+            foreach (GameObject g in spikes)
+            {
+                g.tag = "DangerProp";
+                g.AddComponent<SceneProp>();
+            }
+            Enemy roomEnemy = Thing("RoomEnemy", null, new Vector3(0, 0, 64), "Enemy", 0.5f).AddComponent<Enemy>();
+            roomEnemy.curHp = 30;
+            roots.AddRange(spikes);
             MaterialFlash flash = enemy.gameObject.AddComponent<MaterialFlash>();
             flash.myRender = new[] { enemy.gameObject.AddComponent<MeshRenderer>() };
             flash.skinRender = new SkinnedMeshRenderer[0];
@@ -188,7 +201,7 @@ namespace Example
             intro.AddComponent<Camera>();
             intro.AddComponent<Animator>().updateMode = AnimatorUpdateMode.UnscaledTime;
             intro.AddComponent<PlayerCamera>().FollowTargetTF = start.transform;
-            roots.AddRange(new[] { spikes, door.gameObject, change, fly, wall, te.gameObject });
+            roots.AddRange(new[] { roomEnemy.gameObject, door.gameObject, change, fly, wall, te.gameObject });
             foreach (GameObject g in roots) g.SetActive(true);
         }
 

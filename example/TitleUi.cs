@@ -177,6 +177,16 @@ namespace Example
         {
             GamePanel.GamePanel gp = Panel<GamePanel.GamePanel>("GamePanel", c, false);
             Label(gp.stopBtn, "暂停");
+            // The joystick: a drag on its knob; the attack buttons: held from pointer down to pointer up.
+            gp.joystickRadius = 100;
+            gp.joystickDeadZone = 20;
+            On(gp.joystickKnob.gameObject, EventTriggerType.BeginDrag, gp.SetBeginDrag);
+            On(gp.joystickKnob.gameObject, EventTriggerType.Drag, gp.SetDrag);
+            GameObject runAttack = Label(Ui("runAttackBtn", gp.transform), "跑攻"), attack = Label(Ui("attackBtn", gp.transform), "攻击");
+            On(runAttack, EventTriggerType.PointerDown, e => gp.SetRunAttackDown());
+            On(runAttack, EventTriggerType.PointerUp, e => gp.SetRunAttackMove());
+            On(attack, EventTriggerType.PointerDown, e => gp.SetAttackDown());
+            On(attack, EventTriggerType.PointerUp, e => gp.SetAttackMove());
             TopBar(gp.transform);
             weaponBtn = Panel<WeaponBtn>("WeaponBtn", gp.transform, false);
             weaponBtn.playerWeapons = Many(4, p => new WeaponBtn.PlayerWeapon { weapons = Many(4, w => new Texture("weapon" + p + w)) });
@@ -184,7 +194,7 @@ namespace Example
             Under(auto.ChildrenTF, auto.NotFight, auto.AlreadyFight, auto.Tip);
             Under(auto.NotFight, Label(auto.notAuto, "自动战斗"));
             Under(auto.AlreadyFight, Label(auto.alreadyAuto, "取消自动"));
-            TaskShow task = Panel<TaskShow>("TaskShow", gp.transform);
+            TaskShow task = gp.taskShow = Panel<TaskShow>("TaskShow", gp.transform);
             task.taskTexts = Many(3, i => Ui("taskText" + i, task.taskTF).AddComponent<Text>());
             task.threeStars = Many(3, i => Ui("Star" + i, task.taskTF).AddComponent<Image>());
             task.sprites = new[] { new Sprite("starGrey"), new Sprite("starYellow") };

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// 主角. It has no movement controls of its own: the scene moves its transform. It keeps the
-/// state, hp and buffs that the other scripts read and set.
+/// 主角: runs along z as the HUD's joystick is held, attacks with the HUD's attack buttons, is
+/// hurt by spikes and enemies, and keeps the state, hp and buffs that the other scripts read and set.
 /// </summary>
 public class Player : Biont
 {
@@ -18,6 +18,9 @@ public class Player : Biont
     public float bodyHeight;
     // 各增益的持续时间与作用半径
     public float shieldTm, changeBodyTm, bumpTm, magnetTm, magnetRadius, convertRadius;
+    // 奔跑速度；攻击距离、伤害与间隔；连击的最长间隔；每次受伤失去的最大血量比例
+    public float runSpeed, attackReach, attackInterval, comboTm, hurtMultiple;
+    public int attackHurt;
 
     public Vector3 bodyCenterV3, curMoveV3;
     public bool isLookRight = true, isCollideGround, isCollideWall, isOnRope, IsDisControl, isAutoAttack, isStartOwn;
@@ -28,6 +31,7 @@ public class Player : Biont
     private float shieldT, changeBodyT, bumpT, magnetT;
     private Vector3 lastPositionV3;
     private bool isDead;
+    private float attackT, lastHitTm;
 
     public bool isShield => shieldT > 0;
     public bool isChangeBody => changeBodyT > 0;
@@ -49,6 +53,23 @@ public class Player : Biont
 
     void Update()
     {
+        int dir = UiMgr.Self.gamePanel.JoystickDir;
+        if (dir != 0 && !IsDisControl && !isDead)
+        {
+            isLookRight = dir > 0;
+            myTF.position += new Vector3(0f, 0f, dir * runSpeed * Tool.deltaTime);
+        }
+        // 在攻击房间内为攻击模式，其外为奔跑模式；飞行模式不变
+        if (Data.self.curGameMode != GameMode.Fly)
+        {
+            Data.self.curGameMode = GetIsInRoom() ? GameMode.Attack : GameMode.Run;
+        }
+        attackT -= Tool.deltaTime;
+        if (attackT <= 0 && (UiMgr.Self.gamePanel.IsAttackDown || isAutoAttack && Data.self.curGameMode == GameMode.Attack))
+        {
+            SetAttack();
+        }
+
         curMoveV3 = myTF.position - lastPositionV3;
         lastPositionV3 = myTF.position;
         bodyCenterV3 = myTF.position + new Vector3(0f, bodyHeight, 0f);
@@ -60,6 +81,7 @@ public class Player : Biont
         if (curHp <= 0 && !isDead)
         {
             isDead = true;
+            UiMgr.Self.gamePanel.taskShow.FinishCheckTask();
             UiMgr.Self.deadTop.gameObject.SetActive(true);
         }
         if (magnetT > 0)
@@ -73,6 +95,71 @@ public class Player : Biont
                 }
             }
         }
+    }
+
+    bool GetIsInRoom()
+    {
+        foreach (romArea room in CameraMgr.self.rooms)
+        {
+            if (myTF.position.z >= room.start.position.z && myTF.position.z <= room.end.position.z)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// One hit on every live enemy within reach in front; a hit that lands counts toward the combo,
+    /// which starts again at 1 after a gap longer than comboTm.
+    /// </summary>
+    public void SetAttack()
+    {
+        attackT = attackInterval;
+        if (IsDisControl || isDead)
+        {
+            return;
+        }
+        bool isHit = false;
+        foreach (Collider coll in Physics.OverlapSphere(myTF.position, attackReach, Data.self.enemyLayerMask))
+        {
+            if ((coll.transform.position.z - myTF.position.z) * (isLookRight ? 1 : -1) >= 0)
+            {
+                coll.GetComponent<Enemy>().SetReceiveAttack(attackHurt, isLookRight ? Vector3.forward : Vector3.forward * -1f);
+                isHit = true;
+            }
+        }
+        if (isHit)
+        {
+            Data.self.curComboNum = Tool.time - lastHitTm > comboTm ? 1 : Data.self.curComboNum + 1;
+            if (Data.self.curComboNum > Data.self.curMaxComboNum)
+            {
+                Data.self.curMaxComboNum = Data.self.curComboNum;
+            }
+            lastHitTm = Tool.time;
+            UiMgr.Self.gamePanel.taskShow.SetCheckDoubleHit();
+        }
+    }
+
+    // 碰到尖刺或活着的敌人时受伤，护盾期间不受伤
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.CompareTag("DangerProp") || other.GetComponent<Enemy>() != null)
+        {
+            SetHurt();
+        }
+    }
+
+    void SetHurt()
+    {
+        if (isShield || isDead)
+        {
+            return;
+        }
+        curHp -= maxHp * hurtMultiple;
+        UiMgr.Self.gamePanel.taskShow.SetBeAttack();
+        UiMgr.Self.gamePanel.taskShow.CheckHp();
+        CameraMgr.self.shakeScreen();
     }
 
     public void SetAddCoin(int num)

@@ -65,7 +65,6 @@ namespace Tests
             }
             Assert.True(wides[0] > 1.1f && wides[1] < 0.01f && wides[2] > 0.7f);
 
-            Data.self.curGameMode = GameMode.Attack;
             Put(51, seconds: 1 / 30f);
             Assert.True(cam.wide > wides[2] && cam.deepth < 9.4f);
             Run(0.5f);
@@ -74,8 +73,7 @@ namespace Tests
             Assert.Equal(8, cam.deepth, 2);
             Assert.Equal(60, Cam.z, 3);
 
-            Data.self.curGameMode = GameMode.Run;
-            Run(3);
+            Put(38, seconds: 3);
             float wide = cam.wide;
             cam.cameraNear();
             Run(0.1f);
@@ -99,10 +97,11 @@ namespace Tests
             Assert.Equal(y - 0.2f, Cam.y, 3);
 
             Data.self.curGameMode = GameMode.Run;
+            float from = Cam.z;
             cam.setTarget(Find("Wall").transform, true);
             Put(3, seconds: 0.25f);
             Assert.Equal(0, Time.timeScale);
-            Assert.InRange(Cam.z, 47, 61);
+            Assert.InRange(Cam.z, from + 1, 45);
             Run(0.3f);
             Assert.Equal(46 + cam.wide, Cam.z, 3);
 

@@ -88,14 +88,14 @@ namespace Tests
         public void ChangeCoinHpCapAndABombWithNothingInRange()
         {
             Player p = StartChapter();
-            Find("PropBomb").transform.position = new Vector3(0, 0, 60);
+            Find("PropBomb").transform.position = new Vector3(10, 0, 60);
             Put(20);
             Assert.False(Find("Enemy").activeSelf);
             Assert.Equal(1, Data.self.curKillEnemyNum);
             p.curHp = p.maxHp - 10;
             Put(24);
             Assert.Equal(p.maxHp, p.curHp);
-            Put(60);
+            Put(60, x: 10);
             Assert.False(Find("PropBomb"));
             Assert.True(Find("Spikes").activeSelf);
             Assert.Equal(0, Shown("Effect(Clone)"));

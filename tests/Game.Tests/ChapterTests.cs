@@ -199,7 +199,7 @@ namespace Tests
             Assert.True(Shown(Hud<ChapterGoal>().killBoss));
             AutoFight auto = Hud<AutoFight>();
             Assert.False(Shown(auto.ChildrenTF));
-            Data.self.curGameMode = GameMode.Attack;
+            Player.self.transform.position = new Vector3(0, 0, 57);
             Run(0.1f);
             Assert.True(Shown(auto.NotFight) && !Shown(auto.AlreadyFight) && !Shown(auto.Tip));
             Tap(auto.notAuto);
