@@ -15,7 +15,7 @@ namespace Example
         public static int Main(string[] args)
         {
             EngineHost.Echo = Environment.GetEnvironmentVariable("GAME_ECHO") == "1";
-            Game.Boot(1, Path.Combine(AppContext.BaseDirectory, "game.prefs"));
+            Game.Boot(1, Path.Combine(AppContext.BaseDirectory, "game.prefs"), directStart: Environment.GetEnvironmentVariable("GAME_DIRECT_START") == "1");
             try
             {
                 for (int i = 0; i < args.Length && !EngineHost.QuitRequested; i++)
@@ -52,7 +52,7 @@ namespace Example
             return g;
         }
 
-        // The active panels of the canvas with their shown texts, the player's stock and the errors logged since.
+        // The active panels of the canvas with their shown texts, the player in a chapter, the player's stock and the errors logged since.
         static void Print()
         {
             Console.WriteLine("--- screen at " + Time.unscaledTime.ToString("0.0", CultureInfo.InvariantCulture) + " s");
@@ -60,6 +60,7 @@ namespace Example
                 if (panel.gameObject.activeSelf)
                     Console.WriteLine(panel.name + ": " + string.Join(" | ", panel.GetComponentsInChildren<Text>().Where(t => t.enabled && t.text != "").Select(t => t.text)));
             Data d = Data.self;
+            if (Player.self) Console.WriteLine("player at z " + Player.self.transform.position.z.ToString("0.0", CultureInfo.InvariantCulture) + ", hp " + Player.self.curHp + "/" + Player.self.maxHp + ", " + d.curGameMode + " mode");
             Console.WriteLine("coins " + d.saveCoin + ", diamonds " + d.saveDiamond + ", strength " + d.saveStrength + ", pet food " + d.savePetFood);
             for (; errorsShown < EngineHost.Errors.Count; errorsShown++) Console.WriteLine("error: " + EngineHost.Errors[errorsShown]);
         }

@@ -84,7 +84,7 @@ namespace Example
             {
                 sceneName = ChapterScenes[i], enemyLevelI = i, isBoss = i == 4, gameBgAudioClip = Clip("chapterBg" + i),
                 needCoin = 100 * (i + 1), sweepDiamond = 5, needPowerNum = 5, BG = bg, chapterType = kinds[i].type,
-                assignNum = 1, assignWave = 2, limitTime = 60, bossLockClip = i == 4 ? Clip("bossLock") : null,
+                assignNum = 1, assignWave = 1, limitTime = 60, bossLockClip = i == 4 ? Clip("bossLock") : null,
                 winGains = new[]
                 {
                     new ChapterMgr.Chapter.WinGain { thingType = ChapterMgr.Chapter.ThingType.Coin, minNum = 50, maxNum = 100, achiveMultiple = 1 },
@@ -149,9 +149,10 @@ namespace Example
         }
 
         // Along z from the StartPoint (0): silver coins 3, 5, 7; props Shield 10, Bomb 14 (reaching the spikes at 12 and
-        // the enemy at 16), ChangeCoin 20, Hp 24, Magnet 28; a door 32, ChangeBody 36, FlyModeP 40, and a
-        // TriggerEffect 44 that moves the wall at 46; a silver coin 30 in the magnet's reach; an attack room 50-70 with
-        // spikes at 54 and an enemy at 64, past the bomb's reach; an inactive intro camera (PlayerCamera) on the StartPoint.
+        // the enemy at 16), ChangeCoin 20, Hp 24, Magnet 28; a door 32, ChangeBody 36, FlyModeP 40 and 48 (fly
+        // mode between), a TriggerEffect 44 that moves the wall at 46; a silver coin 30 in the magnet's reach; an attack room 50-70 with
+        // spikes at 54 and an enemy at 64 (the boss of a boss chapter), past the bomb's reach; the EndPoint 75; the intro
+        // camera (PlayerCamera) on the StartPoint.
         public static void Chapter()
         {
             List<GameObject> roots = Stage(50, 70, 16, 30, out GameObject start, out Enemy enemy);
@@ -174,6 +175,7 @@ namespace Example
             }
             Enemy roomEnemy = Thing("RoomEnemy", null, new Vector3(0, 0, 64), "Enemy", 0.5f).AddComponent<Enemy>();
             roomEnemy.curHp = 30;
+            roomEnemy.isBoss = true;
             roots.AddRange(spikes);
             MaterialFlash flash = enemy.gameObject.AddComponent<MaterialFlash>();
             flash.myRender = new[] { enemy.gameObject.AddComponent<MeshRenderer>() };
@@ -187,8 +189,9 @@ namespace Example
             GameObject change = Thing("ChangeBody", null, new Vector3(0, 0, 36), "Trigger", 0.5f, true);
             Thing("Effect", change.transform, Vector3.zero);
             change.AddComponent<ChangeBody>().isShowEffect = true;
-            GameObject fly = Thing("FlyModeP", null, new Vector3(0, 0, 40), "Trigger", 0.5f, true);
-            fly.AddComponent<FlyModeP>();
+            GameObject[] fly = Many(2, i => Thing("FlyModeP" + (i > 0 ? "2" : ""), null, new Vector3(0, 0, i > 0 ? 48 : 40), "Trigger", 0.5f, true));
+            foreach (GameObject g in fly) g.AddComponent<FlyModeP>();
+            roots.AddRange(fly);
             GameObject wall = Thing("Wall", null, new Vector3(0, 0, 46), "Scene", 1);
             DoMove move = wall.AddComponent<DoMove>();
             move.offset = new Vector3(0, 3, 0);
@@ -201,14 +204,22 @@ namespace Example
             intro.AddComponent<Camera>();
             intro.AddComponent<Animator>().updateMode = AnimatorUpdateMode.UnscaledTime;
             intro.AddComponent<PlayerCamera>().FollowTargetTF = start.transform;
-            roots.AddRange(new[] { roomEnemy.gameObject, door.gameObject, change, fly, wall, te.gameObject });
+            roots.Add(intro);
+            roots.Add(Thing("EndPoint", null, new Vector3(0, 0, 75)));
+            roots.AddRange(new[] { roomEnemy.gameObject, door.gameObject, change, wall, te.gameObject });
             foreach (GameObject g in roots) g.SetActive(true);
         }
 
-        // The attack room: the camera frames it from its start to its end.
+        // The attack room: the camera frames it from its start to its end; a second enemy at 25; the player (role 1) at the
+        // StartPoint, since the load places none.
         static void Endless()
         {
-            foreach (GameObject g in Stage(0, 30, 15, 60, out _, out _)) g.SetActive(true);
+            List<GameObject> roots = Stage(0, 30, 15, 60, out GameObject start, out _);
+            Enemy second = Thing("Enemy2", null, new Vector3(0, 0, 25), "Enemy", 0.5f).AddComponent<Enemy>();
+            second.curHp = 60;
+            roots.Add(second.gameObject);
+            foreach (GameObject g in roots) g.SetActive(true);
+            Object.Instantiate(Data.self.players[0].gameObject, start.transform.position, Quaternion.identity);
         }
     }
 }

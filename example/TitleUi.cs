@@ -55,7 +55,8 @@ namespace Example
             ui.timeLimit = Panel<TimeLimit>("TimeLimit", c, false);
             Label(ui.timeLimit.buy, "购买");
             ui.upSuccessPanel = Panel<UpSuccessPanel>("UpSuccessPanel", c, false);
-            ui.GameWinPanelTF = Ui("GameWinPanel", c, false).transform;
+            ui.GameWinPanelTF = Label(Ui("GameWinPanel", c, false), "胜利").transform;
+            Under(ui.GameWinPanelTF, ui.gamePanel.winText);
             StrongScreen(c, ui);
             ui.dialogue = Panel<Dialogue>("Dialogue", c, false);
             ui.dialogue.dialogheHeadIma = Many(2, i => (RectTransform)Label(Ui(((UiMgr.SpeakerEnum)i).ToString(), ui.dialogue.AllTF, false), i == 0 ? "主角" : "机器人").transform);
@@ -151,6 +152,7 @@ namespace Example
             // The bundle buttons stand here too: outside the shop they hide once bought.
             BundleBtns(rs.transform);
             Label(rs.startBtn, "出战");
+            Label(rs.endlessBtn, "无尽模式");
             Label(rs.closeBtn, "返回");
             // OpenPetSelectPanel(GameObject) takes the screen to go back to, as an inspector handler does.
             Click(Label(Ui("PetBtn", rs.transform), "宠物"), () => ui.petSelectPanel.OpenPetSelectPanel(rs.gameObject));
@@ -199,7 +201,8 @@ namespace Example
             task.threeStars = Many(3, i => Ui("Star" + i, task.taskTF).AddComponent<Image>());
             task.sprites = new[] { new Sprite("starGrey"), new Sprite("starYellow") };
             Under(task.taskTF, task.timeText, task.m, Label(task.colon, ":"), task.s);
-            ChapterGoal goal = Panel<ChapterGoal>("ChapterGoal", gp.transform);
+            ChapterGoal goal = gp.chapterGoal = Panel<ChapterGoal>("ChapterGoal", gp.transform);
+            gp.bossNearDistance = 8;
             Under(goal.allTF, Label(goal.killBoss, "击败首领"), Label(goal.reachEnd, "到达终点"), Label(goal.killEnemy, "击杀敌人"),
                 Label(goal.wave, "坚持波数"), Label(goal.limitTimeTF, "限时生存"), goal.goal, goal.m, Label(goal.colon, ":"), goal.s);
             Panel<HeadIma>("HeadIma", gp.transform).headSprite = Many(4, i => new Sprite("head" + i));
@@ -207,7 +210,7 @@ namespace Example
             entrance.guoBaos = Many(3, i => Ui("GuoBao" + i, entrance.transform, false).transform);
             entrance.names = Many(4, i => new Texture("name" + i));
             entrance.yanchishijian = 1.5f;
-            FlyTeach fly = Label(Ui("FlyTeach", gp.transform, false), "滑动屏幕起飞").AddComponent<FlyTeach>();
+            FlyTeach fly = gp.flyTeach = Label(Ui("FlyTeach", gp.transform, false), "滑动屏幕起飞").AddComponent<FlyTeach>();
             On(fly.gameObject, EventTriggerType.BeginDrag, fly.SetBeginDrag);
             On(fly.gameObject, EventTriggerType.Drag, fly.SetDrag);
             return gp;

@@ -176,7 +176,7 @@ public class Dialogue : MonoBehaviour
     {
         if (ClickDelayTm > 0)
         {
-            ClickDelayTm -= Tool.deltaTime;
+            ClickDelayTm -= Time.unscaledDeltaTime;
         }
         else
         {

@@ -6,6 +6,8 @@ using UnityEngine;
 public class Enemy : Biont
 {
     public float curHp;
+    // 首领：首领关卡击败它即通关
+    public bool isBoss;
     private bool isDead;
 
     void Awake()

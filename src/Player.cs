@@ -32,6 +32,7 @@ public class Player : Biont
     private Vector3 lastPositionV3;
     private bool isDead;
     private float attackT, lastHitTm;
+    private bool isFlyModePEnter;
 
     public bool isShield => shieldT > 0;
     public bool isChangeBody => changeBodyT > 0;
@@ -53,6 +54,11 @@ public class Player : Biont
 
     void Update()
     {
+        // 飞行教学被滑开后交还控制
+        if (curStateType == StateEnum.FlyMode && IsDisControl && !UiMgr.Self.gamePanel.flyTeach.gameObject.activeSelf)
+        {
+            IsDisControl = false;
+        }
         int dir = UiMgr.Self.gamePanel.JoystickDir;
         if (dir != 0 && !IsDisControl && !isDead)
         {
@@ -94,6 +100,30 @@ public class Player : Biont
                     coin.SetCoinMove();
                 }
             }
+        }
+    }
+
+    /// <summary>
+    /// After the trigger messages: a FlyModeP that took control starts fly mode and its lesson; one
+    /// reached in fly mode ends it.
+    /// </summary>
+    void LateUpdate()
+    {
+        if (!isFlyModePEnter)
+        {
+            return;
+        }
+        isFlyModePEnter = false;
+        if (curStateType == StateEnum.FlyMode)
+        {
+            curStateType = StateEnum.Run;
+            Data.self.curGameMode = GameMode.Run;
+        }
+        else if (IsDisControl)
+        {
+            curStateType = StateEnum.FlyMode;
+            Data.self.curGameMode = GameMode.Fly;
+            UiMgr.Self.gamePanel.flyTeach.gameObject.SetActive(true);
         }
     }
 
@@ -148,6 +178,7 @@ public class Player : Biont
         {
             SetHurt();
         }
+        isFlyModePEnter |= other.GetComponent<FlyModeP>() != null;
     }
 
     void SetHurt()

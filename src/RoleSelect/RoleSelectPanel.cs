@@ -3,18 +3,20 @@ using UnityEngine;
 
 namespace RoleSelect
 {
-    // 角色选择界面：开始按钮支付关卡消耗并进入最大解锁关卡
+    // 角色选择界面：开始按钮支付关卡消耗并进入最大解锁关卡；无尽按钮进入无尽模式
     public class RoleSelectPanel : MonoBehaviour
     {
         public MovePlayer movePlayer;
         public BagsContrl bagsCtl;
         public int[] PlayerItemId = { 5, 6, 7, 35 };
         public GameObject startBtn;
+        public GameObject endlessBtn;
         public GameObject closeBtn;
 
         void Awake()
         {
             EventTriggerListener.Get(startBtn).SetEventHandle(EnumTouchEventType.OnClick, StartChapter);
+            EventTriggerListener.Get(endlessBtn).SetEventHandle(EnumTouchEventType.OnClick, StartEndless);
             EventTriggerListener.Get(closeBtn).SetEventHandle(EnumTouchEventType.OnClick, Back);
         }
 
@@ -52,12 +54,21 @@ namespace RoleSelect
             Data.self.SetSaveData();
             gameObject.SetActive(false);
             // Runs on UiMgr: a hidden panel's coroutines stop.
-            UiMgr.Self.StartCoroutine(LoadChapter(chapterI));
+            UiMgr.Self.StartCoroutine(LoadChapter(ChapterMgr.self.SetLoadMainChapter(chapterI)));
         }
 
-        IEnumerator LoadChapter(int chapterI)
+        // 无尽模式没有关卡消耗
+        void StartEndless(GameObject _listener, object _args, params object[] _params)
         {
-            yield return ChapterMgr.self.SetLoadMainChapter(chapterI);
+            gameObject.SetActive(false);
+            UiMgr.Self.StartCoroutine(LoadChapter(ChapterMgr.self.SetLoadAttackEndlessChapter()));
+        }
+
+        // 加载完成后播放关卡音乐并打开游戏界面
+        IEnumerator LoadChapter(Coroutine load)
+        {
+            yield return load;
+            Data.self.SetPlayBgAC(UiMgr.Self.gameBgAudioClip);
             UiMgr.Self.gamePanel.gameObject.SetActive(true);
         }
 

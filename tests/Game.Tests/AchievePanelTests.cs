@@ -33,7 +33,7 @@ namespace Tests
             Assert.True(Ach.gameObject.activeSelf);
             Run(0.2f);
             Assert.False(Ach.gameObject.activeSelf || Ach.achiveItems.Coin.TF.gameObject.activeSelf || Ach.achiveItems.Resurgence.TF.gameObject.activeSelf);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Every code as its case says: the grant with its clamps, the icons, the texts, the save; an unknown code, and
@@ -66,7 +66,7 @@ namespace Tests
             Assert.True(d.savePetBag && d.saveXiangchengBag && d.saveXiaoguoBag && d.saveYiMao && d.saveSuperbigBag && d.saveWeaponBag && d.saveIsVip3);
             Assert.Equal(DateTime.Now.DayOfYear - 1, (int)d.saveGotVipAwardDay);
             Assert.Equal(new[] { 27300, 3985, 40, 10, 1 }, new[] { "Coin", "Diamond", "saveStrength", "Player2Level", "Player2IsHaveWing" }.Select(PlayerPrefs.GetInt));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Chapters: -1 all, 0 relative, 1 absolute less 2 and never lower; each clamped at 29, with its caption.
@@ -83,7 +83,7 @@ namespace Tests
             Assert.Equal("Chapter 解锁到指定关卡 29", Chapter("1_40"));
             Assert.Equal("Chapter 解锁后面关卡 29", Chapter("0_5"));
             Assert.Equal(29, PlayerPrefs.GetInt("PassChapterI"));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
     }
 }

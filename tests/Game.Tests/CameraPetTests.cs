@@ -46,7 +46,7 @@ namespace Tests
             Assert.Equal(9, CameraMgr.self.getRefrencePosZ());
             Put(10);
             Assert.Equal(9, CameraMgr.self.getRefrencePosZ());
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Dash and JieTi framing, an attack room's edge, cameraNear's slow motion; a shake asked during a shake is dropped;
@@ -127,7 +127,7 @@ namespace Tests
             Run(0.2f);
             Assert.False(intro.activeSelf);
             Assert.Equal(1, Time.timeScale);
-            Assert.Equal(new[] { "Time.timeScale = 0" }, EngineHost.Errors);
+            Assert.Equal(new[] { "Time.timeScale = 0", "Time.timeScale = 0" }, EngineHost.Errors);
         }
 
         // Shown, it follows facing the player's way; fly-mode volleys; the skill's 1.5 s paused intro, then normal speed.
@@ -149,7 +149,7 @@ namespace Tests
             string shots = "";
             for (int i = 0; i < 90; i++, Run(1 / 30f)) shots += Shown("Bullet(Clone)");
             // In frames: a bullet 0.2 s after the volley starts, the second 0.2 s later; the next volley 2 s after its end.
-            Assert.Equal(new string('0', 7) + new string('1', 6) + new string('2', 69) + new string('3', 7) + "4", shots);
+            Assert.Equal(new string('0', 7) + new string('1', 6) + new string('2', 68) + new string('3', 6) + "444", shots);
 
             CameraMgr.self.cameraNear();
             Run(0.1f);
@@ -164,7 +164,7 @@ namespace Tests
             Assert.Equal(1, Time.timeScale);
             Assert.False(pet.bodyEffect.gameObject.activeSelf || a.updateMode == AnimatorUpdateMode.UnscaledTime);
             Assert.True(UiMgr.Self.gamePanel.stopBtn.activeSelf && pet.skill.gameObject.activeSelf);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
     }
 }

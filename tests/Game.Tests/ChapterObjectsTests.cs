@@ -60,7 +60,7 @@ namespace Tests
             Put(28, seconds: 0.5f);
             Assert.False(Find("Coin1").activeSelf || Find("Coin2").activeSelf || Find("Coin3").activeSelf);
             Assert.Equal(coins + 5, (int)Data.self.saveCoin);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // The bomb kills the enemy (a coin) and the spikes, an effect at each, and keeps the shield; shield; hp +35 %.
@@ -80,7 +80,7 @@ namespace Tests
             Assert.Equal(45, p.curHp);
             Assert.Equal(new[] { "prop1", "prop0", "prop3" }, Played());
             Assert.False(Find("PropShield") || Find("PropHp"));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Change coin turns the enemy in range into a coin; a bomb with nothing in range only sounds.
@@ -100,10 +100,10 @@ namespace Tests
             Assert.True(Find("Spikes").activeSelf);
             Assert.Equal(0, Shown("Effect(Clone)"));
             Assert.Equal(new[] { "prop2", "prop3", "prop1" }, Played());
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
-        // Door and ChangeBody act on the first touch only; FlyModeP's two states; TriggerEffect moves the wall and goes.
+        // Door and ChangeBody act on the first touch only; FlyModeP takes control; TriggerEffect moves the wall and goes.
         [Fact]
         public void TriggersActOnce()
         {
@@ -133,15 +133,12 @@ namespace Tests
             p.SetRollLoopState(true);
             Put(40);
             Assert.True(p.IsDisControl && !p.isRollLoop);
-            Put(40, x: 5);
-            p.curStateType = Player.StateEnum.FlyMode;
-            Put(40);
-            Assert.False(p.IsDisControl);
+            EngineHost.Drag(UiMgr.Self.gamePanel.flyTeach.gameObject, 2);
 
             Put(44, seconds: 1.1f);
             Assert.Equal(3, Find("Wall").transform.position.y, 3);
             Assert.False(Find("TriggerEffect"));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Flash count times, then the colour; a flash during one is dropped. Weapon effects clear when put away.
@@ -171,7 +168,7 @@ namespace Tests
             Assert.True(w.ParticleEffects[0].gameObject.activeSelf);
             w.gameObject.SetActive(false);
             Assert.False(w.ParticleEffects[0].gameObject.activeSelf);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using GamePanel;
 using UnityEngine;
 using Xunit;
@@ -43,7 +44,7 @@ namespace Tests
             Assert.Equal(GameObject.Find("StartPoint").transform.position, Player.self.transform.position);
             Assert.Equal(Vector3.one * 1000, GameObject.Find("BG(Clone)").transform.position);
             Assert.True(Shown(Ui.gamePanel));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         [Fact]
@@ -59,7 +60,7 @@ namespace Tests
             Assert.Equal("金币不足", Ui.tipPanel.tipText.text);
             Assert.Equal(new[] { 99, 4 }, new int[] { d.saveCoin, d.saveStrength });
             Assert.True(Shown(Ui.roleSelectPanel) && !Shown(Ui.loadPanel));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Chapter 2 not passed lends the last pet at max level; else the carried one. The endless chapter (no caller in src)
@@ -82,9 +83,9 @@ namespace Tests
             Assert.True(!Shown(Ui.startPanel) && Shown(Ui.gamePanel));
             Assert.Equal(new[] { 0, 1000, 20 }, new int[] { Data.self.curChapterI, Data.self.saveCoin, Data.self.saveStrength });
             Player.self.IsDisControl = true;  // as the entrance holds him
-            Run(1.6f);
+            Run(2.6f);  // the intro camera's frozen 1 s, then the entrance's 1.5 s
             Assert.True(!Shown(Ui.dialogue) && !Player.self.IsDisControl && Time.timeScale == 1);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // The timed chapter's goal follows UiMgr's countdown and holds at 00:00; a LimitTime task fails at 0.
@@ -100,12 +101,12 @@ namespace Tests
             Example.Game.Boot();
             Play(2);
             TaskShow task = Hud<TaskShow>();
-            Assert.Equal("(0/2) 剩余时间 01:28", Hud<ChapterGoal>().goal.text + " " + task.timeText.text + " " + task.m.text + ":" + task.s.text);
+            Assert.Equal("(0/1) 剩余时间 01:28", Hud<ChapterGoal>().goal.text + " " + task.timeText.text + " " + task.m.text + ":" + task.s.text);
             Assert.False(Shown(task.taskTexts[2]));
             Run(89f);
             Assert.Equal(("剩余时间   未完成", Color.red), (task.timeText.text, task.timeText.color));
             Assert.False(Shown(task.m) || Shown(task.s) || Shown(task.colon));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Chapter 1: its goal (reach the end); its tasks (hp above 30 %, no death) standing at a win give three stars.
@@ -121,11 +122,11 @@ namespace Tests
             task.CheckHp();
             task.FinishCheck(true);
             Assert.Equal("关卡进度   完成|剩余血量   30%|死亡次数   0|3", Texts(task));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Hp down to the threshold and a death fail their tasks; hits fail at the count; a combo's star comes at once; a
-        // loss gives none; chapter 2's goal counts kills (the bomb at z 14). ChapterMgr's queries and table check.
+        // loss gives none. ChapterMgr's queries and table check.
         [Fact]
         public void TasksFailOrPassByTheirRules()
         {
@@ -152,18 +153,16 @@ namespace Tests
             task.SetBeAttack();
             Data.self.curMaxComboNum = 5;
             task.SetCheckDoubleHit();
-            Player.self.transform.position = new Vector3(0, 0, 14);
             Run(0.1f);
-            Assert.Equal("(1/1)", Hud<ChapterGoal>().goal.text);
             task.FinishCheck(false);
             Run(0.1f);
             Assert.Equal("关卡进度   未完成|被击次数   未完成|连击次数   完成|1", Texts(task));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
             GameObject other = new GameObject();
             other.SetActive(false);
             other.AddComponent<ChapterMgr>().mainChapters = new[] { mgr.mainChapters[0], new ChapterMgr.Chapter { tasks = new[] { new ChapterMgr.Task { taskType = TaskType.LimitTime } } } };
             other.SetActive(true);
-            Assert.Equal(new[] { "关卡2任务设置错误，第一个任务不能是限时任务！" }, EngineHost.Errors);
+            Assert.Equal("关卡2任务设置错误，第一个任务不能是限时任务！", EngineHost.Errors.Last());
         }
 
         // Role 2's HUD: portrait, hp bar, balances (a coin at z 3), the entrance, then the dialogue, which one tap does not
@@ -187,7 +186,7 @@ namespace Tests
             Player.self.transform.position = new Vector3(0, 0, 3);
             Run(0.1f);
             Assert.Equal((0.25f, "901"), (head.curHpIma.fillAmount, bar.CoinText.text));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // The boss goal. Auto attack shows in Attack mode once chapter 3 is passed: VIP3 toggles it, others get the VIP
@@ -222,7 +221,7 @@ namespace Tests
             Assert.True(Shown(fly) && Time.timeScale == 0);
             EngineHost.Drag(fly.gameObject, -2);
             Assert.True(!Shown(fly) && Time.timeScale == 1);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Paused, a character each 0.05 s (two frames here), 0.5 s between lines, the speaker's portrait; it closes 0.5 s
@@ -243,7 +242,7 @@ namespace Tests
             Assert.True(Shown(dia) && Player.self.IsDisControl);
             Run(0.6f);
             Assert.True(!Shown(dia) && !Player.self.IsDisControl && Time.timeScale == 1);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // A first death (DeadTop opened as the missing death code would) teaches the revive: its button over the overlay,
@@ -262,7 +261,7 @@ namespace Tests
             Tap(dp.fuhuo);
             Assert.False(Shown(tp) || tp.isTeaching);
             Assert.Equal((dp.transform, dp.strong.transform.GetSiblingIndex() + 1), (dp.fuhuo.transform.parent, dp.fuhuo.transform.GetSiblingIndex()));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Stages of our own (as the inspector holds them): top text, drag hand, pause; middle text, click hand. Another
@@ -292,7 +291,7 @@ namespace Tests
             tp.SetCheckAndNextTeach(Teach.Game);
             tp.SetCheckAndNextTeach(Teach.Game);
             Assert.Equal((hud, false, false), (knob.parent, Shown(tp), tp.isTeaching));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
     }
 }

@@ -73,7 +73,7 @@ namespace Tests
             Run(0.2f);
             Assert.Equal(50f, Player.self.curHp);
             Assert.False(Shown(Top));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Error path: a diamond revive short of diamonds asks to buy the pack for the shortfall; unpaid, nothing changes.
@@ -109,7 +109,7 @@ namespace Tests
             Assert.Equal(25, PlayerPrefs.GetInt("Diamond"));
             Assert.False(Shown(Top));
             Assert.Equal(100f, Player.self.curHp);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Never to a payer or after the mao pack; at most DeadGiftBox's three (3) a session, by chance; else the revive panel.
@@ -140,7 +140,7 @@ namespace Tests
             bool[] gifts = Enumerable.Range(0, 12).Select(i => Death()).ToArray();
             Assert.Equal(3, gifts.Count(g => g));
             Assert.Contains(false, gifts.Take(Array.LastIndexOf(gifts, true)));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         [Fact]
@@ -162,7 +162,7 @@ namespace Tests
             Die();
             Assert.False(Shown(UiMgr.Self.timeLimit));
             Assert.True(Shown(UiMgr.Self.vipPanel));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         [Fact]
@@ -191,7 +191,7 @@ namespace Tests
             Assert.True(Shown(UiMgr.Self.roleSelectPanel));
             Assert.Equal(UiMgr.Self.uiBgAudioClip, Data.self.bgAS.clip);
             Assert.Equal(1f, Time.timeScale);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Unpaid, the 10th tap's charge 17 fails and the countdown goes on; 28 taps revive. Paid, the pack and the revive panel.
@@ -230,7 +230,7 @@ namespace Tests
             Assert.True(Data.self._savePlayers[0].saveWeapons[1].isHave && Data.self.saveYiMao);
             Assert.Equal(1, PlayerPrefs.GetInt("saveYiMao"));
             Assert.Equal(0f, Player.self.curHp);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Error path: the gift's time runs out and the revive panel takes over.
@@ -249,7 +249,7 @@ namespace Tests
             Assert.False(Shown(Gift));
             Assert.True(Shown(Top) && Shown(Panel) && Shown(Panel.diamondTF));
             Assert.Equal(0f, Time.timeScale);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Error path: a role at level 0 gets one free revive taught by the Resurgence tutorial, then pays.
@@ -266,7 +266,7 @@ namespace Tests
             Die();
             Assert.True(Shown(Panel) && Shown(Panel.diamondTF));
             Assert.False(Shown(UiMgr.Self.teachPanel));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
     }
 }

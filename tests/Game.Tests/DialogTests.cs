@@ -27,7 +27,7 @@ namespace Tests
             Assert.False(tip.gameObject.activeSelf || EngineHost.QuitRequested);
             EngineHost.Back();
             Assert.True(EngineHost.QuitRequested);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // In a chapter no panel has a back action: the key does nothing.
@@ -39,7 +39,7 @@ namespace Tests
             Assert.Empty(UiMgr.Self.PanelAction);
             EngineHost.Back();
             Assert.True(UiMgr.Self.gamePanel.gameObject.activeSelf && !EngineHost.QuitRequested);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // TipPanel shows its text and closes on sure. TipMessage (no scene holds one; made here as a scene would) runs
@@ -76,7 +76,7 @@ namespace Tests
             tm.showDownLoadTips("有新版本", Say("update"), Say("cancel"), Say("no5"));
             Tap(tm.sure);
             Assert.Equal(new[] { "diamond1", "no2", "sure4", "update", "cancel" }, ran);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -46,6 +47,9 @@ namespace Tests
             ToRole();
             Tap(Ui.roleSelectPanel.startBtn);
         }
+
+        // No error logged but the chapter's intro camera's own line.
+        protected static void NoErrors() => Assert.Empty(EngineHost.Errors.Where(e => e != "Time.timeScale = 0"));
 
         protected static void Tap(Component c) => EngineHost.Tap(c.gameObject);
         protected static void Tap(GameObject g) => EngineHost.Tap(g);

@@ -20,7 +20,7 @@ namespace Tests
             Assert.Equal(new[] { 10, 3908, 10, 3908 }, new int[] { Data.self._savePlayers[2].level, Data.self.saveDiamond, PlayerPrefs.GetInt("Player2Level"), PlayerPrefs.GetInt("Diamond") });
             Assert.True(UiMgr.Self.panelShowTips.gameObject.activeSelf);
             Assert.Equal("恭喜获得3888钻石！", UiMgr.Self.panelShowTips.wordText.text);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Every charge id the restore knows, in one list.
@@ -40,7 +40,7 @@ namespace Tests
             Assert.True(d.saveBuyThLib && d.saveBuyCzLib && d.saveIsVip3 && d._savePlayers[1].isHaveWing && d._savePlayers[2].isHaveWing);
             Assert.Equal((int)d.saveCoin, PlayerPrefs.GetInt("Coin"));
             Assert.Equal("恭喜获得至尊VIP！", UiMgr.Self.panelShowTips.wordText.text);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // An empty push keeps the list; the title processes it once, not again on a later visit.
@@ -57,7 +57,7 @@ namespace Tests
             Run(2.5f);
             Assert.True(UiMgr.Self.startPanel.StartBtn.gameObject.activeInHierarchy);
             Assert.Equal(6000, (int)Data.self.saveCoin);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // A key that is not a number stops the restore there; what came before is granted and saved.

@@ -54,7 +54,7 @@ namespace Tests
             Assert.Equal(new[] { "ToFly" }, triggers);
             EngineHost.Back();
             Assert.True(!Ps.gameObject.activeSelf && roles.activeSelf && UiMgr.Self.UiPos.Count == 0);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Arrows wrap at both ends; a thumbnail selects its pet; one drag event of 100 px or more switches once.
@@ -76,7 +76,7 @@ namespace Tests
                 EngineHost.Drag(mid.gameObject, dx);
                 Assert.Equal(pet, mid.tempSelectNum);
             }
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Pet 0 when none is carried (owned: carried now, saved), else the carried one; with IsCanPopUp a random one of 0-3.
@@ -102,7 +102,7 @@ namespace Tests
                 OpenPets();
                 Assert.InRange(Ps.midPetCtl.tempSelectNum, 0, 3);
             }
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         [Fact]
@@ -118,7 +118,7 @@ namespace Tests
             Assert.True(f.alreadFight.gameObject.activeSelf && !f.GoToFightBtn.activeSelf);
             Tap(Ps.midPetCtl.right);
             Assert.False(f.alreadFight.gameObject.activeSelf || f.GoToFightBtn.activeSelf);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Unpaid nothing; paid: level 1, carried, the success sound, saved.
@@ -139,7 +139,7 @@ namespace Tests
             Assert.True(Ps.fight.alreadFight.gameObject.activeSelf);
             Assert.Equal(UiMgr.Self.upGradeAudioClip, D.effectAS.played.Last());
             Shows("勇者小龙", "1/15", "181");
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Stringent pricing off (StartPanel copies it before the package list comes, so set here).
@@ -150,7 +150,7 @@ namespace Tests
             UiMgr.Self.isStringentPrice = false;
             OpenPets();
             Assert.Equal(new[] { "解锁", "价格：6元" }, new[] { Btn.BuyCost.text, Btn.unlockTips.text });
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // coinBase + level x 50 coins, 2 x 1.2^(level-1) food.
@@ -169,7 +169,7 @@ namespace Tests
             Run(0.5f);
             Assert.Equal(new[] { "<size=22>350</size>金币", "<size=22>4</size>口粮" }, new[] { btn.CoinCost.text, btn.FeedCost.text });
             Shows("小火龙", "5/15", "205");
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // No food: the upgrade panel. Coins short: SecondSure offers the 5000 pack; unpaid nothing, paid bought then spent.
@@ -195,7 +195,7 @@ namespace Tests
             Tap(sure.sureBtn);
             Run(0.2f);
             Assert.Equal(new[] { 3, 100 + 5000 - 200, 3 }, new[] { P("PetLevels0"), P("Coin"), P("PetFood") });
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Short, unpaid: the largest diamond pack offered, nothing changed; 888 diamonds: max level, the full-level mark.
@@ -218,7 +218,7 @@ namespace Tests
             Shows("小火龙", "15/15", "265");
             Assert.True(btn.fullLevelTF.gameObject.activeSelf);
             Assert.False(btn.upLevelTF.gameObject.activeSelf || btn.OneKeyTF.gameObject.activeSelf || btn.SummonTF.gameObject.activeSelf);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         [Fact]
@@ -228,7 +228,7 @@ namespace Tests
             Tap(Ps.adObj);
             Assert.Contains("ADMgr.ShowVideo -3", EngineHost.Log);
             Assert.Equal(30, P("Diamond"));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Tests
             Assert.Equal("0100000010||", Flags() + Lists());
             BootWith("GAME_PACKAGE_LIST", PackageList);
             Assert.Equal("01100001100_5_0_-1,2_6_0_-1,1_4_0_-1,3_3_0_-1|2_3_50_2|50_10_3_-1", Flags() + Lists());
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Each flag follows its key; a one-part entry is skipped; an empty list keeps the old one. A part that is
@@ -42,7 +42,7 @@ namespace Tests
             Assert.Equal("10011110011_2_3_-1,4_5_6_7|2_3_50_2|50_10_3_-1", Flags() + Lists());
             Assert.Throws<FormatException>(() => Sdk.getPacksListBack(Answer("1111111111", "1_x_3")));
             Assert.Equal("11111111111_2_3_-1,4_5_6_7|2_3_50_2|50_10_3_-1", Flags() + Lists());
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // The stand-in refuses the key: tip, panel closed. The SDK's grant: kind "1" as reward codes, "3" as chapters, others dropped.
@@ -60,7 +60,7 @@ namespace Tests
             Sdk.getCdkeyBack(true, "{\"status\":1,\"data\":[\"1_1_30\",\"3_0_5\",\"2_2_999\"]}");
             Assert.Equal(new[] { 1000, 50, 1000, 50, 4, 4 }, Wallet().Append(Data.self.savePassChapterI).Append(PlayerPrefs.GetInt("PassChapterI")));
             Assert.True(UiMgr.Self.achievePanel.achiveItems.Chapter.TF.gameObject.activeInHierarchy && !panel.activeSelf && !Tip.gameObject.activeSelf);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Items and rewards pushed by the SDK: with status 1 the kind-1 entries are granted and saved, else nothing.
@@ -75,7 +75,7 @@ namespace Tests
             Push("addUserItem", "{\"status\":1,\"data\":[\"1_2_500\",\"2_1_9\"]}");
             Push("giveUserReward", "{\"status\":1,\"data\":[\"1_1_8\"]}");
             Assert.Equal(new[] { 1500, 28, 1500, 28 }, Wallet());
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // A discount starts the payment of its charge; only a paid one grants its kind-1 entries.
@@ -92,7 +92,7 @@ namespace Tests
             Push("discount", offer);
             Run(0.1f);
             Assert.Equal(new[] { 1000, 29, 1000, 29 }, Wallet());
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // The title's activity button: no page opens and the tip says why; the nickname goes through the SDK.
@@ -107,7 +107,7 @@ namespace Tests
             Assert.Equal("活动暂未开启，敬请期待", Tip.tipText.text);
             Sdk.updateNickName("小明");
             Assert.Equal("小明", Sdk.getNickName());
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
     }
 }

@@ -52,7 +52,7 @@ namespace Tests
             Example.Game.Boot(prefsFile: file);
             File.Delete(file);
             Assert.Equal(saved, Walk(Data.self, false, ref n));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Short by one, nothing is taken; SetUse* answer 1 when coins are short (checked first), 2 for the other stock.
@@ -69,7 +69,7 @@ namespace Tests
             Assert.Equal(new[] { 0, 0, 0 }, new[] { d.SetUseStrength(100, 20), d.SetUsePetFood(200, 3), d.SetUseWingDeb(300, 4, 1) });
             Assert.True(d.SetUseCoin(400) && d.SetUseDiamond(20));
             Assert.Equal(new[] { 0, 0, 0, 0, 0 }, new int[] { d.saveCoin, d.saveDiamond, d.saveStrength, d.savePetFood, d.saveOrderWingDebs[1] });
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // VIP2 and VIP3 give one revive together; the Revive pet (pet 4: 1 + 0.1 a level) adds its count, truncated.
@@ -85,7 +85,7 @@ namespace Tests
             d.savePetI = 4;
             d.savePetLevels[4] = 15;
             Assert.Equal(new[] { 0, 1, 3 }, new[] { none, vip, Revives() });
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
     }
 }

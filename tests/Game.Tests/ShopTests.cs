@@ -48,7 +48,7 @@ namespace Tests
             Assert.Equal(1, Time.timeScale);
             Assert.Empty(Ui.UiPos);
             Assert.Single(Ui.PanelAction);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // A "CHANNEL" pay type: two pages; the big charge confirmed; back goes to page 0, then out.
@@ -85,7 +85,7 @@ namespace Tests
             Tap(sure.closeBtn);
             Assert.False(On(sure));
             Assert.Equal(1, cancels);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // A tap charges (not the item pack); paid, the table's amount.
@@ -114,7 +114,7 @@ namespace Tests
             g.CoinDiamondBuyBack(5);
             g.CoinDiamondBuyBack(99);
             Assert.Equal(new[] { 36000, 280 }, Saved("Coin", "Diamond"));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Once bought, a bundle button shows its mark in the shop, hides elsewhere and opens nothing.
@@ -147,7 +147,7 @@ namespace Tests
             Tap(Ui.mallCenter.close);
             Assert.False(At("RoleSelectPanel/XCBtn").activeSelf || At("RoleSelectPanel/WGBtn").activeSelf);
             Assert.True(At("RoleSelectPanel/XGBtn").activeSelf);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // XG bought in a running chapter with no pet out: its pet comes out.
@@ -166,7 +166,7 @@ namespace Tests
             Assert.Equal(new[] { 2, 2, 1 }, new int[] { D.curPetI, D.savePetI, D.savePetLevels[2] });
             Assert.Single(UnityEngine.Object.FindObjectsOfType<Pet>());
             Assert.Equal(new[] { 15900, 70 }, new int[] { D.saveCoin, D.saveDiamond });
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // The sample ShowGiftsbox: XC on the title, XG in the shop, WG on the pet screen, VIP at death.
@@ -189,7 +189,7 @@ namespace Tests
             Tap(Ui.wgPanel.close);
             Die();
             Assert.True(On(Ui.deadTop.deadPanel) && On(Ui.vipPanel));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Closing a chain's gift shows the next unbought one of that screen.
@@ -203,7 +203,7 @@ namespace Tests
             Assert.True(On(Ui.wgPanel));
             Tap(Ui.wgPanel.close);
             Assert.False(On(Ui.wgPanel) || On(Ui.xgPanel));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // "one" 1: two free bags, back blocked; "four" 0: shown once.
@@ -224,7 +224,7 @@ namespace Tests
             Assert.True(Ui.isCanBack);
             Die();
             Assert.True(!On(dg) && On(Ui.vipPanel));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // "one" 2: then the small bag, which back closes; never again once bought.
@@ -249,7 +249,7 @@ namespace Tests
             Assert.Equal(new[] { 4088, 44, 1 }, Saved("Coin", "Diamond", "saveBuyThLib"));
             Die();
             Assert.False(On(dg));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Death-screen bags and the pet bag once chapter 2 is passed; Th and Cz while unbought.
@@ -278,7 +278,7 @@ namespace Tests
             D.savePetBag = true;
             Die();
             Assert.True(On(bags.sgbtnTF) && !On(bags.petbtnTF));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Unpaid: the death offer's timer goes on and closes it, nothing granted. Paid: counted, a new day
@@ -307,7 +307,7 @@ namespace Tests
             Assert.Equal(new[] { 1, 10, 60, DateTime.Now.DayOfYear }, Saved("PayNum", "DayPayRmbNum", "AllPayRmbNum", "LastPayDayOfYear"));
             Tap(pack);
             Assert.Equal(new[] { 2, 20, 70 }, Saved("PayNum", "DayPayRmbNum", "AllPayRmbNum"));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
     }
 }

@@ -32,7 +32,7 @@ namespace Tests
             Assert.Equal("冰晶兽", UiMgr.Self.petSelectPanel.petProperty.nameText.text);
             EngineHost.Back();
             Assert.True(!UiMgr.Self.petSelectPanel.gameObject.activeSelf && UiMgr.Self.roleSelectPanel.gameObject.activeSelf);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // The role's hint below its max level; at max an owned weapon 1-3 of level 1-4 (slot 0 never); then a pet
@@ -54,7 +54,7 @@ namespace Tests
             D.savePetLevels[1] = 15;
             Run(0.1f);
             Assert.Equal(new[] { false, false, false }, Hints());
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // The role screen at the current player, the weapon screen at his weapon; close and the back key close the panel.
@@ -78,7 +78,7 @@ namespace Tests
             ShowStrong();
             EngineHost.Back();
             Assert.True(!Sp.gameObject.activeSelf && UiMgr.Self.roleSelectPanel.gameObject.activeSelf);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // A chapter played, the win panel shown as the game shows it: the pet button loads "Clear" first, then the
@@ -98,7 +98,7 @@ namespace Tests
             Assert.False(Sp.gameObject.activeSelf || UiMgr.Self.GameWinPanelTF.gameObject.activeSelf);
             Assert.True(UiMgr.Self.petSelectPanel.gameObject.activeSelf && D.isGameOver);
             Assert.Equal(UiMgr.Self.uiBgAudioClip, D.bgAS.clip);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
     }
 }

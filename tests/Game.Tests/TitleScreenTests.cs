@@ -27,7 +27,7 @@ namespace Tests
             Assert.True(data.saveIsMusic);
             Assert.Equal("玩家编号：" + LAldenia.Instance.UID, start.uidText.text);
             Assert.True(start.onLineBag.gameObject.activeInHierarchy);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // isClearData wipes the save before the load; isAllChapterPass opens chapter 29 and ends the tutorials.
@@ -46,7 +46,7 @@ namespace Tests
             BootWith("GAME_CARD", null);
             BootWith("GAME_CHANNEL", "2000000");
             Assert.True(Title.GongGaoPanel.gameObject.activeSelf);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Claim: 200 coins saved, mobile data on, the operator set up 3 s later. Back: the operator at once, no coins.
@@ -63,7 +63,7 @@ namespace Tests
             Tap(Title.onLineBag.back);
             Assert.Equal(new[] { 1, 1000 }, new int[] { PaymentJoy.OperatorInits, Data.self.saveCoin });
             Assert.False(Title.onLineBag.gameObject.activeSelf || PaymentJoy.MobileNetOn);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Unticked, start is refused with a tip; ticked again, it opens role select with the start sound.
@@ -101,7 +101,7 @@ namespace Tests
             policy.SetActive(true);
             Tap(policy.GetComponent<UserPolicyPanel>().close);
             Assert.True(EngineHost.QuitRequested);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Agreed once, the policy panel does not show on a later start.
@@ -115,7 +115,7 @@ namespace Tests
             Example.Game.Boot(prefsFile: file);
             File.Delete(file);
             Assert.False(Shown(At("UserPolicyPanel")));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Set, then the CD key: a typed key is refused with a tip and the panel closes.
@@ -128,7 +128,7 @@ namespace Tests
             EngineHost.Type(At("StartPanel/CdKeyPanel/input"), "ABC123");
             Assert.Equal("兑换失败", UiMgr.Self.tipPanel.tipText.text);
             Assert.True(Shown(UiMgr.Self.tipPanel) && !Shown(Title.CdKeyPanel));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // The title never shows the mail button; shown, its marker is off (no native class, no count) and a tap opens the
@@ -142,7 +142,7 @@ namespace Tests
             Assert.False(Title.mail.tipObj.activeSelf);
             Tap(Title.mail.mailBtn);
             Assert.Equal(new[] { "show mail", "LAldenia.ShowMailDialog normal" }, EngineHost.Log.GetRange(EngineHost.Log.Count - 2, 2));
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // A listed channel answers true; "2160" in the id sets isDianXin and with it saveBuyThLib, as CT does; empty leaves it.
@@ -161,7 +161,7 @@ namespace Tests
             Assert.True(UiMgr.Self.isDianXin);
             BootWith("GAME_CT", "1");
             Assert.True(Data.self.saveBuyThLib && PlayerPrefs.GetInt("saveBuyThLib") == 1);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
     }
 }
