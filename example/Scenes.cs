@@ -88,7 +88,7 @@ namespace Example
                 winGains = new[]
                 {
                     new ChapterMgr.Chapter.WinGain { thingType = ChapterMgr.Chapter.ThingType.Coin, minNum = 50, maxNum = 100, achiveMultiple = 1 },
-                    new ChapterMgr.Chapter.WinGain { thingType = ChapterMgr.Chapter.ThingType.Diamond, minNum = 1, maxNum = 3, isFirstAchive = true, achiveMultiple = 2 },
+                    new ChapterMgr.Chapter.WinGain { thingType = ChapterMgr.Chapter.ThingType.Diamond, minNum = 1, maxNum = 2, isFirstAchive = true, achiveMultiple = 5 },
                 },
                 missionWithHpMultiples = new[] { 0.2f, 0.5f, 0.8f }, tasks = new[] { kinds[i].a, kinds[i].b },
             });

@@ -51,6 +51,14 @@ namespace GamePanel
             isRoomClear = new bool[CameraMgr.self.rooms.Length];
         }
 
+        // 界面关闭时松开摇杆与攻击按钮
+        void OnDisable()
+        {
+            SetJoySticMove();
+            SetRunAttackMove();
+            SetAttackMove();
+        }
+
         void Update()
         {
             if (Data.self.isGameWin || Data.self.isGameOver || Player.self.curHp <= 0)

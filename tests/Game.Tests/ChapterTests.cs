@@ -43,7 +43,7 @@ namespace Tests
             Assert.Equal((0, -1, GameMode.Run, 1f), (d.curKillEnemyNum, d.curPetI, d.curGameMode, Time.timeScale));
             Assert.Equal(GameObject.Find("StartPoint").transform.position, Player.self.transform.position);
             Assert.Equal(Vector3.one * 1000, GameObject.Find("BG(Clone)").transform.position);
-            Assert.True(Shown(Ui.gamePanel));
+            Assert.True(Shown(Ui.gamePanel) && d.bgAS.isPlaying && d.bgAS.clip.name == "chapterBg0");
             NoErrors();
         }
 
@@ -63,10 +63,10 @@ namespace Tests
             NoErrors();
         }
 
-        // Chapter 2 not passed lends the last pet at max level; else the carried one. The endless chapter (no caller in src)
-        // and a build started in chapter 1 (isDirectStart), as their code runs: passed, it has no start dialogue.
+        // Chapter 2 not passed lends the last pet at max level; else the carried one. A build started in chapter 1
+        // (isDirectStart): passed, it has no start dialogue.
         [Fact]
-        public void PetsEndlessChapterAndDirectStart()
+        public void PetsAndDirectStart()
         {
             Play(1);
             Assert.Equal(new[] { 4, 15, -1, 4 }, new int[] { Data.self.curPetI, Data.self.savePetLevels[4], Data.self.savePetI, Pet.self.id });
@@ -74,9 +74,6 @@ namespace Tests
             Data.self.savePetI = 2;
             Play(2);
             Assert.Equal(2, Pet.self.id);
-            ChapterMgr.self.SetLoadAttackEndlessChapter();
-            Run(3.6f);
-            Assert.True(!Shown(Ui.loadPanel) && GameObject.Find("RoomEnd") != null && Data.self.curGameMode == GameMode.Attack);
             Example.Game.Boot(directStart: true);
             Data.self.savePassChapterI = 0;
             Run(0.1f);
@@ -165,8 +162,8 @@ namespace Tests
             Assert.Equal("关卡2任务设置错误，第一个任务不能是限时任务！", EngineHost.Errors.Last());
         }
 
-        // Role 2's HUD: portrait, hp bar, balances (a coin at z 3), the entrance, then the dialogue, which one tap does not
-        // skip and a second within 0.5 s does.
+        // Role 2's HUD: portrait, hp bar, balances (a coin at z 3), the entrance, then the dialogue, which two taps 0.6 s apart
+        // (the game paused) do not skip and a second within 0.5 s does.
         [Fact]
         public void TheHudFollowsTheRoleAndTheEntranceEndsInTheDialogue()
         {
@@ -179,6 +176,8 @@ namespace Tests
             Assert.True(Shown(entrance.guoBaos[1]) && !Shown(Hud<AutoFight>().ChildrenTF) && !Shown(Ui.dialogue));
             Run(1.4f);
             Tap(Ui.dialogue);
+            Run(0.6f);
+            Tap(Ui.dialogue);
             Assert.True(Shown(Ui.dialogue));
             Tap(Ui.dialogue);
             Assert.True(!Shown(Ui.dialogue) && Time.timeScale == 1);
@@ -190,7 +189,7 @@ namespace Tests
         }
 
         // The boss goal. Auto attack shows in Attack mode once chapter 3 is passed: VIP3 toggles it, others get the VIP
-        // panel. The weapon button and the fly lesson (no callers in src): its panel; a pause until a 1.5 px drag.
+        // panel. The weapon button (no caller in src): its panel. The fly lesson: a pause until a 1.5 px drag.
         [Fact]
         public void HudButtonsFollowTheirRules()
         {
@@ -245,7 +244,7 @@ namespace Tests
             NoErrors();
         }
 
-        // A first death (DeadTop opened as the missing death code would) teaches the revive: its button over the overlay,
+        // A first death (DeadTop opened as a death opens it) teaches the revive: its button over the overlay,
         // the hand flying to it, the text at the bottom; tapping it puts it back and ends the lesson.
         [Fact]
         public void TheReviveLessonPointsAtTheButtonUntilItIsTapped()

@@ -23,7 +23,7 @@ namespace Tests
             BootWith("GAME_PACKAGE_LIST", f);
         }
 
-        // As the missing Player's death would: a max-level role's death screen (a paid revive).
+        // As the player's death opens it: a max-level role's death screen (a paid revive).
         static void Die()
         {
             D._savePlayers[0].level = 10;
