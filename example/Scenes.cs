@@ -149,10 +149,10 @@ namespace Example
         }
 
         // Along z from the StartPoint (0): silver coins 3, 5, 7; props Shield 10, Bomb 14 (reaching the spikes at 12 and
-        // the enemy at 16), ChangeCoin 20, Hp 24, Magnet 28; a door 32, ChangeBody 36, FlyModeP 40 and 48 (fly
-        // mode between), a TriggerEffect 44 that moves the wall at 46; a silver coin 30 in the magnet's reach; an attack room 50-70 with
-        // spikes at 54 and an enemy at 64 (the boss of a boss chapter), past the bomb's reach; the EndPoint 75; the intro
-        // camera (PlayerCamera) on the StartPoint.
+        // the enemy at 16), ChangeCoin 20, Hp 24, Magnet 28; a door 32, ChangeBody 36, FlyModeP 40 and 48 (fly mode
+        // between), a TriggerEffect 44 that moves the wall at 46; a silver coin 30 in the magnet's reach; an attack room
+        // 50-70 with spikes at 54 and an enemy at 64 (the boss of a boss chapter), past the bomb's reach; the EndPoint 75;
+        // the intro camera (PlayerCamera) on the StartPoint.
         public static void Chapter()
         {
             List<GameObject> roots = Stage(50, 70, 16, 30, out GameObject start, out Enemy enemy);

@@ -155,7 +155,7 @@ public class Player : Biont
         {
             if ((coll.transform.position.z - myTF.position.z) * (isLookRight ? 1 : -1) >= 0)
             {
-                coll.GetComponent<Enemy>().SetReceiveAttack(attackHurt, isLookRight ? Vector3.forward : Vector3.forward * -1f);
+                coll.GetComponent<Enemy>().SetReceiveAttack(attackHurt, isLookRight ? Vector3.forward : Vector3.back);
                 isHit = true;
             }
         }

@@ -85,7 +85,7 @@ namespace Tests
             NoErrors();
         }
 
-        // The timed chapter's goal follows UiMgr's countdown and holds at 00:00; a LimitTime task fails at 0.
+        // The timed chapter's goal follows UiMgr's countdown and holds at 00:00, where it is won; a LimitTime task fails at 0.
         [Fact]
         public void TimeRunsOut()
         {
@@ -94,7 +94,7 @@ namespace Tests
             Assert.Equal("(00:58)", goal.m.text + ":" + goal.s.text);
             Run(60f);
             Assert.Equal("(00:00)", goal.m.text + ":" + goal.s.text);
-            Assert.Equal(0, Ui.curRemainGameTime);
+            Assert.True(Ui.curRemainGameTime == 0 && Data.self.isGameWin);
             Example.Game.Boot();
             Play(2);
             TaskShow task = Hud<TaskShow>();

@@ -136,6 +136,32 @@ namespace Tests
             NoErrors();
         }
 
+        // The boss chapter: near the boss its dialogue and lock sound; its death wins, not the end point. The wave chapter:
+        // its room's enemies all dead is a wave, which wins it.
+        [Fact]
+        public void TheBossAndWaveGoals()
+        {
+            Data.self.savePassChapterI = 3;
+            StartChapter();
+            Put(75);
+            Assert.False(Data.self.isGameWin);
+            Put(57);
+            Assert.True(Shown(UiMgr.Self.dialogue) && Played()[0] == "bossLock");
+            Run(4);
+            Put(62);
+            for (int i = 0; i < 3; i++) Tap(AttackBtn);
+            Assert.True(Data.self.isGameWin);
+            Example.Game.Boot();
+            Data.self.savePassChapterI = 1;
+            StartChapter();
+            Put(62);
+            for (int i = 0; i < 2; i++) Tap(AttackBtn);
+            Assert.Equal((0, false), (Data.self.curWaveI, Data.self.isGameWin));
+            Tap(AttackBtn);
+            Assert.Equal((1, true), (Data.self.curWaveI, Data.self.isGameWin));
+            NoErrors();
+        }
+
         // A FlyModeP takes control: fly mode and its paused lesson; the swipe gives control back and the pet fires while
         // he flies on; the next FlyModeP lands him.
         [Fact]
