@@ -30,13 +30,20 @@ namespace Example
             d.GoldCoinObj = Coin("GoldCoin", root, Vector3.zero, global::Coin.CoinEnum.GoldCoin);
             d.players = Many(4, i =>
             {
-                Player p = Thing("Player" + i, root, Vector3.zero, "Player", 0.5f).AddComponent<Player>();
+                // The trigger reaches the body centre, where pulled coins home in.
+                Player p = Thing("Player" + i, root, Vector3.zero, "Player", 1, true).AddComponent<Player>();
                 p.maxHp = 100 + 20 * i;
                 p.bodyHeight = 1;
                 p.shieldTm = p.changeBodyTm = p.magnetTm = 5;
                 p.bumpTm = 1;
                 p.magnetRadius = 6;
                 p.convertRadius = 8;
+                p.runSpeed = 5;
+                p.attackReach = 2;
+                p.attackInterval = 0.5f;
+                p.comboTm = 1.5f;
+                p.attackHurt = 10;
+                p.hurtMultiple = 0.4f;
                 WeaponEffects w = Thing("Weapon", p.transform, Vector3.zero).AddComponent<WeaponEffects>();
                 w.MaterialEffects = new[] { Thing("Glow", w.transform, Vector3.zero).transform };
                 w.ParticleEffects = new[] { Thing("Sparks", w.transform, Vector3.zero).transform };
@@ -77,11 +84,11 @@ namespace Example
             {
                 sceneName = ChapterScenes[i], enemyLevelI = i, isBoss = i == 4, gameBgAudioClip = Clip("chapterBg" + i),
                 needCoin = 100 * (i + 1), sweepDiamond = 5, needPowerNum = 5, BG = bg, chapterType = kinds[i].type,
-                assignNum = 1, assignWave = 2, limitTime = 60, bossLockClip = i == 4 ? Clip("bossLock") : null,
+                assignNum = 1, assignWave = 1, limitTime = 60, bossLockClip = i == 4 ? Clip("bossLock") : null,
                 winGains = new[]
                 {
                     new ChapterMgr.Chapter.WinGain { thingType = ChapterMgr.Chapter.ThingType.Coin, minNum = 50, maxNum = 100, achiveMultiple = 1 },
-                    new ChapterMgr.Chapter.WinGain { thingType = ChapterMgr.Chapter.ThingType.Diamond, minNum = 1, maxNum = 3, isFirstAchive = true, achiveMultiple = 2 },
+                    new ChapterMgr.Chapter.WinGain { thingType = ChapterMgr.Chapter.ThingType.Diamond, minNum = 1, maxNum = 2, isFirstAchive = true, achiveMultiple = 5 },
                 },
                 missionWithHpMultiples = new[] { 0.2f, 0.5f, 0.8f }, tasks = new[] { kinds[i].a, kinds[i].b },
             });
@@ -142,9 +149,10 @@ namespace Example
         }
 
         // Along z from the StartPoint (0): silver coins 3, 5, 7; props Shield 10, Bomb 14 (reaching the spikes at 12 and
-        // the enemy at 16), ChangeCoin 20, Hp 24, Magnet 28; a door 32, ChangeBody 36, FlyModeP 40, and a
-        // TriggerEffect 44 that moves the wall at 46; a silver coin 30 in the magnet's reach; an attack room 50-70; an
-        // inactive intro camera (PlayerCamera) on the StartPoint.
+        // the enemy at 16), ChangeCoin 20, Hp 24, Magnet 28; a door 32, ChangeBody 36, FlyModeP 40 and 48 (fly mode
+        // between), a TriggerEffect 44 that moves the wall at 46; a silver coin 30 in the magnet's reach; an attack room
+        // 50-70 with spikes at 54 and an enemy at 64 (the boss of a boss chapter), past the bomb's reach; the EndPoint 75;
+        // the intro camera (PlayerCamera) on the StartPoint.
         public static void Chapter()
         {
             List<GameObject> roots = Stage(50, 70, 16, 30, out GameObject start, out Enemy enemy);
@@ -159,9 +167,16 @@ namespace Example
                 p.effectAC = Clip("prop" + i);
                 roots.Add(p.gameObject);
             }
-            GameObject spikes = Thing("Spikes", null, new Vector3(0, 0, 12), "Trigger", 0.5f, true);
-            spikes.tag = "DangerProp";
-            spikes.AddComponent<SceneProp>();
+            GameObject[] spikes = Many(2, i => Thing("Spikes" + (i > 0 ? "2" : ""), null, new Vector3(0, 0, i > 0 ? 54 : 12), "Trigger", 0.5f, true));
+            foreach (GameObject g in spikes)
+            {
+                g.tag = "DangerProp";
+                g.AddComponent<SceneProp>();
+            }
+            Enemy roomEnemy = Thing("RoomEnemy", null, new Vector3(0, 0, 64), "Enemy", 0.5f).AddComponent<Enemy>();
+            roomEnemy.curHp = 30;
+            roomEnemy.isBoss = true;
+            roots.AddRange(spikes);
             MaterialFlash flash = enemy.gameObject.AddComponent<MaterialFlash>();
             flash.myRender = new[] { enemy.gameObject.AddComponent<MeshRenderer>() };
             flash.skinRender = new SkinnedMeshRenderer[0];
@@ -174,8 +189,9 @@ namespace Example
             GameObject change = Thing("ChangeBody", null, new Vector3(0, 0, 36), "Trigger", 0.5f, true);
             Thing("Effect", change.transform, Vector3.zero);
             change.AddComponent<ChangeBody>().isShowEffect = true;
-            GameObject fly = Thing("FlyModeP", null, new Vector3(0, 0, 40), "Trigger", 0.5f, true);
-            fly.AddComponent<FlyModeP>();
+            GameObject[] fly = Many(2, i => Thing("FlyModeP" + (i > 0 ? "2" : ""), null, new Vector3(0, 0, i > 0 ? 48 : 40), "Trigger", 0.5f, true));
+            foreach (GameObject g in fly) g.AddComponent<FlyModeP>();
+            roots.AddRange(fly);
             GameObject wall = Thing("Wall", null, new Vector3(0, 0, 46), "Scene", 1);
             DoMove move = wall.AddComponent<DoMove>();
             move.offset = new Vector3(0, 3, 0);
@@ -188,14 +204,22 @@ namespace Example
             intro.AddComponent<Camera>();
             intro.AddComponent<Animator>().updateMode = AnimatorUpdateMode.UnscaledTime;
             intro.AddComponent<PlayerCamera>().FollowTargetTF = start.transform;
-            roots.AddRange(new[] { spikes, door.gameObject, change, fly, wall, te.gameObject });
+            roots.Add(intro);
+            roots.Add(Thing("EndPoint", null, new Vector3(0, 0, 75)));
+            roots.AddRange(new[] { roomEnemy.gameObject, door.gameObject, change, wall, te.gameObject });
             foreach (GameObject g in roots) g.SetActive(true);
         }
 
-        // The attack room: the camera frames it from its start to its end.
+        // The attack room: the camera frames it from its start to its end; a second enemy at 25; the player (role 1) at the
+        // StartPoint, since the load places none.
         static void Endless()
         {
-            foreach (GameObject g in Stage(0, 30, 15, 60, out _, out _)) g.SetActive(true);
+            List<GameObject> roots = Stage(0, 30, 15, 60, out GameObject start, out _);
+            Enemy second = Thing("Enemy2", null, new Vector3(0, 0, 25), "Enemy", 0.5f).AddComponent<Enemy>();
+            second.curHp = 60;
+            roots.Add(second.gameObject);
+            foreach (GameObject g in roots) g.SetActive(true);
+            Object.Instantiate(Data.self.players[0].gameObject, start.transform.position, Quaternion.identity);
         }
     }
 }

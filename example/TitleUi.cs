@@ -55,7 +55,8 @@ namespace Example
             ui.timeLimit = Panel<TimeLimit>("TimeLimit", c, false);
             Label(ui.timeLimit.buy, "购买");
             ui.upSuccessPanel = Panel<UpSuccessPanel>("UpSuccessPanel", c, false);
-            ui.GameWinPanelTF = Ui("GameWinPanel", c, false).transform;
+            ui.GameWinPanelTF = Label(Ui("GameWinPanel", c, false), "胜利").transform;
+            Under(ui.GameWinPanelTF, ui.gamePanel.winText);
             StrongScreen(c, ui);
             ui.dialogue = Panel<Dialogue>("Dialogue", c, false);
             ui.dialogue.dialogheHeadIma = Many(2, i => (RectTransform)Label(Ui(((UiMgr.SpeakerEnum)i).ToString(), ui.dialogue.AllTF, false), i == 0 ? "主角" : "机器人").transform);
@@ -151,6 +152,7 @@ namespace Example
             // The bundle buttons stand here too: outside the shop they hide once bought.
             BundleBtns(rs.transform);
             Label(rs.startBtn, "出战");
+            Label(rs.endlessBtn, "无尽模式");
             Label(rs.closeBtn, "返回");
             // OpenPetSelectPanel(GameObject) takes the screen to go back to, as an inspector handler does.
             Click(Label(Ui("PetBtn", rs.transform), "宠物"), () => ui.petSelectPanel.OpenPetSelectPanel(rs.gameObject));
@@ -177,6 +179,16 @@ namespace Example
         {
             GamePanel.GamePanel gp = Panel<GamePanel.GamePanel>("GamePanel", c, false);
             Label(gp.stopBtn, "暂停");
+            // The joystick: a drag on its knob; the attack buttons: held from pointer down to pointer up.
+            gp.joystickRadius = 100;
+            gp.joystickDeadZone = 20;
+            On(gp.joystickKnob.gameObject, EventTriggerType.BeginDrag, gp.SetBeginDrag);
+            On(gp.joystickKnob.gameObject, EventTriggerType.Drag, gp.SetDrag);
+            GameObject runAttack = Label(Ui("runAttackBtn", gp.transform), "跑攻"), attack = Label(Ui("attackBtn", gp.transform), "攻击");
+            On(runAttack, EventTriggerType.PointerDown, e => gp.SetRunAttackDown());
+            On(runAttack, EventTriggerType.PointerUp, e => gp.SetRunAttackMove());
+            On(attack, EventTriggerType.PointerDown, e => gp.SetAttackDown());
+            On(attack, EventTriggerType.PointerUp, e => gp.SetAttackMove());
             TopBar(gp.transform);
             weaponBtn = Panel<WeaponBtn>("WeaponBtn", gp.transform, false);
             weaponBtn.playerWeapons = Many(4, p => new WeaponBtn.PlayerWeapon { weapons = Many(4, w => new Texture("weapon" + p + w)) });
@@ -184,12 +196,13 @@ namespace Example
             Under(auto.ChildrenTF, auto.NotFight, auto.AlreadyFight, auto.Tip);
             Under(auto.NotFight, Label(auto.notAuto, "自动战斗"));
             Under(auto.AlreadyFight, Label(auto.alreadyAuto, "取消自动"));
-            TaskShow task = Panel<TaskShow>("TaskShow", gp.transform);
+            TaskShow task = gp.taskShow = Panel<TaskShow>("TaskShow", gp.transform);
             task.taskTexts = Many(3, i => Ui("taskText" + i, task.taskTF).AddComponent<Text>());
             task.threeStars = Many(3, i => Ui("Star" + i, task.taskTF).AddComponent<Image>());
             task.sprites = new[] { new Sprite("starGrey"), new Sprite("starYellow") };
             Under(task.taskTF, task.timeText, task.m, Label(task.colon, ":"), task.s);
-            ChapterGoal goal = Panel<ChapterGoal>("ChapterGoal", gp.transform);
+            ChapterGoal goal = gp.chapterGoal = Panel<ChapterGoal>("ChapterGoal", gp.transform);
+            gp.bossNearDistance = 8;
             Under(goal.allTF, Label(goal.killBoss, "击败首领"), Label(goal.reachEnd, "到达终点"), Label(goal.killEnemy, "击杀敌人"),
                 Label(goal.wave, "坚持波数"), Label(goal.limitTimeTF, "限时生存"), goal.goal, goal.m, Label(goal.colon, ":"), goal.s);
             Panel<HeadIma>("HeadIma", gp.transform).headSprite = Many(4, i => new Sprite("head" + i));
@@ -197,7 +210,7 @@ namespace Example
             entrance.guoBaos = Many(3, i => Ui("GuoBao" + i, entrance.transform, false).transform);
             entrance.names = Many(4, i => new Texture("name" + i));
             entrance.yanchishijian = 1.5f;
-            FlyTeach fly = Label(Ui("FlyTeach", gp.transform, false), "滑动屏幕起飞").AddComponent<FlyTeach>();
+            FlyTeach fly = gp.flyTeach = Label(Ui("FlyTeach", gp.transform, false), "滑动屏幕起飞").AddComponent<FlyTeach>();
             On(fly.gameObject, EventTriggerType.BeginDrag, fly.SetBeginDrag);
             On(fly.gameObject, EventTriggerType.Drag, fly.SetDrag);
             return gp;

@@ -46,7 +46,7 @@ namespace Tests
             Assert.Equal(9, CameraMgr.self.getRefrencePosZ());
             Put(10);
             Assert.Equal(9, CameraMgr.self.getRefrencePosZ());
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
 
         // Dash and JieTi framing, an attack room's edge, cameraNear's slow motion; a shake asked during a shake is dropped;
@@ -65,7 +65,6 @@ namespace Tests
             }
             Assert.True(wides[0] > 1.1f && wides[1] < 0.01f && wides[2] > 0.7f);
 
-            Data.self.curGameMode = GameMode.Attack;
             Put(51, seconds: 1 / 30f);
             Assert.True(cam.wide > wides[2] && cam.deepth < 9.4f);
             Run(0.5f);
@@ -74,8 +73,7 @@ namespace Tests
             Assert.Equal(8, cam.deepth, 2);
             Assert.Equal(60, Cam.z, 3);
 
-            Data.self.curGameMode = GameMode.Run;
-            Run(3);
+            Put(38, seconds: 3);
             float wide = cam.wide;
             cam.cameraNear();
             Run(0.1f);
@@ -99,10 +97,11 @@ namespace Tests
             Assert.Equal(y - 0.2f, Cam.y, 3);
 
             Data.self.curGameMode = GameMode.Run;
+            float from = Cam.z;
             cam.setTarget(Find("Wall").transform, true);
             Put(3, seconds: 0.25f);
             Assert.Equal(0, Time.timeScale);
-            Assert.InRange(Cam.z, 47, 61);
+            Assert.InRange(Cam.z, from + 1, 45);
             Run(0.3f);
             Assert.Equal(46 + cam.wide, Cam.z, 3);
 
@@ -128,7 +127,7 @@ namespace Tests
             Run(0.2f);
             Assert.False(intro.activeSelf);
             Assert.Equal(1, Time.timeScale);
-            Assert.Equal(new[] { "Time.timeScale = 0" }, EngineHost.Errors);
+            Assert.Equal(new[] { "Time.timeScale = 0", "Time.timeScale = 0" }, EngineHost.Errors);
         }
 
         // Shown, it follows facing the player's way; fly-mode volleys; the skill's 1.5 s paused intro, then normal speed.
@@ -150,7 +149,7 @@ namespace Tests
             string shots = "";
             for (int i = 0; i < 90; i++, Run(1 / 30f)) shots += Shown("Bullet(Clone)");
             // In frames: a bullet 0.2 s after the volley starts, the second 0.2 s later; the next volley 2 s after its end.
-            Assert.Equal(new string('0', 7) + new string('1', 6) + new string('2', 69) + new string('3', 7) + "4", shots);
+            Assert.Equal(new string('0', 7) + new string('1', 6) + new string('2', 68) + new string('3', 6) + "444", shots);
 
             CameraMgr.self.cameraNear();
             Run(0.1f);
@@ -165,7 +164,7 @@ namespace Tests
             Assert.Equal(1, Time.timeScale);
             Assert.False(pet.bodyEffect.gameObject.activeSelf || a.updateMode == AnimatorUpdateMode.UnscaledTime);
             Assert.True(UiMgr.Self.gamePanel.stopBtn.activeSelf && pet.skill.gameObject.activeSelf);
-            Assert.Empty(EngineHost.Errors);
+            NoErrors();
         }
     }
 }
