@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -49,7 +48,7 @@ namespace Tests
         }
 
         // No error logged but the chapter's intro camera's own line.
-        protected static void NoErrors() => Assert.Empty(EngineHost.Errors.Where(e => e != "Time.timeScale = 0"));
+        protected static void NoErrors() => Assert.DoesNotContain(EngineHost.Errors, e => e != "Time.timeScale = 0");
 
         protected static void Tap(Component c) => EngineHost.Tap(c.gameObject);
         protected static void Tap(GameObject g) => EngineHost.Tap(g);
