@@ -1,3 +1,4 @@
+using System;
 using DoubleGift;
 using GamePanel;
 using Mall;
@@ -146,9 +147,7 @@ namespace Example
             RoleSelectPanel rs = Panel<RoleSelectPanel>("RoleSelectPanel", c, false);
             rs.movePlayer = Ui("movePlayer", rs.transform).AddComponent<MovePlayer>();
             rs.movePlayer.roles = Many(4, i => Label(Ui("Role" + i, rs.movePlayer.transform, i == 0), "角色" + (i + 1)));
-            rs.bagsCtl = Panel<BagsContrl>("bagsCtl", rs.transform);
-            Label(rs.bagsCtl.CzTF, "超值礼包");
-            Label(rs.bagsCtl.ThTF, "特惠礼包");
+            rs.bagsCtl = PackBtns(rs.transform);
             // The bundle buttons stand here too: outside the shop they hide once bought.
             BundleBtns(rs.transform);
             Label(rs.startBtn, "出战");
@@ -168,7 +167,7 @@ namespace Example
             {
                 weapons = Many(4, w => Label(Ui("Weapon" + p + w, ws.moveWeapon.transform, p == 0 && w == 0), "武器" + (w + 1))),
             });
-            ws.bagsCtl = Panel<BagsContrl>("bagsCtl", ws.transform);
+            ws.bagsCtl = PackBtns(ws.transform);
             ws.weaponItemIds = Many(4, p => new WeaponItemId { ItemId = Many(4, w => p < 3 ? 9 + 4 * p + w : 50 + w) });
             Label(ws.closeBtn, "返回");
             return ws;
@@ -253,7 +252,7 @@ namespace Example
             heads.TopPosY = 20;
             heads.moveTime = 0.2f;
             for (int i = 0; i < 5; i++) Ui("Selected", Ui("Img", Ui("Head" + i, heads.transform).AddComponent<Button>().transform).transform, false);
-            Label(Panel<PetBagCtl>("petBagCtl", ps.transform).petBag, "宠物礼包");
+            Pack(Panel<PetBagCtl>("petBagCtl", ps.transform).petBag, "宠物礼包", 16, PetBagPanel.DataProcess);
             return ps;
         }
 
@@ -301,8 +300,8 @@ namespace Example
             dp.resurgenceClip = Clip("resurgence");
             Bags bags = Panel<Bags>("sg_petbagTF", dp.transform, false);
             dp.sg_petbagTF = bags.gameObject.AddComponent<SG_PET_Bags>();
-            Label(bags.sgbtnTF, "超级大礼包");
-            Label(bags.petbtnTF, "宠物礼包");
+            Pack(bags.sgbtnTF, "超级大礼包", 22, SGPanel.DataProcess);
+            Pack(bags.petbtnTF, "宠物礼包", 16, PetBagPanel.DataProcess);
             Under(Label(dp.fuhuo, "复活"), Label(dp.freeTF, "免费"), Label(dp.diamondTF, dp.reLiveCostDiamond + "钻石"));
             Label(dp.close, "返回");
             Label(dp.strong, "我要变强");
@@ -362,6 +361,27 @@ namespace Example
             };
             return ach;
         }
+
+        // The two packs of role and weapon select, shown while unbought.
+        static BagsContrl PackBtns(Transform parent)
+        {
+            BagsContrl bags = Panel<BagsContrl>("bagsCtl", parent);
+            Pack(bags.CzTF, "超值礼包", 28, CzPanel.DataProcess);
+            Pack(bags.ThTF, "特惠礼包", 27, ThPanel.DataProcess);
+            return bags;
+        }
+
+        // A pack button's onClick: its charge, as DoubleGift.SmallBag buys; on success the pack is granted and the buttons'
+        // group is shown anew, its OnEnable showing the unbought ones.
+        static void Pack(Transform btn, string text, int sdkId, Action grant) =>
+            Click(Label(btn, text), () => Payment.self.SetBuy(sdkId, () =>
+            {
+                grant();
+                UiMgr.Self.PlayAfterBuy();
+                btn.parent.gameObject.SetActive(false);
+                btn.parent.gameObject.SetActive(true);
+                Loger.Logment.self.setCharge(new ChargeLog(sdkId, 0));
+            }));
 
         // The three bundle buttons, their "bought" marks hidden.
         static void BundleBtns(Transform parent) =>

@@ -20,8 +20,8 @@ namespace com.dorteza.PaymentSdkV2
         public static void Reset() { Charges.Clear(); paid.Clear(); OperatorInits = 0; MobileNetOn = false; }
 
         public static void onCreate(object activity) { }
-        public static void doCharge(int chargeIndex) => Charges.Add(chargeIndex);
-        public static void doCharge(int chargeIndex, string channel) => Charges.Add(chargeIndex);
+        public static void doCharge(int chargeIndex) { Charges.Add(chargeIndex); Debug.Log("PaymentJoy.doCharge " + chargeIndex); }
+        public static void doCharge(int chargeIndex, string channel) => doCharge(chargeIndex);
         public static int getResult(int chargeIndex) => !Charges.Contains(chargeIndex) ? NORESULT : paid.Contains(chargeIndex) ? PAYMENT_SUCCESS : PAYMENT_FAILED;
         public static bool IsHaveInternet(object activity) => Env("GAME_INTERNET") == "1";
         public static bool isCT() => Env("GAME_CT") == "1";

@@ -281,6 +281,24 @@ namespace Tests
             NoErrors();
         }
 
+        // A pack button charges its pack: unpaid, nothing; paid, granted and hidden.
+        [Fact]
+        public void PackButtonGrantsItsPackOncePaid()
+        {
+            ToRole();
+            Transform cz = Ui.roleSelectPanel.bagsCtl.CzTF;
+            Tap(cz);
+            Run(0.1f);
+            Assert.True(On(cz) && D.saveDiamond == 20);
+            PaymentJoy.MarkPaid(28);
+            Tap(cz);
+            Run(0.1f);
+            Assert.Equal(new[] { 28, 28 }, PaymentJoy.Charges);
+            Assert.Equal(new[] { 120, 1 }, Saved("Diamond", "saveBuyCzLib"));
+            Assert.True(!On(cz) && On(Ui.roleSelectPanel.bagsCtl.ThTF));
+            NoErrors();
+        }
+
         // Unpaid: the death offer's timer goes on and closes it, nothing granted. Paid: counted, a new day
         // restarting the day total. The billing SDK is set up once.
         [Fact]
