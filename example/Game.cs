@@ -39,6 +39,7 @@ namespace Example
             data.speakAS = dataGo.AddComponent<AudioSource>();
             data.uiPool = uiPool;
             data.build = new Data.Build { isDirectStart = directStart };
+            data.strengthAddSeconds = 300;
             setup?.Invoke(data);
             data.BiontDebuffNums = new BiontDebuffNum[0];
             data.HurtEffects = new HurtEffect[0];

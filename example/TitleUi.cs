@@ -156,6 +156,7 @@ namespace Example
             // OpenPetSelectPanel(GameObject) takes the screen to go back to, as an inspector handler does.
             Click(Label(Ui("PetBtn", rs.transform), "宠物"), () => ui.petSelectPanel.OpenPetSelectPanel(rs.gameObject));
             TopBar(rs.transform);
+            Label(Panel<TopComponent>("TopComponent", rs.transform), "体力");
             return rs;
         }
 

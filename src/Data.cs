@@ -122,6 +122,7 @@ public class Data : MonoBehaviour
     public ObscuredString saveStrengthAddTm;
     [NonSerialized]
     public ObscuredInt saveGotAwardDay, saveGotVipAwardDay, saveGotAwardNum;  //记录玩家领取体力的日期与领取次数
+    public int strengthAddSeconds;  //恢复一点体力的秒数
 
     //版本更新相关
     public int minNeedUpdateChapterI;
@@ -203,6 +204,7 @@ public class Data : MonoBehaviour
             print("存档已删除");
         }
         SetLoadData();  //读取游戏数据
+        AddStrengthWithTm();
         // These overrides run after loading, so they win over whatever was stored. They reach disk
         // only when SetSaveData next runs.
         if (build.isAllChapterPass)
@@ -556,6 +558,35 @@ public class Data : MonoBehaviour
                 return 2;
             }
             return 2;
+    }
+
+    void Update()
+    {
+        AddStrengthWithTm();
+    }
+
+    /// <summary>
+    /// Under the cap of the strength push (40 with saveIsVip3, else 20) a point comes back for each whole
+    /// strengthAddSeconds since saveStrengthAddTm, and the stamp moves on by the points given; at the cap the stamp
+    /// follows the clock, so the wait starts when strength is spent. Both are kept in PlayerPrefs at once.
+    /// </summary>
+    void AddStrengthWithTm()
+    {
+        long now = DateTime.Now.Ticks / 10000000L, stamp = long.Parse(saveStrengthAddTm);
+        int max = saveIsVip3 ? 40 : 20;
+        if (saveStrength >= max)
+        {
+            stamp = now;
+        }
+        else if (now - stamp >= strengthAddSeconds)
+        {
+            long points = Math.Min((now - stamp) / strengthAddSeconds, max - saveStrength);
+            saveStrength += (int)points;
+            stamp += points * strengthAddSeconds;
+        }
+        saveStrengthAddTm = stamp.ToString();
+        PlayerPrefs.SetInt("saveStrength", saveStrength);
+        PlayerPrefs.SetString("saveStrengthAddTm", saveStrengthAddTm);
     }
 
     /// <summary>

@@ -12,6 +12,16 @@ public class TopComponent : MonoBehaviour
         self = this;
     }
 
+    void OnEnable()
+    {
+        updateStrengthTotal();
+    }
+
+    void Update()
+    {
+        updateStrengthTotal();
+    }
+
     public void updateStrengthTotal()
     {
         strengthText.text = ((int)Data.self.saveStrength).ToString();

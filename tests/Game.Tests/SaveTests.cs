@@ -45,6 +45,8 @@ namespace Tests
             int n = 2;
             Walk(d, true, ref n);
             d.savePassChapterI = 0;  // 1 or more would end the tutorials on load
+            d.saveStrength = 5;  // under the cap, with the stamp now: no strength comes back on load
+            d.saveStrengthAddTm = (DateTime.Now.Ticks / 10000000L).ToString();
             string saved = Walk(d, false, ref n);
             d.SetSaveData();
             PlayerPrefs.Save();
@@ -69,6 +71,31 @@ namespace Tests
             Assert.Equal(new[] { 0, 0, 0 }, new[] { d.SetUseStrength(100, 20), d.SetUsePetFood(200, 3), d.SetUseWingDeb(300, 4, 1) });
             Assert.True(d.SetUseCoin(400) && d.SetUseDiamond(20));
             Assert.Equal(new[] { 0, 0, 0, 0, 0 }, new int[] { d.saveCoin, d.saveDiamond, d.saveStrength, d.savePetFood, d.saveOrderWingDebs[1] });
+            NoErrors();
+        }
+
+        // A saved stamp 3 x 300 s (and a bit) back gives 3 points and moves on by 900 s; 100 x 300 s back stops at the cap
+        // of 20, and there the stamp follows the clock.
+        [Fact]
+        public void StrengthComesBackUpToTheCap()
+        {
+            string file = Path.GetTempFileName();
+            long now = DateTime.Now.Ticks / 10000000L;
+            int Start(long secondsBack)
+            {
+                PlayerPrefs.SetInt("saveStrength", 5);
+                PlayerPrefs.SetString("saveStrengthAddTm", (now - secondsBack).ToString());
+                PlayerPrefs.Save();
+                Example.Game.Boot(prefsFile: file);
+                Run(0.1f);
+                return Data.self.saveStrength;
+            }
+            Example.Game.Boot(prefsFile: file);
+            Assert.Equal(8, Start(3 * 300 + 299));
+            Assert.Equal((now - 299).ToString(), PlayerPrefs.GetString("saveStrengthAddTm"));
+            Assert.Equal(20, Start(100 * 300));
+            File.Delete(file);
+            Assert.InRange(long.Parse(Data.self.saveStrengthAddTm), now, now + 5);
             NoErrors();
         }
 
