@@ -10,6 +10,8 @@ namespace Example
     public static class Scenes
     {
         public static readonly string[] ChapterScenes = Many(5, i => "Chapter" + (i + 1));
+        // As many chapters as Data.saveMissions keeps stars for.
+        public const int ChapterCount = 30;
         static GameObject effect;
 
         public static void Register()
@@ -69,28 +71,29 @@ namespace Example
             });
         }
 
-        // Five chapters, one of each type and a boss one; chapter i costs 100 x (i + 1) coins and 5 strength.
+        // Thirty chapters: chapter i takes the scene and the kind of chapter i % 5 (one of each type and a boss one); it
+        // costs 100 x (i + 1) coins and 5 strength.
         public static ChapterMgr.Chapter[] Chapters(GameObject bg)
         {
             var kinds = new (ChapterMgr.ChapterType type, Task a, Task b)[]
             {
                 (ChapterMgr.ChapterType.Normal, new Task { taskType = TaskType.Blood, leastHp = 30 }, new Task { taskType = TaskType.NoDeaths }),
-                (ChapterMgr.ChapterType.KillAssignNumEnemy, new Task { taskType = TaskType.BeAttackTimes, beAttackTimes = 3 }, new Task { taskType = TaskType.DoubleHit, doubleHitTimes = 5 }),
+                (ChapterMgr.ChapterType.KillAssignNumEnemy, new Task { taskType = TaskType.BeAttackTimes, beAttackTimes = 3 }, new Task { taskType = TaskType.DoubleHit, doubleHitTimes = 3 }),
                 (ChapterMgr.ChapterType.KillAssignWave, new Task { taskType = TaskType.Blood, leastHp = 50 }, new Task { taskType = TaskType.LimitTime, limitTime = 90 }),
                 (ChapterMgr.ChapterType.LimitTime, new Task { taskType = TaskType.NoDeaths }, new Task { taskType = TaskType.BeAttackTimes, beAttackTimes = 5 }),
-                (ChapterMgr.ChapterType.Normal, new Task { taskType = TaskType.Blood, leastHp = 20 }, new Task { taskType = TaskType.DoubleHit, doubleHitTimes = 10 }),
+                (ChapterMgr.ChapterType.Normal, new Task { taskType = TaskType.Blood, leastHp = 20 }, new Task { taskType = TaskType.DoubleHit, doubleHitTimes = 3 }),
             };
-            return Many(kinds.Length, i => new ChapterMgr.Chapter
+            return Many(ChapterCount, i => new ChapterMgr.Chapter
             {
-                sceneName = ChapterScenes[i], enemyLevelI = i, isBoss = i == 4, gameBgAudioClip = Clip("chapterBg" + i),
-                needCoin = 100 * (i + 1), sweepDiamond = 5, needPowerNum = 5, BG = bg, chapterType = kinds[i].type,
-                assignNum = 1, assignWave = 1, limitTime = 60, bossLockClip = i == 4 ? Clip("bossLock") : null,
+                sceneName = ChapterScenes[i % 5], enemyLevelI = i, isBoss = i % 5 == 4, gameBgAudioClip = Clip("chapterBg" + i),
+                needCoin = 100 * (i + 1), sweepDiamond = 5, needPowerNum = 5, BG = bg, chapterType = kinds[i % 5].type,
+                assignNum = 3, assignWave = 1, limitTime = 60, bossLockClip = i % 5 == 4 ? Clip("bossLock") : null,
                 winGains = new[]
                 {
                     new ChapterMgr.Chapter.WinGain { thingType = ChapterMgr.Chapter.ThingType.Coin, minNum = 50, maxNum = 100, achiveMultiple = 1 },
                     new ChapterMgr.Chapter.WinGain { thingType = ChapterMgr.Chapter.ThingType.Diamond, minNum = 1, maxNum = 2, isFirstAchive = true, achiveMultiple = 5 },
                 },
-                missionWithHpMultiples = new[] { 0.2f, 0.5f, 0.8f }, tasks = new[] { kinds[i].a, kinds[i].b },
+                missionWithHpMultiples = new[] { 0.2f, 0.5f, 0.8f }, tasks = new[] { kinds[i % 5].a, kinds[i % 5].b },
             });
         }
 
@@ -149,10 +152,10 @@ namespace Example
         }
 
         // Along z from the StartPoint (0): silver coins 3, 5, 7; props Shield 10, Bomb 14 (reaching the spikes at 12 and
-        // the enemy at 16), ChangeCoin 20, Hp 24, Magnet 28; a door 32, ChangeBody 36, FlyModeP 40 and 48 (fly mode
-        // between), a TriggerEffect 44 that moves the wall at 46; a silver coin 30 in the magnet's reach; an attack room
-        // 50-70 with spikes at 54 and an enemy at 64 (the boss of a boss chapter), past the bomb's reach; the EndPoint 75;
-        // the intro camera (PlayerCamera) on the StartPoint.
+        // the enemy at 16), ChangeCoin 20 (converting the enemy at 22, past the bomb's reach), Hp 24, Magnet 28; a door 32,
+        // ChangeBody 36, FlyModeP 40 and 48 (fly mode between), a TriggerEffect 44 that moves the wall at 46; a silver
+        // coin 30 in the magnet's reach; an attack room 50-70 with spikes at 54 and an enemy at 64 (the boss of a boss
+        // chapter), past the bomb's reach; the EndPoint 75; the intro camera (PlayerCamera) on the StartPoint.
         public static void Chapter()
         {
             List<GameObject> roots = Stage(50, 70, 16, 30, out GameObject start, out Enemy enemy);
@@ -176,6 +179,8 @@ namespace Example
             Enemy roomEnemy = Thing("RoomEnemy", null, new Vector3(0, 0, 64), "Enemy", 0.5f).AddComponent<Enemy>();
             roomEnemy.curHp = 30;
             roomEnemy.isBoss = true;
+            Enemy convertEnemy = Thing("ConvertEnemy", null, new Vector3(0, 0, 22), "Enemy", 0.5f).AddComponent<Enemy>();
+            convertEnemy.curHp = 30;
             roots.AddRange(spikes);
             MaterialFlash flash = enemy.gameObject.AddComponent<MaterialFlash>();
             flash.myRender = new[] { enemy.gameObject.AddComponent<MeshRenderer>() };
@@ -206,7 +211,7 @@ namespace Example
             intro.AddComponent<PlayerCamera>().FollowTargetTF = start.transform;
             roots.Add(intro);
             roots.Add(Thing("EndPoint", null, new Vector3(0, 0, 75)));
-            roots.AddRange(new[] { roomEnemy.gameObject, door.gameObject, change, wall, te.gameObject });
+            roots.AddRange(new[] { roomEnemy.gameObject, convertEnemy.gameObject, door.gameObject, change, wall, te.gameObject });
             foreach (GameObject g in roots) g.SetActive(true);
         }
 

@@ -90,7 +90,7 @@ namespace Example
                 new UiMgr.WordWithEnum { word = player, speaker = UiMgr.SpeakerEnum.Player },
                 new UiMgr.WordWithEnum { word = robot, speaker = UiMgr.SpeakerEnum.Robot },
             };
-            ui.PlayerDialogues = Many(Scenes.ChapterScenes.Length, i => new UiMgr.PlayerDialogue
+            ui.PlayerDialogues = Many(Scenes.ChapterCount, i => new UiMgr.PlayerDialogue
             {
                 start = Words("出发！", "小心前面的敌人。"), end = Words("过关了！", "干得漂亮。"), boss = Words("首领来了！", "打败它！"),
             });

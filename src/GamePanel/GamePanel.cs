@@ -59,7 +59,8 @@ namespace GamePanel
             SetAttackMove();
         }
 
-        void Update()
+        // After the frame's updates, so that the task texts count this frame's hits before a win ends them.
+        void LateUpdate()
         {
             if (Data.self.isGameWin || Data.self.isGameOver || Player.self.curHp <= 0)
             {
@@ -120,7 +121,8 @@ namespace GamePanel
 
         /// <summary>
         /// The end dialogue (only a chapter not passed before has one), the stars, the gains (the
-        /// first-pass multiple on a first pass), the pass saved; the win panel once the dialogue has closed.
+        /// first-pass multiple on a first pass), the pass and the chapter's best stars saved; the win panel once the
+        /// dialogue has closed.
         /// </summary>
         void SetWin(ChapterMgr.Chapter chapter)
         {
@@ -159,6 +161,7 @@ namespace GamePanel
             {
                 Data.self.savePassChapterI = Data.self.curChapterI;
             }
+            Data.self.saveMissions[Data.self.curChapterI] = Mathf.Max(Data.self.saveMissions[Data.self.curChapterI], taskShow.starNum);
             Data.self.SetSaveData();
             UiMgr.Self.StartCoroutine(ShowWinPanel());
         }

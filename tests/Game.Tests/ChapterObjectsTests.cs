@@ -83,15 +83,15 @@ namespace Tests
             NoErrors();
         }
 
-        // Change coin turns the enemy in range into a coin; a bomb with nothing in range only sounds.
+        // Change coin turns the enemies in range (16 and 22) into coins; a bomb with nothing in range only sounds.
         [Fact]
         public void ChangeCoinHpCapAndABombWithNothingInRange()
         {
             Player p = StartChapter();
             Find("PropBomb").transform.position = new Vector3(10, 0, 60);
             Put(20);
-            Assert.False(Find("Enemy").activeSelf);
-            Assert.Equal(1, Data.self.curKillEnemyNum);
+            Assert.False(Find("Enemy").activeSelf || Find("ConvertEnemy").activeSelf);
+            Assert.Equal(2, Data.self.curKillEnemyNum);
             p.curHp = p.maxHp - 10;
             Put(24);
             Assert.Equal(p.maxHp, p.curHp);

@@ -106,6 +106,19 @@ namespace Tests
             NoErrors();
         }
 
+        // The all-passed build (chapter 30 passed): the start pays and plays the 30th chapter, a boss chapter, again.
+        [Fact]
+        public void TheAllPassedBuildStartsTheLastChapterAgain()
+        {
+            Example.Game.Boot(setup: d => d.build.isAllChapterPass = true);
+            Data.self.saveCoin = 3000;
+            ToChapter();
+            Run(3.6f);
+            Assert.Equal((29, 0), (Data.self.curChapterI, (int)Data.self.saveCoin));
+            Assert.True(ChapterMgr.self.mainChapters[29].isBoss && Shown(Ui.gamePanel) && GameObject.Find("RoomEnemy"));
+            NoErrors();
+        }
+
         // Chapter 1: its goal (reach the end); its tasks (hp above 30 %, no death) standing at a win give three stars.
         [Fact]
         public void AWinWithItsTasksStandingGivesThreeStars()
@@ -143,12 +156,12 @@ namespace Tests
             task = Hud<TaskShow>();
             task.SetBeAttack();
             task.SetBeAttack();
-            Data.self.curMaxComboNum = 4;
+            Data.self.curMaxComboNum = 2;
             task.SetCheckDoubleHit();
             Run(0.1f);
-            Assert.Equal("关卡进度   未完成|被击次数   (2/3)次|连击次数   (4/5)次|0", Texts(task));
+            Assert.Equal("关卡进度   未完成|被击次数   (2/3)次|连击次数   (2/3)次|0", Texts(task));
             task.SetBeAttack();
-            Data.self.curMaxComboNum = 5;
+            Data.self.curMaxComboNum = 3;
             task.SetCheckDoubleHit();
             Run(0.1f);
             task.FinishCheck(false);

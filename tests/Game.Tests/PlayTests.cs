@@ -116,19 +116,43 @@ namespace Tests
             NoErrors();
         }
 
-        // Chapter 2 counts kills: not won before its one kill; won once, its gains granted once.
+        // A win keeps the chapter's best stars, saved: 3 over an old 2; an old 3 over a replay's 2 (hp down to the threshold).
+        [Fact]
+        public void AWinKeepsTheBestStars()
+        {
+            int Win(int old, int hp)
+            {
+                Example.Game.Boot();
+                StartChapter();
+                Data.self.saveMissions[0] = old;
+                Player.self.curHp = hp;
+                Hud.taskShow.CheckHp();
+                Put(75);
+                return PlayerPrefs.GetInt("Missions0");
+            }
+            Assert.Equal(new[] { 3, 3 }, new[] { Win(2, 100), Win(3, 30) });
+            Assert.Equal(2, Hud.taskShow.starNum);
+            NoErrors();
+        }
+
+        // Chapter 2 counts kills up to its room's enemy: the bomb's, the convert prop's, then three quick hits, whose combo
+        // meets the double-hit task, its text done at the win (three stars); won once, its gains granted once.
         [Fact]
         public void AKillCountGoalWinsOnce()
         {
             Data.self.savePassChapterI = 0;
             StartChapter();
+            Put(14);
+            Put(20);
             Put(62);
             Tap(AttackBtn);
             Tap(AttackBtn);
-            Assert.Equal("(0/1)", Hud.chapterGoal.goal.text);
+            Assert.Equal("(2/3)", Hud.chapterGoal.goal.text);
             Assert.False(Data.self.isGameWin);
             Tap(AttackBtn);
             Assert.True(Data.self.isGameWin && !Shown(Hud.chapterGoal.allTF));
+            Assert.Equal("关卡进度   完成|被击次数   (0/3)次|连击次数   完成", Tasks);
+            Assert.Equal(3, Hud.taskShow.starNum);
             int coins = Data.self.saveCoin;
             Run(5);
             Assert.Equal(coins, (int)Data.self.saveCoin);
