@@ -183,8 +183,7 @@ public class AchievePanel : MonoBehaviour
         gameObject.SetActive(false);
     }
     /// <summary>
-    /// Resets every icon so the next showing starts empty; Skins and Wings are not in this list, so
-    /// once shown they stay on.
+    /// Resets every icon so the next showing starts empty.
     /// </summary>
     private void OnDisable()
     {
@@ -219,6 +218,14 @@ public class AchievePanel : MonoBehaviour
         for (int i = 0; i < achiveItems.Chips.Length; i++)
         {
             achiveItems.Chips[i].TF.gameObject.SetActive(false);
+        }
+        for (int i = 0; i < achiveItems.Skins.Length; i++)
+        {
+            achiveItems.Skins[i].TF.gameObject.SetActive(false);
+        }
+        for (int i = 0; i < achiveItems.Wings.Length; i++)
+        {
+            achiveItems.Wings[i].TF.gameObject.SetActive(false);
         }
     }
 

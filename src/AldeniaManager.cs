@@ -395,8 +395,8 @@ public class AldeniaManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Input like "1_2_3,4_5_6_7" gives two orders, the first with four = -1; entries with one part
-	/// or none are skipped.
+	/// Input like "1_2_3,4_5_6_7" gives two orders, the first with four = -1; entries with two parts
+	/// or fewer are skipped.
 	/// </summary>
 	private List<Order> GetOrders(string jsonData)
 	{
@@ -418,9 +418,8 @@ public class AldeniaManager : MonoBehaviour
 	{
 		string[] datas = str.Split('_');
 		Order order = new Order();
-		// A two-part entry passes this check but throws at datas[2]; a non-numeric part throws in
-		// int.Parse.
-		if (datas.Length <= 1)
+		// A non-numeric part throws in int.Parse.
+		if (datas.Length <= 2)
 		{
 			return null;
 		}

@@ -280,9 +280,13 @@ public class CameraMgr : MonoBehaviour
     IEnumerator near()
     {
         cameraDampSpeed = cameraDampSpeed * 4f;
+        // A zoom already running keeps the base framing it saved.
+        if (!boolnear)
+        {
+            savedeepth = deepth;
+            savewide = wide;
+        }
         boolnear = true;
-        savedeepth = deepth;
-        savewide = wide;
         deepth = nearScale * savedeepth;
         wide = wideScale * savewide;
         Time.timeScale = timescale;
@@ -307,6 +311,7 @@ public class CameraMgr : MonoBehaviour
     }
     public void setCameraView(int a)
     {
+        slerp = false;
         Camera.main.fieldOfView = a;
     }
     public void setCmaeraViewSlerp(int end, float duration)
@@ -367,9 +372,13 @@ public class CameraMgr : MonoBehaviour
     public void setWinCameraDepth()
     {
         cameraDampSpeed = cameraDampSpeed * 4f;
+        // A zoom already running keeps the base framing it saved.
+        if (!boolnear)
+        {
+            savedeepth = deepth;
+            savewide = wide;
+        }
         boolnear = true;
-        savedeepth = deepth;
-        savewide = wide;
         deepth = nearScale * savedeepth;
         wide = wideScale * savewide;
         CameraPositionX = lookTarget.position.x + savedeepth * winDeepth;

@@ -37,7 +37,8 @@ public class DeadGift : MonoBehaviour {
 	void OnEnable () {
         isPaying = false;
         FixedTime =10;
-        Msecond =10;
+        // Below 10, so the ShowTime here does not take a second off before one has passed.
+        Msecond =9;
         clickNum = 0;
         curActiveLevel = 0;
         maskImage.fillAmount = 1;

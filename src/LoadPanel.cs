@@ -43,7 +43,7 @@ public class LoadPanel : MonoBehaviour
         AsyncOperation SceneAsyncOperation = new AsyncOperation();
         SceneAsyncOperation = Application.LoadLevelAsync(sceneI);
 
-        while (SceneAsyncOperation.isDone)
+        while (!SceneAsyncOperation.isDone)
         {
             ToProgress = SceneAsyncOperation.progress;
             while (DisplayProgress < ToProgress)
@@ -56,9 +56,10 @@ public class LoadPanel : MonoBehaviour
                 ProgressText.text = ((int)(progaressIma.fillAmount * 100)).ToString() + "%";
                 yield return null;
             }
+            yield return null;
         }
 
-        // The bar is always run up to 100% before the panel hides itself.
+        // Once the scene is loaded, the bar is run up to 100% before the panel hides itself.
         ToProgress = 1.0f;
         while (DisplayProgress < ToProgress)
         {
@@ -80,7 +81,7 @@ public class LoadPanel : MonoBehaviour
         AsyncOperation SceneAsyncOperation = new AsyncOperation();
         SceneAsyncOperation = Application.LoadLevelAsync(sceneStr);
 
-        while (SceneAsyncOperation.isDone)
+        while (!SceneAsyncOperation.isDone)
         {
             ToProgress = SceneAsyncOperation.progress;
             while (DisplayProgress < ToProgress)
@@ -90,6 +91,7 @@ public class LoadPanel : MonoBehaviour
                 ProgressText.text = ((int)(progaressIma.fillAmount * 100)).ToString() + "%";
                 yield return null;
             }
+            yield return null;
         }
 
         ToProgress = 1.0f;

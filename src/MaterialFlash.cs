@@ -22,6 +22,10 @@ public class MaterialFlash : MonoBehaviour
     {
         _isFlash = false;
         colorIndex = 0;
+        for (int i = 0; i < skinRender.Length; i++)
+        {
+            skinRender[i].material = normalMat;
+        }
         for (int i = 0; i < myRender.Length; i++)
         {
             myRender[i].material = normalMat;

@@ -113,8 +113,8 @@ public class TeachPanel : MonoBehaviour
         }
     }
     /// <summary>
-    /// A new tutorial is refused while another runs; calling again for the same tutorial starts it
-    /// over from stage 0.
+    /// A new tutorial is refused while another runs; calling again for the same tutorial hides its
+    /// current stage and starts it over from stage 0.
     /// </summary>
     public void SetStartTeach(TeachEnum teachEnum)
     {
@@ -122,6 +122,7 @@ public class TeachPanel : MonoBehaviour
         {
             if (curTeachEnum == teachEnum)
             {
+                SetHideTeach(curTeachStages[curStageI]);
                 curStageI = 0;
             }
             else
@@ -321,15 +322,13 @@ public class TeachPanel : MonoBehaviour
         switch (teachStage._handEnum)
         {
             case HandEnum.Click:
-                // Click resets the hand offset and pulses it; Drag shrinks it to 0.65 and turns on
-                // the up or down move. Click never resets that scale, so a click after a drag
-                // stays at 0.65.
+                // Click resets the hand offset, scale and moves and pulses it; Drag shrinks it to
+                // 0.65 and turns on the up or down move.
                 HandRTF.localPosition = new Vector3(20f, -53f, 0f);
+                HandParentRTF.localScale = Vector3.one;
                 handDoScale.enabled = true;
-                if (teachStage.FingerUp)
-                    handDoMoveRectUp.enabled = false;
-                else
-                    handDoMoveRectDown.enabled = false;
+                handDoMoveRectUp.enabled = false;
+                handDoMoveRectDown.enabled = false;
                 break;
             case HandEnum.Drag:
                 HandParentRTF.localScale = new Vector3(0.65f,0.65f,1f);

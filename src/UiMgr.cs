@@ -206,20 +206,18 @@ public class UiMgr : MonoBehaviour
 
     /// <summary>
     /// Fighting power of the current role: level x 100, its weapon's level x 50, and the buffs of
-    /// the carried pet at its level.
+    /// the pet shown on the pet screen at its level.
     /// </summary>
     public void setFightingPower()
     {
         Data data = Data.self;
         Data.SavePlayer player = data._savePlayers[data.curPlayerI];
         float power = (int)player.level * 100 + (int)player.saveWeapons[player.weaponI].weaponLevel * 50;
-        if (data.savePetI >= 0)
+        int petI = petSelectPanel.midPetCtl.tempSelectNum;
+        Buff[] buffs = data.pets[petI].buffs;
+        for (int i = 0; i < buffs.Length; i++)
         {
-            Buff[] buffs = data.pets[data.savePetI].buffs;
-            for (int i = 0; i < buffs.Length; i++)
-            {
-                power += data.GetBuffTotalNum(buffs, buffs[i].type, data.savePetLevels[data.savePetI]);
-            }
+            power += data.GetBuffTotalNum(buffs, buffs[i].type, data.savePetLevels[petI]);
         }
         uselessData[data.curPlayerI].FightingPower = (int)power;
     }

@@ -17,7 +17,7 @@ namespace DoubleGift
         {
             // The pack is looked up again by the top UiPos entry, so the stack must still match
             // what ShowFreeBag0 saw. The config field "one" selects the follow-up: 1 leads to
-            // freeBag1, 2 to smallBag, anything else ends the sequence.
+            // freeBag1, 2 to smallBag, anything else ends the sequence and closes the container.
             for (int i = 0; i < AldeniaManager.self.doubleGift.Count; i++)
             {
                 if ((int)UiMgr.Self.UiPos[UiMgr.Self.UiPos.Count - 1] == AldeniaManager.self.doubleGift[i].two)
@@ -35,6 +35,10 @@ namespace DoubleGift
                     else if (AldeniaManager.self.doubleGift[i].one == 2)
                     {
                         UiMgr.Self.doubleGift.ShowSmall();
+                    }
+                    else
+                    {
+                        UiMgr.Self.doubleGift.gameObject.SetActive(false);
                     }
                     break;
                 }

@@ -13,10 +13,10 @@ namespace GamePanel
         public GameObject alreadyAuto;
 
         /// <summary>
-        /// Reset to Fly so the first Update after enabling sees a mode change and refreshes the
+        /// Reset to no mode so the first Update after enabling sees a mode change and refreshes the
         /// buttons.
         /// </summary>
-        private GameMode OldGameMode = GameMode.Fly;
+        private GameMode OldGameMode = (GameMode)(-1);
 
         void Awake()
         {
@@ -25,7 +25,7 @@ namespace GamePanel
         }
         void OnEnable()
         {
-            OldGameMode = GameMode.Fly;
+            OldGameMode = (GameMode)(-1);
             // Auto-fight is hidden until chapter index 2 has been passed.
             if (Data.self.savePassChapterI >= 2)
             {

@@ -92,10 +92,9 @@ namespace GamePanel
                     s.gameObject.SetActive(true);
 
                     float time = UiMgr.Self.curRemainGameTime;
-                    // Minutes are padded with a single "0", so 125s shows "02:05", but 600s or
-                    // more shows "010". At exactly 60s the minute shows "00" while the seconds
-                    // show "00", so the display reads "00:00".
-                    string minute = time > 60 ? "0" + ((int)time / 60) : "00";
+                    // Minutes and seconds are padded to two digits, so 125s shows "02:05" and 600s
+                    // shows "10:00".
+                    string minute = ((int)time / 60) >= 10 ? ((int)time / 60).ToString() : "0" + ((int)time / 60);
                     string second = ((int)time % 60) >= 10 ? ((int)time % 60).ToString() : "0" + ((int)time % 60);
                     // Negative remaining time would otherwise print negative digits, so it is held
                     // at 00:00.

@@ -79,8 +79,8 @@ namespace GamePanel
             }
 
             // When the second task is LimitTime, the timer widgets replace taskTexts[2] in that
-            // slot.
-            SetShowThirdText(curChapter.tasks[1].taskType != ChapterMgr.TaskType.LimitTime);
+            // slot; a chapter with one task has no second one.
+            SetShowThirdText(curChapter.tasks.Length < 2 || curChapter.tasks[1].taskType != ChapterMgr.TaskType.LimitTime);
         }
 
         /// <summary>
@@ -323,7 +323,7 @@ namespace GamePanel
                 // Counts down every frame. Example: 125.4 left shows minutes "02" (125 / 60) and
                 // seconds "05" (125 % 60 padded).
                 limitTime -= Tool.deltaTime;
-                mLimitTime = limitTime > 60 ? "0" + ((int)limitTime / 60).ToString() : "00";
+                mLimitTime = ((int)limitTime / 60) >= 10 ? ((int)limitTime / 60).ToString() : "0" + ((int)limitTime / 60).ToString();
                 sLimitTime = ((int)limitTime % 60) >= 10 ? ((int)limitTime % 60).ToString() : "0" + ((int)limitTime % 60).ToString();
 
                 // The display is clamped to 00:00 and the flag cleared, which SetShowTaskState
@@ -355,6 +355,9 @@ namespace GamePanel
             taskTexts[0].text = "关卡进度   完成";
             // Win star.
             starNum++;
+
+            // A goal failed this frame, after Update, is marked Null before the stars are counted.
+            CheckTaskState();
 
             for (int i = 0; i < taskTypes.Length; i++)
             {

@@ -196,16 +196,20 @@ namespace PetSelect
         }
 
         /// <summary>
-        /// After the coins are bought, the upgrade is tried again with the upgrade cost cached at
-        /// click time.
+        /// After the coins are bought, the upgrade is tried again for the pet and with the upgrade
+        /// cost cached at click time, though the player may switch pets before the callback runs.
         /// </summary>
         public void CoinBuy(int sdkId)
         {
+            int _temSelectNum = tempSelectNum, _upCostCoin = upCostCoin, _upCostPetFood = upCostPetFood;
             Payment.self.SetBuy(sdkId, () =>
             {
                 UiMgr.Self.mallCenter.commonGoods.CoinDiamondBuyBack(sdkId);
                 ChargeLog cl = new ChargeLog(sdkId, 0);
                 Logment.self.setCharge(cl);
+                tempSelectNum = _temSelectNum;
+                upCostCoin = _upCostCoin;
+                upCostPetFood = _upCostPetFood;
                 ConsumeCoinCost();
             });
         }
@@ -323,6 +327,9 @@ namespace PetSelect
 
         void upMaxLevel()
         {
+            // The pet is captured now because the player may switch pets before the payment
+            // callback runs.
+            int _temSelectNum = tempSelectNum;
             if (!ConsumeDiamondCost(OneKeyCost, true))
             {
                 int sdkId = UiMgr.Self.mallCenter.commonGoods.GetDiamondSdkId(OneKeyCost - (int)Data.self.saveDiamond);
@@ -336,6 +343,7 @@ namespace PetSelect
                             UiMgr.Self.mallCenter.commonGoods.CoinDiamondBuyBack(sdkId);
                             ChargeLog cl = new ChargeLog(sdkId, 0);
                             Logment.self.setCharge(cl);
+                            tempSelectNum = _temSelectNum;
                             ConsumeDiamondCost(OneKeyCost, true);
                         });
                     }, null);
@@ -347,6 +355,7 @@ namespace PetSelect
                         UiMgr.Self.mallCenter.commonGoods.CoinDiamondBuyBack(sdkId);
                         ChargeLog cl = new ChargeLog(sdkId, 0);
                         Logment.self.setCharge(cl);
+                        tempSelectNum = _temSelectNum;
                         ConsumeDiamondCost(OneKeyCost, true);
                     });
                 }

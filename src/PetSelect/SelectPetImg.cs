@@ -59,6 +59,7 @@ namespace PetSelect
         {
             for (int i = 0; i < childCount; i++)
             {
+                HeadImg[i].GetComponent<RectTransform>().DOKill();
                 HeadImg[i].GetComponent<RectTransform>().anchoredPosition3D = InitPoss[i];
                 HeadImg[i].transform.GetChild(0).gameObject.SetActive(false);
             }

@@ -57,6 +57,9 @@ namespace DG.Tweening
 
         public static void Clear() => tweens.Clear();
 
+        // Stops the target's tweens where they stand, without completing them.
+        internal static int Kill(UnityEngine.Object target) => tweens.RemoveAll(t => t.target == target);
+
         internal static Tweener To(Transform target, Func<Vector3> get, Action<Vector3> set, Vector3 to, int axis, float duration)
         {
             Tweener t = new Tweener { target = target, get = get, set = set, to = to, axis = axis, duration = duration };
@@ -77,6 +80,7 @@ namespace DG.Tweening
             DOTween.To(target, () => target.localPosition, v => target.localPosition = v, Vector3.one * endValue, 0, duration);
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false) =>
             DOTween.To(target, () => target.localPosition, v => target.localPosition = v, Vector3.one * endValue, 1, duration);
+        public static int DOKill(this Component target) => DOTween.Kill(target);
     }
 
     public static class TweenSettingsExtensions

@@ -53,8 +53,8 @@ namespace Tests
                 "38:Weapon01,Weapon10,Weapon11,Weapon20,Weapon21", "33_2:JueXing", "39:VIP", "34_15:Strength", "34_10:Strength", "40:Chip0", "41:Chip1",
                 "42:Chip2", "43:Chip3", "44:Chip4", "45:Chip5", "46:Chip6", "49:Diamond", "53:Weapon30", "9_5:", "33_5:" })
                 Assert.Equal(row.Split(':')[1], Key(row.Split(':')[0]));
-            for (int i = 0; i < 6; i++) // skins and wings stay on once shown (OnDisable does not reset them)
-                Assert.EndsWith(i < 3 ? "Skin" + i : "Wing" + (i - 3), Key((i < 3 ? 50 + i : 48 + 2 * i).ToString()));
+            for (int i = 0; i < 6; i++) // skins and wings are reset with the rest
+                Assert.Equal(i < 3 ? "Skin" + i : "Wing" + (i - 3), Key((i < 3 ? 50 + i : 48 + 2 * i).ToString()));
             var it = Ach.achiveItems;
             Assert.Equal("1000 3888 4 × 1 × 10", string.Join(" ", new[] { it.Coin, it.Diamond, it.PetFood, it.Resurgence, it.Strength }.Select(Num)));
             Assert.Equal(new[] { 27300, 3985, 40, 4, 3, 2 }, new int[] { d.saveCoin, d.saveDiamond, d.saveStrength, d.savePetFood, d.curReviveNum, d.savePetI });

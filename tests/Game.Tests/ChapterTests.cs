@@ -37,7 +37,7 @@ namespace Tests
             Assert.False(Shown(Ui.roleSelectPanel) || d.bgAS.isPlaying);
             Assert.Equal(new[] { 900, 15, 900 }, new int[] { d.saveCoin, d.saveStrength, PlayerPrefs.GetInt("Coin") });
             Run(1.5f);
-            Assert.Equal("45%", Ui.loadPanel.ProgressText.text);
+            Assert.Equal("44%", Ui.loadPanel.ProgressText.text);
             Run(2.1f);
             Assert.True(!Shown(Ui.loadPanel) && Ui.loadPanel.ProgressText.text == "100%");
             Assert.Equal((0, -1, GameMode.Run, 1f), (d.curKillEnemyNum, d.curPetI, d.curGameMode, Time.timeScale));
@@ -132,6 +132,14 @@ namespace Tests
             task.CheckHp();
             task.FinishCheck(true);
             Assert.Equal("关卡进度   完成|剩余血量   30%|死亡次数   0|3", Texts(task));
+            NoErrors();
+            // A chapter of one task: shown alone, two stars at a win.
+            Example.Game.Boot();
+            ChapterMgr.self.mainChapters[0].tasks = ChapterMgr.self.mainChapters[0].tasks.Take(1).ToArray();
+            Play(0);
+            task = Hud<TaskShow>();
+            task.FinishCheck(true);
+            Assert.Equal("关卡进度   完成|剩余血量   30%||2", Texts(task));
             NoErrors();
         }
 

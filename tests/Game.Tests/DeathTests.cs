@@ -203,7 +203,7 @@ namespace Tests
             Revive();
             Die();
             Assert.True(Shown(Gift) && Shown(Gift.finger));
-            Assert.Equal(("00", "09", 0.9f), (Gift.Minute.text, Gift.Second.text, Gift.maskImage.fillAmount));
+            Assert.Equal(("00", "10", 1f), (Gift.Minute.text, Gift.Second.text, Gift.maskImage.fillAmount));
             TapGift(4);
             Assert.Equal(1, Gift.levels.Count(l => l.activeSelf));
             Assert.False(Shown(Gift.finger));
@@ -211,7 +211,7 @@ namespace Tests
             Assert.Equal(new[] { 17 }, PaymentJoy.Charges);
             Assert.Equal(2, Gift.levels.Count(l => l.activeSelf));
             Run(1.5f);
-            Assert.Equal("08", Gift.Second.text);
+            Assert.Equal("09", Gift.Second.text);
             TapGift(16);
             Assert.Equal(6, Gift.levels.Count(l => l.activeSelf));
             Assert.True(Shown(Gift));
@@ -242,7 +242,7 @@ namespace Tests
             Revive();
             Die();
             Assert.True(Shown(Gift));
-            Run(12);
+            Run(13.2f);
             Assert.True(Shown(Gift));
             Assert.Equal(("01", 0.1f), (Gift.Second.text, Gift.maskImage.fillAmount));
             Run(2);

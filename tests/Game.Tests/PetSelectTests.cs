@@ -41,7 +41,7 @@ namespace Tests
             OpenPets();
             GameObject roles = UiMgr.Self.roleSelectPanel.gameObject;
             Assert.True(!roles.activeSelf && Ps.adObj.activeSelf && UiMgr.Self.UiPos.Last() == LogUiPos.pet);
-            Shows("小火龙", "0/15", "150");
+            Shows("小火龙", "0/15", "175");
             PetProperty p = Ps.petProperty;
             Assert.Equal(new[] { 5 / 35f, 20 / 295f }, new[] { p.skill.fillAmount, p.Life.fillAmount });
             Assert.Equal(new[] { "被动技能1", "主动技能1" }, new[] { p.PassivityAbility.text, p.InitiativeAbility.text });
@@ -69,7 +69,7 @@ namespace Tests
             Assert.Equal(new[] { 4, 0 }, new[] { wrapped, mid.tempSelectNum });
             Tap(At("PetSelectPanel/selectPetImg/Head3"));
             Run(0.5f);
-            Shows("冰晶兽", "0/15", "150");
+            Shows("冰晶兽", "0/15", "175");
             Assert.True(D.speakAS.clip.name == "pet3" && At("PetSelectPanel/selectPetImg/Head3/Img/Selected").activeSelf);
             foreach ((int dx, int pet) in new[] { (99, 3), (250, 2), (-100, 3) })
             {
@@ -111,6 +111,8 @@ namespace Tests
             Pets(1, 4);
             OpenPets();
             Tap(Ps.midPetCtl.right);
+            Run(0.5f);
+            Shows("勇者小龙", "4/15", "199");
             Fight f = Ps.fight;
             Assert.False(f.alreadFight.gameObject.activeSelf);
             Tap(f.GoToFightBtn);
@@ -195,6 +197,14 @@ namespace Tests
             Tap(sure.sureBtn);
             Run(0.2f);
             Assert.Equal(new[] { 3, 100 + 5000 - 200, 3 }, new[] { P("PetLevels0"), P("Coin"), P("PetFood") });
+            // Short again, and another pet shown before the paid charge answers: the shown pet was upgraded, not the paid one.
+            D.savePetLevels[1] = 1;
+            D.saveCoin = 100;
+            Tap(btn.upgrade);
+            sure.sureBtn.GetComponent<EventTriggerListener>().OnPointerClick(null);
+            Tap(Ps.midPetCtl.right);
+            Run(0.2f);
+            Assert.Equal(new[] { 4, 1, 100 + 5000 - 250 }, new[] { P("PetLevels0"), P("PetLevels1"), P("Coin") });
             NoErrors();
         }
 
@@ -218,6 +228,16 @@ namespace Tests
             Shows("小火龙", "15/15", "265");
             Assert.True(btn.fullLevelTF.gameObject.activeSelf);
             Assert.False(btn.upLevelTF.gameObject.activeSelf || btn.OneKeyTF.gameObject.activeSelf || btn.SummonTF.gameObject.activeSelf);
+            // Short for pet 1, and pet 2 shown before the paid charge answers: pet 1 is the one raised.
+            D.savePetLevels[1] = 3;
+            D.saveDiamond = 700;
+            Tap(Ps.midPetCtl.right);
+            Tap(btn.oneKey);
+            PaymentJoy.MarkPaid(5);
+            sure.sureBtn.GetComponent<EventTriggerListener>().OnPointerClick(null);
+            Tap(Ps.midPetCtl.right);
+            Run(0.2f);
+            Assert.Equal(new[] { 15, 0, 700 + 240 - 888 }, new[] { P("PetLevels1"), P("PetLevels2"), P("Diamond") });
             NoErrors();
         }
 

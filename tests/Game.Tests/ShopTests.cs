@@ -224,6 +224,12 @@ namespace Tests
             Assert.True(Ui.isCanBack);
             Die();
             Assert.True(!On(dg) && On(Ui.vipPanel));
+            // "one" 0: the free bag ends the pack, back allowed again.
+            Boot("0_3_99_0", "0_10_3");
+            Die();
+            dg = Ui.doubleGift;
+            Tap(dg.freeBag0.GetComponent<FreeBag0>().get);
+            Assert.True(!On(dg) && Ui.isCanBack);
             NoErrors();
         }
 
