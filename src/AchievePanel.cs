@@ -447,7 +447,7 @@ public class AchievePanel : MonoBehaviour
                 // example 15 + 10 without VIP is saved as 20. The popup still shows the amount
                 // asked for, not what was actually added.
                 int max =Data.self.saveIsVip3 ? 40 : 20;
-                Data.self.saveStrength = (int)Data.self.saveStrength < max ? (int)Data.self.saveStrength : max;
+                Data.self.saveStrength = Data.self.saveStrength < max ? (int)Data.self.saveStrength : max;
                 showSendAchieve(achieveType.Strength, int.Parse(data[2]));
                 break;
             case "35":

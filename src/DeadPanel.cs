@@ -89,13 +89,13 @@ public class DeadPanel : MonoBehaviour
         // Level 0 gets a single free revive taught by the tutorial. Levels between 1 and max-1 get
         // one free revive per save, but only when isStartOwn is set. Otherwise revives at those
         // levels are always free. Max level always pays.
-        if ((int) Data.self._savePlayers[Data.self.curPlayerI].level <= 0)
+        if (Data.self._savePlayers[Data.self.curPlayerI].level <= 0)
         {
             isFree = !Data.self.saveIsTeachResurgence;
         }
         else if (
-            (int) Data.self._savePlayers[Data.self.curPlayerI].level > 0
-            && (int) Data.self._savePlayers[Data.self.curPlayerI].level <
+            Data.self._savePlayers[Data.self.curPlayerI].level > 0
+            && Data.self._savePlayers[Data.self.curPlayerI].level <
             UiMgr.Self.PlayerProperty[Data.self.curPlayerI].RoleMaxlevel)
         {
             if (Player.self.isStartOwn)
@@ -138,7 +138,7 @@ public class DeadPanel : MonoBehaviour
         // Below max level the button leads to role upgrades. At max level it leads to weapon
         // selection instead.
         int playerI = Data.self.curPlayerI;
-        if ((int) Data.self._savePlayers[playerI].level < UiMgr.Self.PlayerProperty[playerI].RoleMaxlevel)
+        if (Data.self._savePlayers[playerI].level < UiMgr.Self.PlayerProperty[playerI].RoleMaxlevel)
         {
             PageLog log = new PageLog();
             log.type = 2;
@@ -178,7 +178,7 @@ public class DeadPanel : MonoBehaviour
         {
             // The free revive spends the flag that matches the branch in GetIsShowFree: the
             // first-dead flag above level 0, the tutorial flag at level 0.
-            if ((int) Data.self._savePlayers[Data.self.curPlayerI].level > 0)
+            if (Data.self._savePlayers[Data.self.curPlayerI].level > 0)
             {
                 Data.self.saveIsFirstDead = true;
             }

@@ -11,7 +11,7 @@ public class PetBagCtl : MonoBehaviour {
     void OnEnable()
     {
         petBag.gameObject.SetActive(false);
-        if ((int)Data.self.savePassChapterI < 2)
+        if (Data.self.savePassChapterI < 2)
         {
             return;
         }

@@ -24,6 +24,6 @@ public class TopComponent : MonoBehaviour
 
     public void updateStrengthTotal()
     {
-        strengthText.text = ((int)Data.self.saveStrength).ToString();
+        strengthText.text = Data.self.saveStrength.ToString();
     }
 }

@@ -212,7 +212,7 @@ public class UiMgr : MonoBehaviour
     {
         Data data = Data.self;
         Data.SavePlayer player = data._savePlayers[data.curPlayerI];
-        float power = (int)player.level * 100 + (int)player.saveWeapons[player.weaponI].weaponLevel * 50;
+        float power = player.level * 100 + player.saveWeapons[player.weaponI].weaponLevel * 50;
         int petI = petSelectPanel.midPetCtl.tempSelectNum;
         Buff[] buffs = data.pets[petI].buffs;
         for (int i = 0; i < buffs.Length; i++)

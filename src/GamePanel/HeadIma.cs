@@ -23,8 +23,7 @@ namespace GamePanel
 
         private void Update()
         {
-            // Both operands are cast to float so 30/120 gives 0.25 rather than integer 0.
-            tempFillAmount = (float)Player.self.curHp / (float)Player.self.maxHp;
+            tempFillAmount = Player.self.curHp / Player.self.maxHp;
 
             if (tempFillAmount != curHpIma.fillAmount)
             {

@@ -308,7 +308,7 @@ namespace GamePanel
         {
             if (isCheckBlood)
             {
-                float curHp = (float)Player.self.curHp / (float)Player.self.maxHp;
+                float curHp = Player.self.curHp / Player.self.maxHp;
                 if ((int)(curHp * 100) <= leastHp)
                 {
                     isCheckBlood = false;

@@ -22,7 +22,7 @@ namespace PetSelect
         void Update()
         {
             // Polls every frame but refreshes only when the selected pet or its level changes.
-            if (tempSelectNum != UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum || petLevel != (int)Data.self.savePetLevels[UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum])
+            if (tempSelectNum != UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum || petLevel != Data.self.savePetLevels[UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum])
             {
                 reFreshGoToBtn();
             }
@@ -42,17 +42,17 @@ namespace PetSelect
         private void reFreshGoToBtn()
         {
             tempSelectNum = UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum;
-            petLevel = (int)Data.self.savePetLevels[tempSelectNum];
+            petLevel = Data.self.savePetLevels[tempSelectNum];
 
             // A level of 0 or less means the pet is not owned, so neither button shows.
-            if ((int)Data.self.savePetLevels[UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum] <= 0)
+            if (Data.self.savePetLevels[UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum] <= 0)
             {
                  GoToFightBtn.gameObject.SetActive(false);
                 alreadFight.gameObject.SetActive(false);
                 return;
             }
 
-            if( (int)Data.self.savePetI == UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum )
+            if( Data.self.savePetI == UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum )
             {
                 GoToFightBtn.gameObject.SetActive(false);
 

@@ -61,7 +61,7 @@ namespace PetSelect
             {
                 // A negative saved index falls back to pet 0, so savePetLevels is never indexed
                 // with a negative value.
-                tempSelectNum = (int)Data.self.savePetI < 0 ? 0 : (int)Data.self.savePetI;
+                tempSelectNum = Data.self.savePetI < 0 ? 0 : (int)Data.self.savePetI;
             }
 
             if (IsDoEnable)
@@ -70,7 +70,7 @@ namespace PetSelect
             }
 
             // An owned pet (level above 0) goes straight to the fight flow on open.
-            if ((int)Data.self.savePetLevels[tempSelectNum] > 0)
+            if (Data.self.savePetLevels[tempSelectNum] > 0)
             {
                 UiMgr.Self.petSelectPanel.fight.GotoFight(gameObject);
             }

@@ -68,14 +68,14 @@ namespace PetSelect
         {
             //当选择宠物的id和宠物等级和上次显示按钮不一样时刷新显示按钮
             if (tempSelectNum != UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum ||
-                petLevel != (int)Data.self.savePetLevels[UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum])
+                petLevel != Data.self.savePetLevels[UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum])
                 showBtn();
         }
         //获取宠物值和种类
         void GetValue()
         {
             tempSelectNum = UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum;
-            petLevel = (int)Data.self.savePetLevels[tempSelectNum];
+            petLevel = Data.self.savePetLevels[tempSelectNum];
             cost = UiMgr.Self.upPetCost[tempSelectNum];
         }
 
@@ -181,7 +181,7 @@ namespace PetSelect
                 {
                     // The coin package is chosen from the shortfall, which is the cost minus the
                     // coins held.
-                    int sdkId = UiMgr.Self.mallCenter.commonGoods.GetCoinSdkId(upCostCoin - (int)Data.self.saveCoin);
+                    int sdkId = UiMgr.Self.mallCenter.commonGoods.GetCoinSdkId(upCostCoin - Data.self.saveCoin);
                     if (UiMgr.Self.IsSecondSure)
                     {
                         UiMgr.Self.secondSurePanel.gameObject.SetActive(true);
@@ -230,7 +230,7 @@ namespace PetSelect
                 int cardNum = upCostCoin;
                 int consumeType = 4;
                 int afterItemID = ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId;
-                int level = (int)Data.self.savePetLevels[tempSelectNum];
+                int level = Data.self.savePetLevels[tempSelectNum];
                 ConsumeLog cl = new ConsumeLog(itemID, cardType, cardNum, consumeType, afterItemID, level);
                 Logment.self.setConsumeLog(cl);
                 Data.self.SetSaveData();
@@ -248,7 +248,7 @@ namespace PetSelect
             GetValue();
             // The package is chosen from the diamond shortfall. A negative value is passed when
             // the player already has enough.
-            int sdkId = UiMgr.Self.mallCenter.commonGoods.GetDiamondSdkId(upGradeDiomandCost - (int)Data.self.saveDiamond);
+            int sdkId = UiMgr.Self.mallCenter.commonGoods.GetDiamondSdkId(upGradeDiomandCost - Data.self.saveDiamond);
             //消耗走打点仓库内的余额，如果不足，弹出购买钻石窗口并且钻石消耗成功则突破成功，如果钻石购买未成功则扣费失败，终止突破 
             if (!ConsumeDiamondCost(upGradeDiomandCost, false))
             {
@@ -288,7 +288,7 @@ namespace PetSelect
                     int cardNum = diamondCost;
                     int consumeType = 4;
                     int afterItemID = ReadData.self.DicData[UiMgr.Self.petSelectPanel.PetSdkId[tempSelectNum]].ItemId;
-                    int level = (int)Data.self.savePetLevels[tempSelectNum];
+                    int level = Data.self.savePetLevels[tempSelectNum];
                     ConsumeLog cl = new ConsumeLog(itemID, cardType, cardNum, consumeType, afterItemID, level);
                     Logment.self.setConsumeLog(cl);
                 }
@@ -332,7 +332,7 @@ namespace PetSelect
             int _temSelectNum = tempSelectNum;
             if (!ConsumeDiamondCost(OneKeyCost, true))
             {
-                int sdkId = UiMgr.Self.mallCenter.commonGoods.GetDiamondSdkId(OneKeyCost - (int)Data.self.saveDiamond);
+                int sdkId = UiMgr.Self.mallCenter.commonGoods.GetDiamondSdkId(OneKeyCost - Data.self.saveDiamond);
                 if (UiMgr.Self.IsSecondSure)
                 {
                     UiMgr.Self.secondSurePanel.gameObject.SetActive(true);

@@ -48,7 +48,7 @@ namespace PetSelect
         {
             //当选择宠物id一样 且 宠物等级不一样时  再次更新数值
             if (temSelectNum == UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum &&
-                petLevel != (int)Data.self.savePetLevels[UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum])
+                petLevel != Data.self.savePetLevels[UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum])
                 setRoleProperty();
         }
 
@@ -59,9 +59,9 @@ namespace PetSelect
         {
             int carryPrice = Data.self.curPlayerI;
             temSelectNum = UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum;
-            petLevel = (int)Data.self.savePetLevels[UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum];
+            petLevel = Data.self.savePetLevels[UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum];
 
-            int petLe = (int)Data.self.savePetLevels[temSelectNum];
+            int petLe = Data.self.savePetLevels[temSelectNum];
             //显示隶属区域
             ShowRank(temSelectNum);
             //召唤物名称显示区域

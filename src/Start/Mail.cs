@@ -27,7 +27,7 @@ namespace Start
         /// </summary>
         void SetMail(GameObject _listener, object _args, params object[] _params)
         {
-            AldeniaManager.self.setActivityUI(0, (int)Data.self.saveDayPayRmbNum, (int)Data.self.saveAllPayRmbNum, (int)Data.self.savePassChapterI + 1, GetCurPlayerItemID() + "_1_" + Data.self._savePlayers[Data.self.curPlayerI].level + ",3_" + Data.self.saveBeStrongNum + "_0");
+            AldeniaManager.self.setActivityUI(0, Data.self.saveDayPayRmbNum, Data.self.saveAllPayRmbNum, Data.self.savePassChapterI + 1, GetCurPlayerItemID() + "_1_" + Data.self._savePlayers[Data.self.curPlayerI].level + ",3_" + Data.self.saveBeStrongNum + "_0");
             Debug.Log("show mail");
             AldeniaManager.self.SetShowMail();
         }

@@ -132,7 +132,7 @@ namespace Strong
                 Logment.self.setPageGoto(pl);
                 gameObject.SetActive(false);
                 UiMgr.Self.weaponSelectPanel.gameObject.SetActive(true);
-                UiMgr.Self.weaponSelectPanel.moveWeapon.ShowWeapon((int)Data.self._savePlayers[Data.self.curPlayerI].weaponI);
+                UiMgr.Self.weaponSelectPanel.moveWeapon.ShowWeapon(Data.self._savePlayers[Data.self.curPlayerI].weaponI);
             }
         }
 
@@ -141,7 +141,7 @@ namespace Strong
             curPlayerI = Data.self.curPlayerI;
             for (int i = 3; i > 0; i--)
             {
-                if (Data.self._savePlayers[curPlayerI].saveWeapons[(int)Data.self._savePlayers[curPlayerI].weaponI].isHave)
+                if (Data.self._savePlayers[curPlayerI].saveWeapons[Data.self._savePlayers[curPlayerI].weaponI].isHave)
                 {
                     return i;
                 }
