@@ -363,12 +363,11 @@ public class AchievePanel : MonoBehaviour
                 // least savePetLevels.Length slots.
                 for (int i = 0; i < Data.self.savePetLevels.Length; i++)
                 {
-                    int j = i;
-                    if (Data.self.savePetLevels[j] < 1)
+                    if (Data.self.savePetLevels[i] < 1)
                     {
-                        Data.self.savePetLevels[j]++;
+                        Data.self.savePetLevels[i]++;
                     }
-                    showSendAchieve(achieveType.Pet, 1, j);
+                    showSendAchieve(achieveType.Pet, 1, i);
                 }
                 Data.self.savePetBag = true;
                 break;

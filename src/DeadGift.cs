@@ -58,7 +58,7 @@ public class DeadGift : MonoBehaviour {
 		if (Tool.unscaledTime - LastTime >= 0.1f&&!isPaying) {
 			// Counts 10 down to 0 then wraps back to 10; each wrap to 10 takes one second off
 			// FixedTime.
-			Msecond =Msecond>=1?Msecond -= 1:10;
+			Msecond =Msecond>=1?Msecond - 1:10;
             LastTime=Tool.unscaledTime;
             ShowTime();
         }

@@ -40,8 +40,7 @@ public class LoadPanel : MonoBehaviour
 
         // Waits one frame end so the reset panel is drawn before loading begins.
         yield return new WaitForEndOfFrame();
-        AsyncOperation SceneAsyncOperation = new AsyncOperation();
-        SceneAsyncOperation = Application.LoadLevelAsync(sceneI);
+        AsyncOperation SceneAsyncOperation = Application.LoadLevelAsync(sceneI);
 
         while (!SceneAsyncOperation.isDone)
         {
@@ -78,8 +77,7 @@ public class LoadPanel : MonoBehaviour
         float ToProgress = 0;
 
         yield return new WaitForEndOfFrame();
-        AsyncOperation SceneAsyncOperation = new AsyncOperation();
-        SceneAsyncOperation = Application.LoadLevelAsync(sceneStr);
+        AsyncOperation SceneAsyncOperation = Application.LoadLevelAsync(sceneStr);
 
         while (!SceneAsyncOperation.isDone)
         {

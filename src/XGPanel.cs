@@ -109,9 +109,7 @@ public class XGPanel : MonoBehaviour {
         if (UiMgr.Self.gamePanel.gameObject.activeSelf&&PetRes<0)
         {
             Data.self.curPetI = Data.self.savePetI;
-            GameObject ho = GameObject.Instantiate(Data.self.pets[Data.self.curPetI].gameObject);
-            Pet pi = ho.GetComponent<Pet>();
-            pi.SetShowBody(true);
+            GameObject.Instantiate(Data.self.pets[Data.self.curPetI].gameObject).GetComponent<Pet>().SetShowBody(true);
         }
         #endregion
         #region 显示购买成果

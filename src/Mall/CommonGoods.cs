@@ -19,9 +19,8 @@ namespace Mall
 
             for (int i = 0; i < tCount; i++)
             {            
-                var index = i;
-                Btns[index] = transform.GetChild(index).GetComponent<Button>();
-                EventTriggerListener.Get(Btns[index].gameObject).SetEventHandle(EnumTouchEventType.OnClick, SetBuyGoods, index);
+                Btns[i] = transform.GetChild(i).GetComponent<Button>();
+                EventTriggerListener.Get(Btns[i].gameObject).SetEventHandle(EnumTouchEventType.OnClick, SetBuyGoods, i);
             }
         }
         private void SetBuyGoods(GameObject _listener, object _args, params object[] _params)
@@ -148,10 +147,8 @@ namespace Mall
         /// <returns></returns>
         public int[] GetPriceOfGoods(int sdkId)
         {
-            var temPrice = new int[2];
             // Returns [amount, price], with the price truncated to int.
-            temPrice = new int[2] { ReadData.self.DicData[sdkId].level, (int)ReadData.self.DicData[sdkId].Price };
-            return temPrice;
+            return new int[2] { ReadData.self.DicData[sdkId].level, (int)ReadData.self.DicData[sdkId].Price };
         }
         /// <summary>
         /// 金币钻石不足时，购买处理

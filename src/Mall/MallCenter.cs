@@ -103,9 +103,7 @@ namespace Mall
 
         void showIndex(GameObject _listener, object _args, params object[] _params)
         {
-            var invoke_index = (int)_params[0];
-
-            mallIndex = invoke_index;
+            mallIndex = (int)_params[0];
 
             // Each page shows only the arrow that leads to the other one. Without big charge, the
             // normal page always shows and both arrows stay hidden.

@@ -28,13 +28,11 @@ namespace PetSelect
             InitPoss = new Vector3[childCount];
             for (int i = 0; i < childCount; i++)
             {
-                // The index is copied so that each button passes its own index to SelectPet.
-                int temp = i;
-                HeadBtns[temp] = transform.GetChild(temp).GetComponent<Button>();
-                HeadImg[temp] = HeadBtns[temp].transform.GetChild(0);
-                InitPoss[temp] = HeadImg[temp].GetComponent<RectTransform>().anchoredPosition3D;
+                HeadBtns[i] = transform.GetChild(i).GetComponent<Button>();
+                HeadImg[i] = HeadBtns[i].transform.GetChild(0);
+                InitPoss[i] = HeadImg[i].GetComponent<RectTransform>().anchoredPosition3D;
                 //切换宠物界面宠物
-                EventTriggerListener.Get(HeadBtns[temp].gameObject).SetEventHandle(EnumTouchEventType.OnClick, SelectPet, temp);
+                EventTriggerListener.Get(HeadBtns[i].gameObject).SetEventHandle(EnumTouchEventType.OnClick, SelectPet, i);
             }
         }
 
