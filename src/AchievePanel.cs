@@ -654,17 +654,17 @@ public class AchievePanel : MonoBehaviour
             case "1":
                 // Absolute unlock: data[2] is taken minus 2 and is never allowed to lower current
                 // progress, for example a value of 10 with progress 5 saves 8.
-                int num0 = int.Parse(data[2]);   // 传来的解锁是从0开始-1关
-                num0 -= 2;
-                if (num0 < Data.self.savePassChapterI)
+                int unlockChapterI = int.Parse(data[2]);   // 传来的解锁是从0开始-1关
+                unlockChapterI -= 2;
+                if (unlockChapterI < Data.self.savePassChapterI)
                 {
-                    num0 = Data.self.savePassChapterI;
+                    unlockChapterI = Data.self.savePassChapterI;
                 }
-                if(num0 > 29)
+                if(unlockChapterI > 29)
                 {
-                    num0 = 29;
+                    unlockChapterI = 29;
                 }
-                Data.self.savePassChapterI = num0;
+                Data.self.savePassChapterI = unlockChapterI;
                 showSendAchieve(achieveType.Chapter, 0, 0, 1);
                 break;
             default:

@@ -309,10 +309,10 @@ public class CameraMgr : MonoBehaviour
     {
         skillCamera.SetActive(isOpen);
     }
-    public void setCameraView(int a)
+    public void setCameraView(int view)
     {
         slerp = false;
-        Camera.main.fieldOfView = a;
+        Camera.main.fieldOfView = view;
     }
     public void setCmaeraViewSlerp(int end, float duration)
     {

@@ -100,8 +100,8 @@ public class DeadGift : MonoBehaviour {
                     this.gameObject.SetActive(false);
                     UiMgr.Self.deadTop.deadPanel.gameObject.SetActive(true);
 
-                    ChargeLog pl1 = new ChargeLog(sdkId, 0);
-                    Loger.Logment.self.setCharge(pl1);
+                    ChargeLog log = new ChargeLog(sdkId, 0);
+                    Loger.Logment.self.setCharge(log);
 
                 }, () =>
                  {

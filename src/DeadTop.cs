@@ -8,7 +8,7 @@ public class DeadTop : MonoBehaviour
     public DeadGift deadGift;
 
     // 显示充值奖励次数
-    private int time;
+    private int showNum;
     public AudioClip DeadAudioClip;
 
     void OnEnable()
@@ -67,7 +67,7 @@ public class DeadTop : MonoBehaviour
          // Never shown to players who have paid or bought the yiMao item, when no config exists,
          // or once the per-session count reaches deadGift[0].three.
          if (Data.self.savePayNum > 0 || Data.self.saveYiMao || AldeniaManager.self.deadGift.Count <= 0 
-            ||  time >= AldeniaManager.self.deadGift[0].three)
+            ||  showNum >= AldeniaManager.self.deadGift[0].three)
         {
             return false;
         }
@@ -78,7 +78,7 @@ public class DeadTop : MonoBehaviour
          {
              return false;
          }
-         time++;
+         showNum++;
         deadGift.gameObject.SetActive(true);
         return true;
     }

@@ -43,17 +43,17 @@ public class VIPPanel : MonoBehaviour
 
     void BuyBag(GameObject _listener, object _args, params object[] _params)
     {
-        PageLog pl1 = new PageLog();
-        pl1.type = 2;
-        pl1.OriPage = "至尊VIP界面";
-        pl1.GoalPage = "购买按钮";
-        pl1.remark = UiMgr.Self.uId;
-        Loger.Logment.self.setPageGoto(pl1);
+        PageLog pl = new PageLog();
+        pl.type = 2;
+        pl.OriPage = "至尊VIP界面";
+        pl.GoalPage = "购买按钮";
+        pl.remark = UiMgr.Self.uId;
+        Loger.Logment.self.setPageGoto(pl);
         Payment.self.SetBuy(sdkId, () =>
         {
             DataProcess();
-            ChargeLog pl2 = new ChargeLog(sdkId, 0);
-            Loger.Logment.self.setCharge(pl2);
+            ChargeLog log = new ChargeLog(sdkId, 0);
+            Loger.Logment.self.setCharge(log);
             gameObject.SetActive(false);
         });
         Data.self.SetPlayEffectAC(UiMgr.Self.uiBtnAudioClip[1]);
@@ -80,12 +80,12 @@ public class VIPPanel : MonoBehaviour
     public void openPanel(bool isPopOther)
     {
         this.isPopOther = isPopOther;
-        PageLog pl1 = new PageLog();
-        pl1.type = 2;
-        pl1.OriPage = UiMgr.Self.GetCurPage();
-        pl1.GoalPage = "至尊VIP";
-        pl1.remark = UiMgr.Self.uId;
-        Loger.Logment.self.setPageGoto(pl1);
+        PageLog pl = new PageLog();
+        pl.type = 2;
+        pl.OriPage = UiMgr.Self.GetCurPage();
+        pl.GoalPage = "至尊VIP";
+        pl.remark = UiMgr.Self.uId;
+        Loger.Logment.self.setPageGoto(pl);
         gameObject.SetActive(true);
     }
 }

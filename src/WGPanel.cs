@@ -52,12 +52,12 @@ public class WGPanel : MonoBehaviour {
 
     void BuyBag(GameObject _listener, object _args, params object[] _params)
     {
-        PageLog pl1 = new PageLog();
-        pl1.type = 2;
-        pl1.OriPage = "神器套装礼包界面";
-        pl1.GoalPage = "购买按钮";
-        pl1.remark = UiMgr.Self.uId;
-        Loger.Logment.self.setPageGoto(pl1);
+        PageLog pl = new PageLog();
+        pl.type = 2;
+        pl.OriPage = "神器套装礼包界面";
+        pl.GoalPage = "购买按钮";
+        pl.remark = UiMgr.Self.uId;
+        Loger.Logment.self.setPageGoto(pl);
         Buy();
         Data.self.SetPlayEffectAC(UiMgr.Self.uiBtnAudioClip[1]);
     }
@@ -69,8 +69,8 @@ public class WGPanel : MonoBehaviour {
         {
             DataProcess();
 
-            ChargeLog pl1 = new ChargeLog(SdkId,0);
-            Loger.Logment.self.setCharge(pl1);
+            ChargeLog log = new ChargeLog(SdkId,0);
+            Loger.Logment.self.setCharge(log);
             this.gameObject.SetActive(false);
            
         });
@@ -177,12 +177,12 @@ public class WGPanel : MonoBehaviour {
     public void OpenPanel(bool isPopOther)
     {
         this.isPopOther = isPopOther;
-        PageLog pl1 = new PageLog();
-        pl1.type = 2;
-        pl1.OriPage = UiMgr.Self.GetCurPage();
-        pl1.GoalPage = "神器套装";
-        pl1.remark = UiMgr.Self.uId;
-        Loger.Logment.self.setPageGoto(pl1);
+        PageLog pl = new PageLog();
+        pl.type = 2;
+        pl.OriPage = UiMgr.Self.GetCurPage();
+        pl.GoalPage = "神器套装";
+        pl.remark = UiMgr.Self.uId;
+        Loger.Logment.self.setPageGoto(pl);
         this.gameObject.SetActive(true);
     }
 }

@@ -46,12 +46,12 @@ public class XCPanel : MonoBehaviour {
     }
     void BuyBag(GameObject _listener, object _args, params object[] _params)
     {
-        PageLog pl1 = new PageLog();
-        pl1.type = 2;
-        pl1.OriPage = "香橙王者礼包界面";
-        pl1.GoalPage = "购买按钮";
-        pl1.remark = UiMgr.Self.uId;
-        Loger.Logment.self.setPageGoto(pl1);
+        PageLog pl = new PageLog();
+        pl.type = 2;
+        pl.OriPage = "香橙王者礼包界面";
+        pl.GoalPage = "购买按钮";
+        pl.remark = UiMgr.Self.uId;
+        Loger.Logment.self.setPageGoto(pl);
         Buy();
         Data.self.SetPlayEffectAC(UiMgr.Self.uiBtnAudioClip[1]);
     }
@@ -62,8 +62,8 @@ public class XCPanel : MonoBehaviour {
         {
             DataProcess();
 
-            ChargeLog pl1 = new ChargeLog(SdkId,0);
-            Loger.Logment.self.setCharge(pl1);
+            ChargeLog log = new ChargeLog(SdkId,0);
+            Loger.Logment.self.setCharge(log);
             this.gameObject.SetActive(false);
         });
     }
@@ -99,7 +99,7 @@ public class XCPanel : MonoBehaviour {
             Data.self.savePetLevels[1] =1;
         }
         // Remembers whether a pet was active before the purchase changes the pet data.
-        int PetRes= Data.self.curPetI;
+        int oldPetI= Data.self.curPetI;
         Data.self.savePetI = 1;
         Data.self.saveXiangchengBag = true;
         Data.self.addSP(Data.Temp_SP.XC);
@@ -108,7 +108,7 @@ public class XCPanel : MonoBehaviour {
         Data.self.SetSaveData();
         // Spawns the new pet in a running match only if none was active before, so an existing pet
         // is not duplicated.
-        if (UiMgr.Self.gamePanel.gameObject.activeSelf&&PetRes<0)
+        if (UiMgr.Self.gamePanel.gameObject.activeSelf&&oldPetI<0)
         {
             Data.self.curPetI = Data.self.savePetI;
             GameObject.Instantiate(Data.self.pets[Data.self.curPetI].gameObject).GetComponent<Pet>().SetShowBody(true);
@@ -158,12 +158,12 @@ public class XCPanel : MonoBehaviour {
     public void OpenPanel(bool isPopOther)
     {
         this.isPopOther = isPopOther;
-        PageLog pl1 = new PageLog();
-        pl1.type = 2;
-        pl1.OriPage = UiMgr.Self.GetCurPage();
-        pl1.GoalPage = "香橙王者礼包";
-        pl1.remark = UiMgr.Self.uId;
-        Loger.Logment.self.setPageGoto(pl1);
+        PageLog pl = new PageLog();
+        pl.type = 2;
+        pl.OriPage = UiMgr.Self.GetCurPage();
+        pl.GoalPage = "香橙王者礼包";
+        pl.remark = UiMgr.Self.uId;
+        Loger.Logment.self.setPageGoto(pl);
         this.gameObject.SetActive(true);
     }
 }

@@ -47,12 +47,12 @@ public class XGPanel : MonoBehaviour {
     }
     void BuyBag(GameObject _listener, object _args, params object[] _params)
     {
-        PageLog pl1 = new PageLog();
-        pl1.type = 2;
-        pl1.OriPage = "小果土豪礼包界面";
-        pl1.GoalPage = "购买按钮";
-        pl1.remark = UiMgr.Self.uId;
-        Loger.Logment.self.setPageGoto(pl1);
+        PageLog pl = new PageLog();
+        pl.type = 2;
+        pl.OriPage = "小果土豪礼包界面";
+        pl.GoalPage = "购买按钮";
+        pl.remark = UiMgr.Self.uId;
+        Loger.Logment.self.setPageGoto(pl);
         Buy();
         Data.self.SetPlayEffectAC(UiMgr.Self.uiBtnAudioClip[1]);
     }
@@ -64,8 +64,8 @@ public class XGPanel : MonoBehaviour {
 
             DataProcess();
 
-            ChargeLog pl1 = new ChargeLog(SdkId,0);
-            Loger.Logment.self.setCharge(pl1);
+            ChargeLog log = new ChargeLog(SdkId,0);
+            Loger.Logment.self.setCharge(log);
             this.gameObject.SetActive(false);
            
         });
@@ -99,14 +99,14 @@ public class XGPanel : MonoBehaviour {
             Data.self.savePetLevels[2] = 1;
         }
         // Reads the active pet before savePetI changes, to decide below whether to spawn one.
-        int PetRes= Data.self.curPetI;
+        int oldPetI= Data.self.curPetI;
         Data.self.savePetI = 2;
         Data.self.saveXiaoguoBag = true;
         Data.self.addSP(Data.Temp_SP.XG);
         Data.self.addSP(Data.Temp_SP.PT);
         Data.self.SetSaveData();
         // A pet is spawned mid-match only when none was active, avoiding a second pet.
-        if (UiMgr.Self.gamePanel.gameObject.activeSelf&&PetRes<0)
+        if (UiMgr.Self.gamePanel.gameObject.activeSelf&&oldPetI<0)
         {
             Data.self.curPetI = Data.self.savePetI;
             GameObject.Instantiate(Data.self.pets[Data.self.curPetI].gameObject).GetComponent<Pet>().SetShowBody(true);
@@ -153,12 +153,12 @@ public class XGPanel : MonoBehaviour {
     public void OpenPanel(bool isPopOther)
     {
         this.isPopOther = isPopOther;
-        PageLog pl1 = new PageLog();
-        pl1.type = 2;
-        pl1.OriPage = UiMgr.Self.GetCurPage();
-        pl1.GoalPage = "小果土豪礼包";
-        pl1.remark = UiMgr.Self.uId;
-        Loger.Logment.self.setPageGoto(pl1);
+        PageLog pl = new PageLog();
+        pl.type = 2;
+        pl.OriPage = UiMgr.Self.GetCurPage();
+        pl.GoalPage = "小果土豪礼包";
+        pl.remark = UiMgr.Self.uId;
+        Loger.Logment.self.setPageGoto(pl);
         this.gameObject.SetActive(true);
     }
 }

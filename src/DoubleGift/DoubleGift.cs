@@ -14,7 +14,7 @@ namespace DoubleGift
         // 小礼品
         public GameObject smallBag;
 
-        private int time;
+        private int showNum;
         void Awake()
         {
         }
@@ -46,9 +46,9 @@ namespace DoubleGift
             {
                 if ((int)UiMgr.Self.UiPos[UiMgr.Self.UiPos.Count-1] == AldeniaManager.self.doubleGift[i].two)
                 {
-                    // time counts shows this session. Since the test is "time > four", it allows
+                    // showNum counts shows this session. Since the test is "showNum > four", it allows
                     // four+1 shows. Paying players or smallBag buyers never see it.
-                    if (Data.self.savePayNum > 0 || Data.self.saveBuyThLib || time > AldeniaManager.self.doubleGift[i].four)
+                    if (Data.self.savePayNum > 0 || Data.self.saveBuyThLib || showNum > AldeniaManager.self.doubleGift[i].four)
                     {
                         return false;
                     }
@@ -58,7 +58,7 @@ namespace DoubleGift
                     {
                         return false;
                     }
-                    time++;
+                    showNum++;
                     gameObject.SetActive(true);
                     freeBag0.SetActive(true);
                     return true;

@@ -57,7 +57,7 @@ namespace PetSelect
         /// </summary>
         private void setRoleProperty()
         {
-            int carryPrice = Data.self.curPlayerI;
+            int playerI = Data.self.curPlayerI;
             temSelectNum = UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum;
             petLevel = Data.self.savePetLevels[UiMgr.Self.petSelectPanel.midPetCtl.tempSelectNum];
 
@@ -70,7 +70,7 @@ namespace PetSelect
             level.text = petLe.ToString() + "/15";
 
             //战斗力显示区域
-            int value = UiMgr.Self.uselessData[carryPrice].FightingPower;
+            int value = UiMgr.Self.uselessData[playerI].FightingPower;
             PowerText.text = value.ToString();
 
             //山丘魅力区域

@@ -40,13 +40,13 @@ namespace RoleSelect
         {
             int chapterI = Data.self.GetMaxUnlockChapterI();
             ChapterMgr.Chapter chapter = ChapterMgr.self.mainChapters[chapterI];
-            int r = Data.self.SetUseStrength(chapter.needCoin, chapter.needPowerNum);
-            if (r == 1)
+            int result = Data.self.SetUseStrength(chapter.needCoin, chapter.needPowerNum);
+            if (result == 1)
             {
                 UiMgr.Self.tipPanel.SetTip("金币不足");
                 return;
             }
-            if (r == 2)
+            if (result == 2)
             {
                 UiMgr.Self.tipPanel.SetTip("体力不足");
                 return;

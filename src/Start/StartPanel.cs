@@ -28,7 +28,7 @@ namespace Start
         bool isShowed = false;
         public Image Image_Choose;
         bool isChoose = false;
-        bool ISuLOG = false;
+        bool isStartLogged = false;
         void Awake()
         {
             Debug.Log("start awake");
@@ -126,10 +126,10 @@ namespace Start
 
         void Update()
         {
-            if (!ISuLOG)
+            if (!isStartLogged)
             {
                 Debug.Log("ULOGstart");
-                ISuLOG = true;
+                isStartLogged = true;
             }
         }
 
@@ -224,27 +224,27 @@ namespace Start
         int GetCurPlayerItemID()
         {
             int i = Data.self.curPlayerI;
-            int j = -1;
+            int itemId = -1;
             switch (i) {
                 case 0:
-                j = 5;
+                itemId = 5;
                 break;
                 case 1:
-                j = 6;
+                itemId = 6;
                 break;
                 case 2:
-                j = 7;
+                itemId = 7;
                 break;
                 case 3:
-                j = 35;
+                itemId = 35;
                 break;
 
             }
 
-            if(j == -1){
+            if(itemId == -1){
                 Debug.Log("Data.self.curPlayerI is error!");
             }
-            return j;
+            return itemId;
         }
 
 
