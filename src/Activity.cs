@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 开始界面的活动按钮（此处只作字段类型）
+// 开始界面的活动按钮
 public class Activity : MonoBehaviour
 {
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 无尽攻击模式（此处只作字段类型）
+// 无尽攻击模式
 public class AttackEndlessMgr : MonoBehaviour
 {
 }

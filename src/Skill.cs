@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 技能（此处只作字段类型）
+// 技能
 public class Skill : MonoBehaviour
 {
 }

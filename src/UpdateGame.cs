@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 版本更新（此处只作字段类型）
+// 版本更新
 public class UpdateGame : MonoBehaviour
 {
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace PetSelect
 {
-    // 宠物升级缺少食物时的提示面板（此处只作字段类型）
+    // 宠物升级缺少食物时的提示面板
     public class upgradePanel : MonoBehaviour
     {
     }
